@@ -1,0 +1,605 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using System.Windows.Forms;
+using System.IO;
+using commun;
+using ControlInterne;
+using QUATEVIA.API.PP.SSR.GENRHA;
+using QUATEVIA.API.PP.SSR.HAB;
+using genrha2008.configuration;
+using genrha2008.service;
+using genrha2008.traitement.format;
+using Quatevia.ePOP3.Interface.Client;
+
+namespace genrha2008.traitement_donnees
+{
+	internal class OTtPrelimSej
+	{
+		private OConfig _OConfCurr;
+
+		private string _sParametres;
+
+		private string _sFiness;
+
+		private string _sTrimestre;
+
+		private string _sAnnee;
+
+		private string _sFicRHSOri;
+
+		private string _sFicRHSOriSvg;
+
+		private long _lNbErrFmt;
+
+		private long _lNbErrformat;
+
+		private long _lNbErrhorsperiode;
+
+		public OTtPrelimSej()
+		{
+			_sParametres = string.Empty;
+			_sFiness = string.Empty;
+			_sTrimestre = string.Empty;
+			_sAnnee = string.Empty;
+			_sFicRHSOri = string.Empty;
+			_sFicRHSOriSvg = string.Empty;
+		}
+
+		public OConfig OConfCurr
+		{
+			get
+			{
+				return _OConfCurr;
+			}
+			set
+			{
+				// The stored configuration is cleared before the null check, so assigning null
+				// leaves the object without one and then throws.
+				_OConfCurr = null;
+				if (value != null)
+				{
+					_OConfCurr = value;
+					return;
+				}
+				throw new Exception("Instance non initialisée");
+			}
+		}
+
+		public string sParametres
+		{
+			set
+			{
+				if (value != null && checked(value != string.Empty))
+				{
+					_sParametres = value;
+					// The value must have at least three dot-separated parts, or indexing throws.
+					// The first part is the finess, the second the year and the third the quarter.
+					// Note that the year comes before the quarter.
+					string[] array = _sParametres.Split('.');
+					_sFiness = array[0];
+					_sTrimestre = array[2];
+					_sAnnee = array[1];
+				}
+			}
+		}
+
+		public string sFicRHSOri
+		{
+			get
+			{
+				return _sFicRHSOri;
+			}
+			set
+			{
+				if (value != string.Empty)
+				{
+					_sFicRHSOri = value;
+					// OConfCurr and sParametres must both be set before this property. Otherwise
+					// the copy fails, or the backup is named only ".RHS". Any earlier backup with
+					// the same name is overwritten.
+					File.Copy(_sFicRHSOri, _OConfCurr.sDirSauvIn + "\\" + _sParametres + ".RHS", overwrite: true);
+					_sFicRHSOriSvg = _OConfCurr.sDirSauvIn + "\\" + _sParametres + ".svg";
+					return;
+				}
+				throw new OException("Fichier contrôle formatage vide à charger");
+			}
+		}
+
+		public string sFicRHSOriSvg => _sFicRHSOriSvg;
+
+		public string sFicRHSTt
+		{
+			get
+			{
+				if (_sParametres != null && checked(_sParametres != string.Empty))
+				{
+					return _OConfCurr.sDirWks + "\\" + _sParametres + ".RHS";
+				}
+				throw new OException("sParametres non renseigné");
+			}
+		}
+
+		public string sLogFMT => _OConfCurr.sDirLog + "\\" + _sParametres + ".fmt";
+
+		private string sNFmt => _OConfCurr.sDirWks + "\\" + _sParametres + ".non";
+
+		public string sErrFMT => _OConfCurr.sDirLog + "\\" + _sParametres + ".ferr";
+
+		private string sNErrFmt => _OConfCurr.sDirWks + "\\" + _sParametres + ".enrm";
+
+		public long lNbErr => _lNbErrFmt;
+
+		/// <summary>
+		/// Get et Set Nb Rhs format en erreurs
+		/// </summary>
+		/// <value>FR : Renseigner le nombre de RHS format dont le control coherence n'a pas été joué
+		/// EN : To set NB RHS</value>
+		/// <returns>number of RHS</returns>
+		public long NB_RHS_ERRFORMAT
+		{
+			get
+			{
+				return _lNbErrformat;
+			}
+			set
+			{
+				_lNbErrformat = value;
+			}
+		}
+
+		/// <summary>
+		/// Get et Set Nb Rhs hors periode
+		/// </summary>
+		/// <value>FR : Renseigner le nombre de RHS gérés hors periode dont le control coherence n'a pas été joué
+		/// EN : To set NB RHS</value>
+		/// <returns>number of RHS</returns>
+		public long NB_RHS_HORSPERIODE
+		{
+			get
+			{
+				return _lNbErrhorsperiode;
+			}
+			set
+			{
+				_lNbErrhorsperiode = value;
+			}
+		}
+
+		private string sFicParam => _OConfCurr.sDirWks + "\\ent_tri.ini";
+
+		private string sFicCopie => _OConfCurr.sDirWks + "\\rhs-Copie.cop";
+
+		private string sFicErrCopie => _OConfCurr.sDirWks + "\\rhs-Copie.err";
+
+		public void ControlFmt(string sFicEntNormalise, string sFicSorTemp)
+		{
+			CtlRHS cTRHS = new CtlRHS();
+			OAnyToAnsi oAnyToAnsi = new OAnyToAnsi();
+			try
+			{
+				oAnyToAnsi.CreaAny2Ansi(sFicEntNormalise, sFicSorTemp, sFicErrCopie, 10, 32000);
+				if (!cTRHS.ctlCoherRHS(sFicSorTemp, sFicSorTemp + "V", sErrFMT, sNFmt, _sFiness, Convert.ToInt32(_sTrimestre), Convert.ToInt32(_sAnnee), out var lInval, out var _, out var lNbErr))
+				{
+					throw new OException("Erreur lors de l'appel de la méthode 'ctlCoherRHS'" + Environment.NewLine);
+				}
+				_lNbErrformat = cTRHS.NB_RHS_ERRFORMAT;
+				_lNbErrhorsperiode = cTRHS.NB_RHS_HORSPERIODE;
+				_lNbErrFmt = lNbErr;
+				checked
+				{
+					// The counters are already copied at this point. So even when no valid line
+					// was found, the callers can still read them.
+					if (lInval == 0L)
+					{
+						throw new OException("Fichier à traiter non renseigné" + Environment.NewLine);
+					}
+					// The coherence check writes to the "V" file, and this rewrite puts the
+					// prefixed lines back into sFicSorTemp.
+					rmFinMissDsepi(sFicSorTemp + "V", sFicSorTemp);
+					xrBilanSec();
+				}
+			}
+			catch (Exception ex)
+			{
+				// The readable log is also produced on failure, before the error is rethrown. Only
+				// the message and the inner exception are carried over.
+				xrBilanSec();
+				throw new OException("Erreur lors du control de formatage" + Environment.NewLine + ex.Message, ex.InnerException);
+			}
+			finally
+			{
+				cTRHS = null;
+				oAnyToAnsi = null;
+			}
+		}
+
+		/// <summary>
+		/// Removes only the work files. Each file is checked first, so files that are already
+		/// missing are skipped. The logs, the backup and the caller's output files are kept.
+		/// </summary>
+		public void Nettoyage()
+		{
+			if (File.Exists(sFicCopie))
+			{
+				File.Delete(sFicCopie);
+			}
+			if (File.Exists(sFicCopie + ".lst"))
+			{
+				File.Delete(sFicCopie + ".lst");
+			}
+			if (File.Exists(sFicErrCopie))
+			{
+				File.Delete(sFicErrCopie);
+			}
+			if (File.Exists(sNFmt))
+			{
+				File.Delete(sNFmt);
+			}
+			if (File.Exists(sFicParam))
+			{
+				File.Delete(sFicParam);
+			}
+			if (File.Exists(sNErrFmt))
+			{
+				File.Delete(sNErrFmt);
+			}
+		}
+
+		private void rmFinMissDsepi(string sFicRHS, string sFicSortieFMT)
+		{
+			StreamReader streamReader = new StreamReader(sFicRHS, Encoding.Default);
+			StreamWriter streamWriter = new StreamWriter(sFicSortieFMT, append: false, Encoding.Default);
+			OFmtRHS oFmtRHS = new OFmtRHS();
+			string text = string.Empty;
+			try
+			{
+				while ((text = streamReader.ReadLine()) != null)
+				{
+					oFmtRHS.Typage(text);
+					checked
+					{
+						if (oFmtRHS.iOffGrp == 0)
+						{
+							// A line whose group offset is zero gets LG_INFO_GRP - LG_VER_FMT
+							// spaces plus its group format as a prefix. After this, every line
+							// starts with a block LG_INFO_GRP wide, and TriRHS relies on that.
+							streamWriter.WriteLine(string.Empty.PadLeft(OFmtRHS.LG_INFO_GRP - OFmtRHS.LG_VER_FMT, ' ') + oFmtRHS.sFmtGp + text);
+						}
+						else
+						{
+							streamWriter.WriteLine(text);
+						}
+					}
+				}
+			}
+			catch
+			{
+				throw new OException("Erreur lors du traitement de raccourcissement des fichiers formatés" + Environment.NewLine);
+			}
+			finally
+			{
+				streamReader.Close();
+				streamWriter.Close();
+				oFmtRHS = null;
+			}
+		}
+
+		public void TriRHS(string sFicNonSrt)
+		{
+			CTrier cTrier = new CTrier();
+			ulong num = 0uL;
+			ulong num2 = 0uL;
+			// The key positions include LG_INFO_GRP because sorting runs on prefixed lines. The
+			// keys are the stay number, POS_NUM_SEM + 2, POS_NUM_SEM, the entry date and then the
+			// exit date, in the order the RHS template expects.
+			string[] value = new string[7]
+			{
+				sFicNonSrt,
+				sFicNonSrt + "_s",
+				checked(OFmtRHS.POS_NUM_SEJ + OFmtRHS.LG_INFO_GRP).ToString(),
+				checked(OFmtRHS.POS_NUM_SEM + 2 + OFmtRHS.LG_INFO_GRP).ToString(),
+				checked(OFmtRHS.POS_NUM_SEM + OFmtRHS.LG_INFO_GRP).ToString(),
+				checked(OFmtRHS.POS_DATE_ENT_UM + OFmtRHS.LG_INFO_GRP).ToString(),
+				checked(OFmtRHS.POS_DATE_SOR_UM + OFmtRHS.LG_INFO_GRP).ToString()
+			};
+			try
+			{
+				genWpini(Ssp_fichier.RHS, value);
+				// A non-zero return means failure, and the two counts are not used.
+				if (cTrier.LanceTri(sFicParam, out num, out num2) != 0)
+				{
+					throw new OException("Erreur lors du tri du fichier nomalisé");
+				}
+				// The sorted output replaces the input file and the "_s" file is removed
+				// afterwards.
+				File.Copy(sFicNonSrt + "_s", sFicNonSrt, overwrite: true);
+				File.Delete(sFicNonSrt + "_s");
+			}
+			catch (Exception ex)
+			{
+				throw ex;
+			}
+		}
+
+		private void genWpini(string sFormat, string[] VTWpInitOF)
+		{
+			StreamWriter streamWriter = new StreamWriter(sFicParam, append: false, Encoding.Default);
+			try
+			{
+				// The RHS resource is a format template. Its placeholders are filled from the
+				// array by index, so the array order must match it.
+				streamWriter.Write(sFormat, VTWpInitOF);
+			}
+			catch (Exception ex)
+			{
+				throw ex;
+			}
+			finally
+			{
+				streamWriter.Close();
+			}
+		}
+
+		public void MisEnNormalisation(string sFicEntree, string sFicSortie)
+		{
+			StreamReader streamReader = null;
+			StreamWriter streamWriter = null;
+			string sLigEnt = string.Empty;
+			StringBuilder sbLigSor;
+			string left = string.Empty;
+			string text = string.Empty;
+			string text2 = string.Empty;
+			try
+			{
+				checked
+				{
+					sbLigSor = new StringBuilder();
+					streamReader = new StreamReader(sFicEntree, Encoding.Default);
+					streamWriter = new StreamWriter(sFicSortie, append: false, Encoding.Default);
+					while ((sLigEnt = streamReader.ReadLine()) != null)
+					{
+						// The format code is read at POS_VER_FMT and again one character further
+						// on. A line shorter than either window throws, and that aborts the whole
+						// normalisation.
+						left = sLigEnt.Substring(OFmtRHS.POS_VER_FMT, OFmtRHS.LG_VER_FMT).ToUpper();
+						text = sLigEnt.Substring(OFmtRHS.POS_VER_FMT + 1, OFmtRHS.LG_VER_FMT).ToUpper();
+						// A code of "IG" or "M" at the first position wins, then one at the
+						// shifted position. Otherwise the first reading is used as it stands.
+						if (left == "IG" || left == "M")
+						{
+							text2 = left;
+						}
+						else if (text == "IG" || text == "M")
+						{
+							text2 = text;
+						}
+						else
+						{
+							text2 = left;
+						}
+						// The line is upper-cased before its fields are re-aligned, so the output
+						// never keeps lower case.
+						streamWriter.WriteLine(NormaliseLigne(sLigEnt.ToUpper(), text2, sbLigSor));
+						text2 = string.Empty;
+					}
+				}
+			}
+			catch (Exception ex)
+			{
+				throw new Exception("Erreur lors de la normalisation degrain RHS", ex.InnerException);
+			}
+			finally
+			{
+				if (streamReader != null)
+				{
+					streamReader.Close();
+				}
+				if (streamWriter != null)
+				{
+					streamWriter.Close();
+				}
+				sLigEnt = null;
+				sbLigSor = null;
+			}
+		}
+
+		/// <summary>
+		/// Re-aligns each reference field in place and keeps the line length. For a field at
+		/// position 3 of size 5 holding "  12 " left-aligned with ' ', the field becomes "12   ".
+		/// If any step throws, the line is returned as it was at that point.
+		/// </summary>
+		public static string NormaliseLigne(string sLigEnt, string sFmt, StringBuilder sbLigSor)
+		{
+			List<OReference> OReferences = new List<OReference>();
+			string result;
+			try
+			{
+				OReferences = ChargeReferences(sFmt, OReferences);
+				// The builder is shared across lines, so it is emptied before each use.
+				sbLigSor.Remove(0, sbLigSor.Length);
+				checked
+				{
+					foreach (OReference item in OReferences)
+					{
+						if (item == null)
+						{
+							result = sLigEnt;
+							return result;
+						}
+						sbLigSor.Remove(0, sbLigSor.Length);
+						sbLigSor.Append(sLigEnt.Substring(0, item.iPosRef));
+						if (item.eCadRef == OReference.eCadrage.gauche)
+						{
+							sbLigSor.Append(sLigEnt.Substring(item.iPosRef, item.iTailleRef).Trim().PadRight(item.iTailleRef, item.cRempRef));
+						}
+						if (item.eCadRef == OReference.eCadrage.droite)
+						{
+							sbLigSor.Append(sLigEnt.Substring(item.iPosRef, item.iTailleRef).Trim().PadLeft(item.iTailleRef, item.cRempRef));
+						}
+						sbLigSor.Append(sLigEnt.Substring(item.iPosRef + item.iTailleRef));
+						// Each field is applied to the result of the previous one, so the
+						// references must not overlap.
+						sLigEnt = sbLigSor.ToString();
+					}
+					result = sbLigSor.ToString();
+					return result;
+				}
+			}
+			catch
+			{
+				result = sLigEnt;
+			}
+			finally
+			{
+				OReferences = null;
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// Unknown format codes get no references. Any exception here is swallowed and returns
+		/// whatever was added so far.
+		/// </summary>
+		private static List<OReference> ChargeReferences(string sFmt, List<OReference> OReferences)
+		{
+			try
+			{
+				switch (sFmt)
+				{
+					case "IG04":
+					case "IG05":
+					{
+						OReferences.Clear();
+						OReference oRefSej = new OReference();
+						oRefSej.iPosRef = OFmtRHS.POS_NUM_SEJ;
+						oRefSej.iTailleRef = OFmtRHS.LG_NUM_SEJ;
+						oRefSej.eCadRef = OReference.eCadrage.gauche;
+						oRefSej.cRempRef = ' ';
+						OReference oRefAdmin = new OReference();
+						oRefAdmin.iPosRef = OFmtRHS.POS_NUM_ADMIN;
+						oRefAdmin.iTailleRef = OFmtRHS.LG_NUM_ADMIN;
+						oRefAdmin.eCadRef = OReference.eCadrage.gauche;
+						oRefAdmin.cRempRef = ' ';
+						OReferences.Add(oRefSej);
+						OReferences.Add(oRefAdmin);
+						break;
+					}
+					case "IG02":
+					case "IG03":
+					{
+						OReferences.Clear();
+						OReference oRefSej = new OReference();
+						checked
+						{
+							// IG02 and IG03 lines carry the group block in front, so their fields
+							// sit LG_INFO_GRP further right than for IG04 and IG05.
+							oRefSej.iPosRef = OFmtRHS.POS_NUM_SEJ + OFmtRHS.LG_INFO_GRP;
+							oRefSej.iTailleRef = OFmtRHS.LG_NUM_SEJ;
+							oRefSej.eCadRef = OReference.eCadrage.gauche;
+							oRefSej.cRempRef = ' ';
+							OReference oRefAdmin = new OReference();
+							oRefAdmin.iPosRef = OFmtRHS.POS_NUM_ADMIN + OFmtRHS.LG_INFO_GRP;
+							oRefAdmin.iTailleRef = OFmtRHS.LG_NUM_ADMIN;
+							oRefAdmin.eCadRef = OReference.eCadrage.gauche;
+							oRefAdmin.cRempRef = ' ';
+							OReferences.Add(oRefSej);
+							OReferences.Add(oRefAdmin);
+						}
+						break;
+					}
+					case "IR06":
+					{
+						OReferences.Clear();
+						OReference oRefSej = new OReference();
+						oRefSej.iPosRef = 0;
+						oRefSej.iTailleRef = OFmtRHS.LG_NUM_SEJ;
+						oRefSej.eCadRef = OReference.eCadrage.gauche;
+						oRefSej.cRempRef = ' ';
+						OReference oRefAdmin = new OReference();
+						oRefAdmin.iPosRef = OFmtRHS.LG_NUM_SEJ;
+						oRefAdmin.iTailleRef = OFmtRHS.LG_NUM_ADMIN;
+						oRefAdmin.eCadRef = OReference.eCadrage.gauche;
+						oRefAdmin.cRempRef = ' ';
+						OReferences.Add(oRefSej);
+						OReferences.Add(oRefAdmin);
+						break;
+					}
+					case "IR05":
+					{
+						OReferences.Clear();
+						OReference oRefAdmin = new OReference();
+						// For IR05, the administrative number is at a fixed column and the stay
+						// number is left untouched.
+						oRefAdmin.iPosRef = 40;
+						oRefAdmin.iTailleRef = OFmtRHS.LG_NUM_ADMIN;
+						oRefAdmin.eCadRef = OReference.eCadrage.gauche;
+						oRefAdmin.cRempRef = ' ';
+						OReferences.Add(oRefAdmin);
+						break;
+					}
+				}
+			}
+			catch
+			{
+			}
+			return OReferences;
+		}
+
+		private void xrBilanSec()
+		{
+			StreamReader streamReader = new StreamReader(sNFmt, Encoding.Default);
+			StreamReader streamReader2 = new StreamReader(sFicErrCopie, Encoding.Default);
+			StreamWriter streamWriter = new StreamWriter(sLogFMT, append: false, Encoding.Default);
+			string text = string.Empty;
+			try
+			{
+				streamWriter.WriteLine("##############################################################################");
+				streamWriter.WriteLine("#### Sécurisation du Controle de formatage. La RAM est insuffisante #####");
+				streamWriter.WriteLine();
+				streamWriter.WriteLine("Date et heure : {0}", DateTime.Now.ToString());
+				streamWriter.WriteLine("Fichier entrée : {0}", sFicRHSOri);
+				streamWriter.WriteLine("Signification de chaque colonne :");
+				streamWriter.WriteLine();
+				// The column meanings come from the copy error file first, then the lines from the
+				// non-formatted file follow.
+				while ((text = streamReader2.ReadLine()) != null)
+				{
+					streamWriter.WriteLine("    " + text);
+				}
+				while ((text = streamReader.ReadLine()) != null)
+				{
+					streamWriter.WriteLine(text);
+				}
+			}
+			catch
+			{
+				throw new OException("Erreur lors de l'écriture des traces du traitement: fin du programme" + Environment.NewLine);
+			}
+			finally
+			{
+				streamReader.Close();
+				streamReader2.Close();
+				streamWriter.Close();
+				text = null;
+			}
+		}
+
+		private class OReference
+		{
+			public int iPosRef;
+
+			public int iTailleRef;
+
+			public eCadrage eCadRef;
+
+			public char cRempRef;
+
+			public enum eCadrage
+			{
+				gauche = 0,
+				droite = 1
+			}
+		}
+	}
+}
