@@ -653,7 +653,7 @@ namespace ETAPE1SSR
 					streamWriter2.WriteLine("Nbre d'enreg.en sortie                               :{0}", (object)this.nblsor);
 					if (this.nblsor != 0L)
 					{
-						streamWriter2.WriteLine("Nbre d'enreg.traités correctement                    :{0}  ({1}%)", (object)this.nbok, (this.nbok / num3).ToString("0.00%", CultureInfo.InvariantCulture));
+						streamWriter2.WriteLine("Nbre d'enreg.traités correctement                    :{0}  ({1})", (object)this.nbok, (this.nbok / num3).ToString("0.00%", CultureInfo.InvariantCulture));
 					}
 					else
 					{
@@ -666,8 +666,8 @@ namespace ETAPE1SSR
 					streamWriter2.WriteLine();
 					streamWriter2.WriteLine();
 					streamWriter2.WriteLine("- Enregistrements qui n'existent pas issus du fichier ANOHOSPORS");
-					streamWriter2.WriteLine("    - Nbre d'enreg.qui figurent dans HOSPPMSI et qui ne sont pas dans ANOHOSPORS: {0}", (object)this.nba10);
-					streamWriter2.WriteLine("    - Nbre d'enreg.qui figurent dans ANOHOSPORS et qui ne sont pas dans HOSPPMSI: {0}", (object)this.nba20);
+					streamWriter2.WriteLine("    - Nbre d'enreg.qui figurent dans HOSPPMSI et qui ne sont pas dans ANOHOSPORS: {0}", (object)this.nba20);
+					streamWriter2.WriteLine("    - Nbre d'enreg.qui figurent dans ANOHOSPORS et qui ne sont pas dans HOSPPMSI: {0}", (object)this.nba10);
 					if (this.nba14 != 0L)
 					{
 						streamWriter2.WriteLine("    - Nbre d'enreg.anomalie identique de HOSPMSI vers ANOHOSPORS               : {0}", (object)this.nba14);
