@@ -217,6 +217,11 @@ namespace configuration
         #region Fonctions permettant de recuperer les versions et titres
 		#region Accesseurs de chaines
 		#region Accesseur de chaine
+        #region Signatures affichées
+        public string SignatureApplication { set { lbInfos.Text += Environment.NewLine + "Signature application : " + value; } }
+        public string SignatureEPop { set { lbInfos.Text += Environment.NewLine + "Signature ePOP : " + value; } }
+        public string SignatureFINESS_ref { set { lbInfos.Text += Environment.NewLine + "Signature référentiel FINESS : " + value; } }
+        #endregion
         #region Accesseur de chaine pour le titre de l'assemblage
         /// <summary>
         /// Returns the assembly title attribute, or the file name without extension when the

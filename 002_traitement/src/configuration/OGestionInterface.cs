@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using configuration.metier;
 using configuration.format;
 #pragma warning disable 618
 

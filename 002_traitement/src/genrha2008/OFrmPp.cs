@@ -140,7 +140,7 @@ namespace genrha2008
                 // Rechargement mois/Trim précédemment utilisé
                 //
                 this.cbAnnee.Text = OGstTt.RenvoiVariableIni("Annee");
-                this.cbPeriode.Text = OGstTt.RenvoiVariableIni("Periode");
+                this.cbPeriode.Text = OGstTt.RenvoiVariableIni("Libp");
                 // With no stored year, the first year and the first period are selected.
                 if (this.cbAnnee.Text.Trim() == string.Empty)
                 {
@@ -205,7 +205,7 @@ namespace genrha2008
         {
             sFiness = OGstTt.RenvoiVariableIni("Finess");
             sLibTrim = OGstTt.RenvoiVariableIni("Libp");
-            sMois = OGstTt.RenvoiVariableIni("Mois");
+            sMois = OGstTt.RenvoiVariableIni("Periode");
             sAnnee = OGstTt.RenvoiVariableIni("Annee");
 
             sParam = "Appli = " + OCnfTt.sAppli + " Version = " + OCnfTt.sVersion;
@@ -222,7 +222,7 @@ namespace genrha2008
         {
             // Reads the sFiness, sAnnee and sMois fields, so LancAppParam must have run first to
             // refresh them.
-            OTtCurr.sParametres = sFiness + " - " + sAnnee + " - " + sMois;
+            OTtCurr.sParametres = sFiness + "." + sAnnee + "." + sMois;
         }
         /// <summary>
         /// 
@@ -347,7 +347,7 @@ namespace genrha2008
             if ((this.cbAnnee.Items.Contains(sTrimDeb)))
             {
                 this.cbAnnee.Text = OGstTt.RenvoiVariableIni("Annee");
-                this.cbPeriode.Text = OGstTt.RenvoiVariableIni("Periode");
+                this.cbPeriode.Text = OGstTt.RenvoiVariableIni("Libp");
             }
             else
             {
@@ -403,7 +403,7 @@ namespace genrha2008
                             //
                             // Appel du noyau Diamant pour vérifier la validité du finess
                             //
-                            ControlFiness.CtrlFinessSrv ocFiness = new ControlFiness.CtrlFinessSrv(OTtCurr.OConfCurr.sDirRef + @"\CtrlFiness.dll");
+                            ControlFiness.CtrlFinessSrv ocFiness = new ControlFiness.CtrlFinessSrv(OTtCurr.OConfCurr.sDirRef + @"\CtrlFiness.exe");
                             // A FINESS is accepted only if the reference has an entry with Ssr "2"
                             // and a year equal to the selected year or "HA". An empty result means
                             // the number is unknown for this year.
@@ -826,7 +826,7 @@ namespace genrha2008
         {
             try
             {
-                frmAPropos fTmp = new frmAPropos();
+                AboutAppli fTmp = new AboutAppli();
                 fTmp.SignatureApplication = this.sSignAppli;
                 fTmp.SignatureEPop = Quatevia.ePOP3.Basket.CalculateEpopSigning();
                 fTmp.SignatureFINESS_ref = this.sSignFINESS_ref;

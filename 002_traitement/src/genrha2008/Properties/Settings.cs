@@ -49,6 +49,33 @@ namespace genrha2008.Properties {
                 this["UpdateRequired"] = value;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://maj.example.org/")]
+        public string adresse_info {
+            get {
+                return ((string)(this["adresse_info"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://www.example.org/")]
+        public string adresse_quatevia_PMSI {
+            get {
+                return ((string)(this["adresse_quatevia_PMSI"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://forum.example.org/")]
+        public string adresse_AGORA {
+            get {
+                return ((string)(this["adresse_AGORA"]));
+            }
+        }
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void SettingChangingEventHandler(object sender, global::System.Configuration.SettingChangingEventArgs e) {
         }

@@ -9,11 +9,12 @@ using System.Text;
 using System.Windows.Forms;
 
 
-using genrha2008.traitement;
-using genrha2008.traitement.format;
+using traitement;
+using traitement.format;
 
 namespace genrha2008.traitement_donnees
 {
+    using commun = global::commun;
     /// <summary>
     /// Drives the quarterly chaining: cleans the patient-link (ANOH) and stay (HOSPP) files,
     /// rejects corrupt, malformed or duplicate keys, joins them, and rewrites the ANO output with
@@ -379,7 +380,7 @@ namespace genrha2008.traitement_donnees
                                     if (dRefTmpe2.CompareTo(dRefTmpe1) < 0) //RHSDateRef < ANODateRef
                                         sAgeCorrige = "2";
                                     else
-                                        sAgeCorrige = global::QUATEVIA.API.PP.COMMUN.MAGIC.MagicSign.MagicSign_8(oCohCurr.DateReference);
+                                        sAgeCorrige = QUATEVIA.API.PP.COMMUN.MAGIC.MagicSign.MagicSign_8(oCohCurr.DateReference);
                                 }
                                 else
                                 {

@@ -4,12 +4,10 @@ using System.Text;
 using System.Windows.Forms;
 using System.IO;
 using commun;
-using ControlInterne;
 using QUATEVIA.API.PP.SSR.GENRHA;
-using QUATEVIA.API.PP.SSR.HAB;
-using genrha2008.configuration;
+using configuration;
 using genrha2008.service;
-using genrha2008.traitement.format;
+using traitement.format;
 using Quatevia.ePOP3.Interface.Client;
 
 namespace genrha2008.traitement_donnees

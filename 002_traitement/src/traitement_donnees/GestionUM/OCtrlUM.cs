@@ -7,7 +7,6 @@ using System.Text;
 using System.Windows.Forms;
 
 using ControlFiness;
-using ControlIntegrite;
 using traitement.format;
 
 namespace traitement_donnees.GestionUM
