@@ -62,8 +62,14 @@ namespace Quatevia.ePOP3
             string sCible = Path.Combine(sRepertoire, sNom);
             Directory.CreateDirectory(sCible);
             foreach (string sFic in lstFichiers)
-                File.Copy(sFic, Path.Combine(sCible, Path.GetFileName(sFic)), true);
+                File.Copy(sFic, Path.Combine(sCible, NomFichier(sFic)), true);
             return sCible;
+        }
+
+        /// <summary>Nom du fichier d'un chemin de l'appelant, qui peut séparer par '\\' ou par '/'.</summary>
+        internal static string NomFichier(string sFic)
+        {
+            return sFic.Substring(sFic.LastIndexOfAny(new[] { '\\', '/' }) + 1);
         }
 
         /// <summary>Empreinte MD5 (hexadécimal) du fichier de cet assemblage.</summary>
@@ -90,7 +96,7 @@ namespace Quatevia.ePOP3
             string sCible = oPanier.Export(oConf.RepertoireDepot);
             List<string> lstAccuse = new List<string> { "Adresse=" + oConf.EpmsiURL, "Date=" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") };
             foreach (string sFic in oPanier.lstFichiers)
-                lstAccuse.Add("Fichier=" + Path.GetFileName(sFic) + ";" + new FileInfo(sFic).Length);
+                lstAccuse.Add("Fichier=" + Basket.NomFichier(sFic) + ";" + new FileInfo(sFic).Length);
             string sAccuse = Path.Combine(sCible, "accuse_" + DateTime.Now.ToString("yyyyMMddHHmmssfff") + ".txt");
             File.WriteAllLines(sAccuse, lstAccuse);
             return sAccuse;

@@ -305,6 +305,10 @@ namespace configuration
             // Links are built on each load, so the addresses reflect the settings at the moment
             // the dialog opens.
             InitializeMyLinkLabel();
+            // La ligne des informations prend la hauteur de son texte, signatures comprises
+            int iLigne = lbInfos.GetPreferredSize(new Size(lbInfos.Width, 0)).Height + lbInfos.Margin.Vertical;
+            int iManque = iLigne - tableLayoutPanel.GetRowHeights()[4];
+            if (iManque > 0) { tableLayoutPanel.RowStyles[4] = new RowStyle(SizeType.Absolute, iLigne); Height += iManque; }
 
         }
 

@@ -462,6 +462,8 @@ public class OParamOpt : System.Windows.Forms.Form
             // it fails.
             tbDossSauv.Text = this._OCnf.sDirSauv;
             tbDossLog.Text = this._OCnf.sDirLogCopy;
+            // Sous Mono, les zones textBox8 à textBox14 ajoutées après les recouvrent : on rétablit l'ordre du concepteur
+            tbDossTrav.BringToFront(); tbDossSauv.BringToFront();
             
             // These copies are the reference for the change test in btValid_Click. They are taken
             // before ChgWarningRep runs, so a folder rewritten at load already counts as a change.

@@ -440,7 +440,7 @@ namespace genrha2008
         /// <summary>
         /// Sets sTypChain from the files given. "A" means an ANO file without HOSPPMSI, "B" means
         /// an ANO file plus an RSF file, and "C" means no ANO file, confirmed by the user. It stays
-        /// empty when the user declines the warning.
+        /// empty when the user declines the warning, and the run stops.
         /// </summary>
         private void TDR9ga69f()
         {
@@ -481,6 +481,7 @@ namespace genrha2008
                         else
                         {
                             sTypChain = string.Empty;
+                            throw new Exception("Arrêt de l'exécution demandée par l'utilisateur");
                         }
                     }
                 }
@@ -580,8 +581,8 @@ namespace genrha2008
                     //
                     // Récup Finess, et type de chaînage et contrôle si le fichier RHS est conforme.
                     //
-                    CqDis2Rsa(sFicRHS);
                     TDR9ga69f();
+                    CqDis2Rsa(sFicRHS);
                     //
                     // Param série rationalisée
                     //
@@ -857,6 +858,8 @@ namespace genrha2008
                     fenpOPT.AfficheParamEPop = true;
                 }
                 fenpOPT.ShowDialog(this);
+                // la fenêtre enregistre la configuration ePop par sa propre instance : on la relit
+                _OCnfEpmsi.LoadFromFile();
             }
             catch (Exception eTmp)
             {
@@ -1246,8 +1249,8 @@ namespace genrha2008
                 // AJOUT: Si le fichier n'est pas encore créé mais que l'utilisateur a sélectionné un fichier dans l'explorateur
                 // on crée le fichier de sauvgarde.
                 //
-                string[] files = System.IO.Directory.GetFiles(OCnfTt.sDirLog, "rapport*.log");
-                // With no run in this session, the first rapport*.log file in the log folder is
+                string[] files = System.IO.Directory.GetFiles(OCnfTt.sDirLog, "LogRHA*.htm");
+                // With no run in this session, the report left in the log folder is
                 // shown. sLogXML is emptied again afterwards.
                 if ((this.sLogXML == string.Empty) && (files.Length != 0) && (files[0].ToString()) != string.Empty)
                 {
@@ -1284,7 +1287,7 @@ namespace genrha2008
         {
             try
             {
-                string[] files = System.IO.Directory.GetFiles(OCnfTt.sDirLog, "rapport*.log");
+                string[] files = System.IO.Directory.GetFiles(OCnfTt.sDirLog, "LogRHA*.htm");
                 if ((this.sLogXML == string.Empty) && (files.Length != 0) && (files[0].ToString()) != string.Empty)
                 {
                     MessageBox.Show("ATTENTION\nMême si le traitement n'a pas été lancé vous avez sélectionné un fichier dans l'explorateur, un fichier a donc été créé sans avoir creusé les erreurs de traitement" +

@@ -19,7 +19,7 @@ namespace traitement.rapport
 		private void InitializeComponent()
 		{
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(OFrmLog));
-			this.webViewLog = new System.Windows.Forms.WebBrowser();
+			this.rtbLog = new System.Windows.Forms.RichTextBox();
 			this.toolStrip1 = new System.Windows.Forms.ToolStrip();
 			this.btPrint = new System.Windows.Forms.ToolStripButton();
 			this.btSave = new System.Windows.Forms.ToolStripButton();
@@ -28,17 +28,18 @@ namespace traitement.rapport
 			this.toolStrip1.SuspendLayout();
 			this.SuspendLayout();
 			// 
-			// webViewLog
+			// rtbLog
 			// 
-			this.webViewLog.AllowWebBrowserDrop = false;
-			this.webViewLog.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
+			this.rtbLog.ReadOnly = true;
+			this.rtbLog.BackColor = System.Drawing.SystemColors.Window;
+			this.rtbLog.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
 			            | System.Windows.Forms.AnchorStyles.Left)
 			            | System.Windows.Forms.AnchorStyles.Right)));
-			this.webViewLog.Location = new System.Drawing.Point(0, 28);
-			this.webViewLog.MinimumSize = new System.Drawing.Size(20, 20);
-			this.webViewLog.Name = "webViewLog";
-			this.webViewLog.Size = new System.Drawing.Size(738, 334);
-			this.webViewLog.TabIndex = 0;
+			this.rtbLog.Location = new System.Drawing.Point(0, 28);
+			this.rtbLog.MinimumSize = new System.Drawing.Size(20, 20);
+			this.rtbLog.Name = "rtbLog";
+			this.rtbLog.Size = new System.Drawing.Size(738, 334);
+			this.rtbLog.TabIndex = 0;
 			// 
 			// toolStrip1
 			// 
@@ -99,7 +100,7 @@ namespace traitement.rapport
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.ClientSize = new System.Drawing.Size(738, 361);
 			this.Controls.Add(this.toolStrip1);
-			this.Controls.Add(this.webViewLog);
+			this.Controls.Add(this.rtbLog);
 			this.Name = "OFrmLog";
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
 			this.Text = "Rapport";
@@ -114,7 +115,7 @@ namespace traitement.rapport
 
 		#endregion
 
-		private System.Windows.Forms.WebBrowser webViewLog;
+		private System.Windows.Forms.RichTextBox rtbLog;
 		private System.Windows.Forms.ToolStrip toolStrip1;
 		private System.Windows.Forms.ToolStripButton btPrint;
 		private System.Windows.Forms.ToolStripButton btSave;

@@ -1,4 +1,10 @@
 using System;
+using System.Collections.Generic;
+using System.Drawing.Printing;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using commun;
 
@@ -6,6 +12,11 @@ namespace traitement.rapport
 {
 	public partial class OFrmLog : Form
 	{
+		// Pages vues dans la fenêtre (chemins) et page courante : le texte remplace le navigateur web, absent sous Mono.
+		private List<string> lstPages = new List<string>();
+		private int iPage = -1;
+		private string[] tLignesImp;
+		private int iLigneImp;
 		/// <param name="sLibLog2View"></param>
 		public OFrmLog(string sLibLog2View)
 		{
@@ -31,15 +42,28 @@ namespace traitement.rapport
 			{
 				// The path must be absolute or a full URI. A relative path makes the Uri
 				// constructor throw, which leads to the message below.
-				this.webViewLog.Url = new Uri(sLog2View);
-				this.webViewLog.Show();
+				string sChemin = new Uri(sLog2View).LocalPath;
+				lstPages.RemoveRange(iPage + 1, lstPages.Count - iPage - 1);
+				lstPages.Add(sChemin);
+				AffichePage(lstPages.Count - 1);
 			}
 			catch
 			{
 				MessageBox.Show("Problème rencontré lors de l'affichage du rapport.\net relance le GENRHA", "Erreur", MessageBoxButtons.OK, MessageBoxIcon.Information);
 			}	
 		}
-			
+
+		/// <summary>
+		/// Affiche la page iNum en texte : sans en-tête ni balises, entités décodées, liens par leur chemin.
+		/// </summary>
+		private void AffichePage(int iNum)
+		{
+			string sTexte = File.ReadAllText(lstPages[iNum], Encoding.Default);
+			sTexte = Regex.Replace(sTexte, "<head>.*?</head>", "", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+			sTexte = Regex.Replace(sTexte, "</(tr|h3|table)>", Environment.NewLine, RegexOptions.IgnoreCase);
+			this.rtbLog.Text = WebUtility.HtmlDecode(Regex.Replace(sTexte, "<[^>]*>", ""));
+			iPage = iNum;
+		}
 		
 		#region zone evenements
 		
@@ -52,9 +76,16 @@ namespace traitement.rapport
 		{
 			try
 			{
-				// Uses the WebBrowser control's own print dialog on whatever page is loaded at the
-				// time.
-				this.webViewLog.ShowPrintDialog();
+				// Prints the page shown, through the system's print service.
+				PrintDocument oDoc = new PrintDocument();
+				oDoc.DocumentName = this.Text;
+				oDoc.BeginPrint += delegate { tLignesImp = this.rtbLog.Lines; iLigneImp = 0; };
+				oDoc.PrintPage += oDoc_PrintPage;
+				using (PrintDialog oDlg = new PrintDialog())
+				{
+					oDlg.Document = oDoc;
+					if (oDlg.ShowDialog(this) == DialogResult.OK) oDoc.Print();
+				}
 			}
 			catch
 			{
@@ -72,9 +103,12 @@ namespace traitement.rapport
 		{
 			try
 			{
-				// The save dialog also acts on the current page, which after navigation may no
-				// longer be the report first opened.
-				this.webViewLog.ShowSaveAsDialog();
+				// Saves the current page, which after paging may no longer be the report first opened.
+				using (SaveFileDialog oDlg = new SaveFileDialog())
+				{
+					oDlg.FileName = Path.GetFileName(lstPages[iPage]);
+					if (oDlg.ShowDialog(this) == DialogResult.OK) File.Copy(lstPages[iPage], oDlg.FileName, true);
+				}
 			}
 			catch
 			{
@@ -92,9 +126,8 @@ namespace traitement.rapport
 		{
             try
             {
-                // With no earlier page, GoBack returns false without throwing, so the message
-                // below shows only for other failures.
-                this.webViewLog.GoBack();
+                // With no earlier page nothing happens, so the message below shows only for other failures.
+                if (iPage > 0) AffichePage(iPage - 1);
             }
             catch
             {
@@ -112,13 +145,27 @@ namespace traitement.rapport
 		{
             try
             {
-                // Like GoBack, GoForward returns false when there is no later page.
-                this.webViewLog.GoForward();
+                // Likewise with no later page.
+                if (iPage < lstPages.Count - 1) AffichePage(iPage + 1);
             }
             catch
             {
                 MessageBox.Show("Problème rencontré lors de l'affichage du rapport suivant." + System.Environment.NewLine + "Cliquez simplement sur la page courante ou relancez le GENRHA.", "Erreur", MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
+		}
+
+		/// <summary>
+		/// Imprime les lignes de la page qui tiennent sur la feuille, puis demande la suivante.
+		/// </summary>
+		private void oDoc_PrintPage(object sender, PrintPageEventArgs e)
+		{
+			float fY = e.MarginBounds.Top;
+			while (iLigneImp < tLignesImp.Length && fY < e.MarginBounds.Bottom)
+			{
+				e.Graphics.DrawString(tLignesImp[iLigneImp++], this.rtbLog.Font, System.Drawing.Brushes.Black, e.MarginBounds.Left, fY);
+				fY += this.rtbLog.Font.GetHeight(e.Graphics);
+			}
+			e.HasMorePages = iLigneImp < tLignesImp.Length;
 		}
 		#endregion
 		
