@@ -24,6 +24,13 @@ static unsigned char car(const OLigne *l, const OCle *c, int i)
     return p < l->iLg ? (unsigned char)l->sLig[p] : ' ';
 }
 
+/* Les fichiers écrits en Encoding.Default sous Mono commencent par la marque UTF-8 : ôtée, 3 (ou 0) rendu. */
+static int sansBom(char *s)
+{
+    if (strncmp(s, "\xEF\xBB\xBF", 3) != 0) return 0;
+    memmove(s, s + 3, strlen(s + 3) + 1);
+    return 3;
+}
 static int compCles(const OLigne *a, const OLigne *b)
 {
     for (int k = 0; k < iNbCles; k++)
@@ -59,6 +66,7 @@ int trific(const char *sNomFicSSP, uint64_t *dNbLigTT, uint64_t *dNbLigFilt)
         while (getline(&sLig, &iTaille, f) != -1)
         {
             sLig[strcspn(sLig, "\r\n")] = '\0';
+            sansBom(sLig);
             if ((v = strchr(sLig, '=')) == NULL) continue;
             *v++ = '\0';
             if (strcmp(sLig, "ENTREE") == 0) sEntree = chemin(v);
@@ -79,6 +87,7 @@ int trific(const char *sNomFicSSP, uint64_t *dNbLigTT, uint64_t *dNbLigFilt)
         while ((iLg = getline(&sLig, &iTaille, f)) != -1)
         {
             while (iLg > 0 && (sLig[iLg - 1] == '\n' || sLig[iLg - 1] == '\r')) sLig[--iLg] = '\0';
+            if (iNb == 0) iLg -= sansBom(sLig);
             if (iNb == iMax) tLig = realloc(tLig, (iMax = iMax * 2 + 1024) * sizeof(OLigne));
             tLig[iNb] = (OLigne){ strdup(sLig), (size_t)iLg, iNb };
             iNb++;

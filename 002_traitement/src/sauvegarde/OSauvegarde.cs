@@ -328,7 +328,7 @@ namespace sauvegarde
             for(int i = 0; i< _SDatIntIn.Count; i++)
             {
                 string[] sFic = _SDatIntIn[i].ToString().Split('\\');
-                string sFic2 = sFic[sFic.Length - 1];
+                string sFic2 = Path.GetFileName(sFic[sFic.Length - 1]);
                 // The signature files and the FMT file are left out, so the signature never covers
                 // itself.
                 if (!sFic2.EndsWith("SIGCNAM.txt")
@@ -369,10 +369,9 @@ namespace sauvegarde
             {
                 // Suppressions des fichiers temporaires
                 DirectoryInfo dirCurr = new DirectoryInfo(_RepertoireTempIntegrite);
-                // Only *.txt files are removed. The non-recursive Directory.Delete below throws if
-                // any other file remains, and that exception replaces one already in flight from
-                // the catch.
-                FileInfo[]    aFiles  = dirCurr.GetFiles("*.txt");
+                // Every copied file is removed (the inputs include the .RHS copy), so that the
+                // non-recursive Directory.Delete below finds the folder empty.
+                FileInfo[]    aFiles  = dirCurr.GetFiles();
                 foreach (FileInfo fileDel in aFiles)
                 {
                     fileDel.Delete();

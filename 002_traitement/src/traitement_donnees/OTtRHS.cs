@@ -1065,10 +1065,10 @@ public class OTtRHS {
 			this.OCtlFicCompMEDCurr.Period = Convert.ToInt32(this._sTrimestre);
 			this.OCtlFicCompMEDCurr.RHSFile = this.OTtPrlCurr.sFicRHSTt;
 			this.OCtlFicCompMEDCurr.TraFile = this.OAnoSejCurr.sFicTRA;
-			this.OCtlFicCompMEDCurr.sDossWks = this.OConfCurr.sDirWks;
+			this.OCtlFicCompMEDCurr.sDossWks = this.OConfCurr.sDirWks + @"\";
 			this.OCtlFicCompMEDCurr.LstExclusAdmin = this.OChainCurr.AlLstAdminExclus;
-			this.OCtlFicCompMEDCurr.sNomLogD = this.OConfCurr.sDirLog;
-			this.OCtlFicCompMEDCurr.sNomLogG = this.OConfCurr.sDirLog;
+			this.OCtlFicCompMEDCurr.sNomLogD = this.OConfCurr.sDirLog + @"\";
+			this.OCtlFicCompMEDCurr.sNomLogG = this.OConfCurr.sDirLog + @"\";
 			this.OCtlFicCompMEDCurr.sTYPfichier = empvh6dZSo5pSUG8BZ.eF0YZf0gO(23220);
 			this.OCtlFicCompMEDCurr.sNomTYPfichier = empvh6dZSo5pSUG8BZ.eF0YZf0gO(23228);
 			this.OCtlFicCompMEDCurr.MEDFile = this.sFicMED;
@@ -1192,10 +1192,10 @@ public class OTtRHS {
 			this.OCtlFicCompMEDATUCurr.Period = Convert.ToInt32(this._sTrimestre);
 			this.OCtlFicCompMEDATUCurr.RHSFile = this.OTtPrlCurr.sFicRHSTt;
 			this.OCtlFicCompMEDATUCurr.TraFile = this.OAnoSejCurr.sFicTRA;
-			this.OCtlFicCompMEDATUCurr.sDossWks = this.OConfCurr.sDirWks;
+			this.OCtlFicCompMEDATUCurr.sDossWks = this.OConfCurr.sDirWks + @"\";
 			this.OCtlFicCompMEDATUCurr.LstExclusAdmin = this.OChainCurr.AlLstAdminExclus;
-			this.OCtlFicCompMEDATUCurr.sNomLogD = this.OConfCurr.sDirLog;
-			this.OCtlFicCompMEDATUCurr.sNomLogG = this.OConfCurr.sDirLog;
+			this.OCtlFicCompMEDATUCurr.sNomLogD = this.OConfCurr.sDirLog + @"\";
+			this.OCtlFicCompMEDATUCurr.sNomLogG = this.OConfCurr.sDirLog + @"\";
 			this.OCtlFicCompMEDATUCurr.sTYPfichier = empvh6dZSo5pSUG8BZ.eF0YZf0gO(23434);
 			this.OCtlFicCompMEDATUCurr.sNomTYPfichier = empvh6dZSo5pSUG8BZ.eF0YZf0gO(23442);
 			this.OCtlFicCompMEDATUCurr.MEDFile = this.sFicMEDATU;
@@ -1268,6 +1268,7 @@ public class OTtRHS {
 		try
 		{
 			this.OSauvCurr.sSngCNAM = this._sSgnCNAM;
+			Directory.CreateDirectory(this._OConfCurr.sDirSauvOut);
 			this.OSauvCurr.AjoutSauvegarde(this._OConfCurr.sDirSauvOut, this.OChainCurr.sFicANO);
 			this.OSauvCurr.AjoutSauvegarde(this._OConfCurr.sDirSauvOut, this.OChainCurr.sFicSHA);
 			this.OSauvCurr.AjoutSauvegarde(this._OConfCurr.sDirSauvOut, this.OCtlSeqCurr.RHAFile);

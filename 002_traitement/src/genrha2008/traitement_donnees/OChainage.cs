@@ -172,9 +172,7 @@ namespace genrha2008.traitement_donnees
         public string _sFicHospP_tmp { set { this._sFicHPP_tmp = value; } }
         #endregion
         /// <summary>
-        /// The getter tests for HPP.sor but copies HOSPP_avant_transform.sor, so File.Copy throws
-        /// when the first file exists and the second does not. Every read of this property repeats
-        /// the copy.
+        /// Every read copies HPP.sor into the save directory, as sFicHPP_tmpNorm does for ANOP.sor.
         /// </summary>
         private string sFicHPP_sor
         {
@@ -182,7 +180,7 @@ namespace genrha2008.traitement_donnees
             {
                 if (File.Exists(this._OConfCurr.sDirWks + "\\HPP.sor"))
                 {
-                    System.IO.File.Copy(this._OConfCurr.sDirWks + "\\HOSPP_avant_transform.sor", this._OConfCurr.sDirSauvIn + "\\HOSPP_avant_transform_" + this._sParametres + ".txt", true);
+                    System.IO.File.Copy(this._OConfCurr.sDirWks + "\\HPP.sor", this._OConfCurr.sDirSauvIn + "\\HOSPP_avant_transform_" + this._sParametres + ".txt", true);
                 }
                 return this._OConfCurr.sDirWks + "\\HPP.sor";
             }
@@ -1054,8 +1052,8 @@ namespace genrha2008.traitement_donnees
 
         /// <summary>
         /// Duplicate removal on the ANOP file from Etape1Cs, keyed by stay number: LG_NUM_SEJ
-        /// characters at position 2 in the error file and at position 25 in the data file. It
-        /// writes SSRHA.sor.
+        /// characters at position 31, where Etape1Cs writes it in a chained line, in the error
+        /// file and in the data file. It writes SSRHA.sor.
         /// </summary>
         private void checkCoherenceHospMedPmsi()
         {
@@ -1116,12 +1114,12 @@ namespace genrha2008.traitement_donnees
             {
                 // Unlike checkDoublons, this replaces the excluded stay list instead of adding to
                 // it.
-                lstNumExclus = getLstCleCorrompue(sFicErrTri, 2, traitement.format.OFmtRHS.LG_NUM_SEJ);
+                lstNumExclus = getLstCleCorrompue(sFicErrTri, 31, traitement.format.OFmtRHS.LG_NUM_SEJ);
                 if (this._alLstNumSejExclus == null) { _alLstNumSejExclus = new ArrayList(); }
                 else
                     this._alLstNumSejExclus.Clear();
                 this._alLstNumSejExclus.AddRange(lstNumExclus);
-                supprimerCleErr(sFicToCheck, lstNumExclus, 25, traitement.format.OFmtRHS.LG_NUM_SEJ);
+                supprimerCleErr(sFicToCheck, lstNumExclus, 31, traitement.format.OFmtRHS.LG_NUM_SEJ);
                 lstParam = new string[5];
                 if (NbLigneErrSortie != 0)
                 {

@@ -93,6 +93,7 @@ namespace genrha2008.traitement_donnees
 				if (value != string.Empty)
 				{
 					_sFicRHSOri = value;
+					Directory.CreateDirectory(_OConfCurr.sDirSauvIn);
 					// OConfCurr and sParametres must both be set before this property. Otherwise
 					// the copy fails, or the backup is named only ".RHS". Any earlier backup with
 					// the same name is overwritten.
@@ -259,10 +260,10 @@ namespace genrha2008.traitement_donnees
 					{
 						if (oFmtRHS.iOffGrp == 0)
 						{
-							// A line whose group offset is zero gets LG_INFO_GRP - LG_VER_FMT
-							// spaces plus its group format as a prefix. After this, every line
+							// A line whose group offset is zero gets spaces plus its group format
+							// as a prefix. After this, every line
 							// starts with a block LG_INFO_GRP wide, and TriRHS relies on that.
-							streamWriter.WriteLine(string.Empty.PadLeft(OFmtRHS.LG_INFO_GRP - OFmtRHS.LG_VER_FMT, ' ') + oFmtRHS.sFmtGp + text);
+							streamWriter.WriteLine(string.Empty.PadLeft(OFmtRHS.LG_INFO_GRP - oFmtRHS.sFmtGp.Length, ' ') + oFmtRHS.sFmtGp + text);
 						}
 						else
 						{
@@ -440,7 +441,7 @@ namespace genrha2008.traitement_donnees
 						// references must not overlap.
 						sLigEnt = sbLigSor.ToString();
 					}
-					result = sbLigSor.ToString();
+					result = sLigEnt;
 					return result;
 				}
 			}

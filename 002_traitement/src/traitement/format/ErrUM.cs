@@ -76,7 +76,8 @@ namespace traitement.format
             CodeErr = _CodeErr;
             LibelleErr = _LibErr;
             ValeurErr = _ValErr;
-            TypeErr = htypeErreur[_sTypeErr].ToString();
+            // The callers pass the level ("0", "1") that OCtrlUM's log counts.
+            TypeErr = _sTypeErr;
         }
         #endregion
     }

@@ -30,7 +30,7 @@ namespace traitement.rapport
         /// <summary>
         /// chemin de génération du fichier de log
         /// </summary>
-        public string sLogTraitXML { get { return CnfCurr.sDirLog + @"LogRHA2008.htm"; } }
+        public string sLogTraitXML { get { return CnfCurr.sDirLog + @"\LogRHA2008.htm"; } }
 
         /// <summary>
         /// Génération du fichier de log

@@ -1,0 +1,101 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Xunit;
+
+namespace tests.Traitement
+{
+    public class TraitementTests
+    {
+        internal const string P = "990000011.2013.3";
+
+        /// <summary>Une ligne RHS brute de 130 caractères (positions d'OFmtRHS) pour le FINESS 990000011.</summary>
+        internal static string Rhs(string sej, string entUm, string sorUm, string sem, string um)
+        {
+            char[] c = new string(' ', 130).ToCharArray();
+            Action<int, string> p = (i, s) => s.CopyTo(0, c, i, s.Length);
+            p(0, "990000011121" + sej + ("ADM" + sej).PadRight(20) + "01011950" + "1   ");
+            p(51, "0101201331032013" + "01011950" + "1");
+            p(81, "1" + entUm + "  " + sorUm + "80" + sem + "0000007" + um + "501");
+            return new string(c);
+        }
+
+        internal static string[] Rhs4 = { Rhs("0000002", "04032013", "10032013", "102013", "UM02"),
+            Rhs("0000001", "11032013", "17032013", "112013", "UM01"), Rhs("0000001", "04032013", "10032013", "102013", "UM01"),
+            Rhs("0000003", "04032013", "10032013", "102013", "UM02") };
+
+        internal static configuration.OConfig Conf()
+        {
+            string bin = Path.GetDirectoryName(typeof(TraitementTests).Assembly.Location);
+            foreach (string d in new[] { "Format", "Tables", "Bd" }) Directory.CreateDirectory(Path.Combine(bin, "Config", "Systeme", d));
+            return new configuration.OConfig(Path.Combine(bin, "genrha2008.exe"));
+        }
+
+        /// <summary>OTtRHS prêt comme bLancement_Click le prépare (paramètres, références, fichier RHS).</summary>
+        internal static traitement_donnees.OTtRHS Prepare(string[] rhs, string sFicUM, out configuration.OConfig oCnf)
+        {
+            oCnf = Conf();
+            oCnf.RefreshDossiers();
+            string dir = Path.Combine(Path.GetTempPath(), "tt_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            File.WriteAllLines(dir + "/rhs.txt", rhs);
+            var oTt = new traitement_donnees.OTtRHS();
+            oTt.OConfCurr = oCnf;
+            oTt.sParametres = P;
+            oTt.sFichierReference = oCnf.sDirRef + @"\Diag.ref";
+            oTt.sFichierReferenceFINESS = oCnf.sDirRef + @"\CtrlFiness.exe";
+            oTt.InitialiseReference();
+            oTt.InitialiseFINESSReference();
+            // La liste des autorisations est statique : chargée une fois par processus, elle n'est remise qu'au premier OTtRHS.
+            ((traitement_donnees.GestionUM.OCtrlUM)typeof(traitement_donnees.OTtRHS).GetField("OCtrlUMCurr", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(oTt)).lstAutorRef = oTt.lstAutorisationRef;
+            traitement_donnees.GestionErr.InitialiserErr();
+            oTt.sFicRHSEnt = dir + "/rhs.txt";
+            if (sFicUM != null) File.WriteAllText(dir + "/um.csv", sFicUM);
+            oTt.sFicImportUMOri = dir + "/um.csv";
+            oTt.sTypTt = "A";
+            return oTt;
+        }
+
+        [Fact]
+        public void Lancement_ControleUMPuisIUMEtArretSurGenrha()
+        {
+            traitement_donnees.OTtRHS oTt = Prepare(Rhs4, null, out configuration.OConfig oCnf);
+            oTt.CtlFmtRHS();
+            Assert.Equal(0, oTt.lNbErr);
+            // Trié par séjour, puis année et semaine ; chaque ligne précédée du bloc de groupage de 13 caractères.
+            string[] tri = File.ReadAllLines(oCnf.sDirWks + "/" + P + ".RHS");
+            Assert.Equal(new[] { "0000001102013", "0000001112013", "0000002102013", "0000003102013" }, tri.Select(l => l.Substring(25, 7) + l.Substring(115, 6)));
+            oTt.GestionUM();
+            Assert.Equal(new[] { "UM01", "UM02" }, oTt.lstUM.Select(u => u.CodeUM));
+            oTt.CreationFichierUMFmtImport(oTt.sFicImportUMRtt, oTt.lstUM);
+            oTt.CreationFichierIUM();
+            Assert.Equal(2, File.ReadAllLines(oTt.sFicIUM).Length);
+            // genrha (plain) n'écrit pas de RHA : l'anonymisation s'arrête là.
+            Assert.Throws<traitement_donnees.OTraitementException>(() => oTt.AnoRHS());
+        }
+
+        [Theory]
+        [InlineData("IG04", "990000011IG0  12     ADM1", "990000011IG012     ADM1")]
+        [InlineData("121", "990000011121 0000001 ADM1", "990000011121 0000001 ADM1")]
+        public void Normalisation_CadreLesNumerosOuLaisseLaLigne(string sFmt, string sEnt, string sAttendu)
+        {
+            Assert.Equal(sAttendu.PadRight(45), genrha2008.traitement_donnees.OTtPrelimSej.NormaliseLigne(sEnt.PadRight(45), sFmt, new StringBuilder()));
+        }
+
+        [Fact]
+        public void ImportUM_UniteInconnueSignaleeEtFinessControle()
+        {
+            // UM01 sur un FINESS SSR de 2013, UM99 absente du RHS, UM02 sur un FINESS non SSR, une ligne trop courte.
+            traitement_donnees.OTtRHS oTt = Prepare(Rhs4, "UM01990000029501\r\nUM99990000029502\r\nUM02990000045501\r\nUM0\r\n", out configuration.OConfig oCnf);
+            oTt.CtlFmtRHS();
+            oTt.GestionUM();
+            var lErr = traitement_donnees.GestionErr.ColListErrUM;
+            Assert.Contains(lErr, e => e.CodeErr == "120" && e.ValeurErr == "UM99");
+            Assert.Contains(lErr, e => e.CodeErr == "415" && e.ValeurErr == "990000045");
+            Assert.Contains(lErr, e => e.CodeErr == "UM" && e.LibelleErr == "Mauvais format");
+            Assert.Equal(new[] { "UM01990000029501", "UM02" }, oTt.lstUM.Select(u => u.ToString().Substring(0, u.CodeUM == "UM01" ? 16 : 4)));
+        }
+    }
+}
