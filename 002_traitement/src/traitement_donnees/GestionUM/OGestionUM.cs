@@ -345,6 +345,7 @@ namespace traitement_donnees.GestionUM
             {
 				// The manifest is deleted first, so if writing the unit file throws, no manifest
 				// is left describing a file that no longer matches it.
+				Directory.CreateDirectory(Path.GetDirectoryName(_sFichierSauvegarde));
 				if(File.Exists( _sFichierSauvegardeMnf ))
                 {
 					File.Delete(_sFichierSauvegardeMnf);
