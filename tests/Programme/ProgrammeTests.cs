@@ -323,7 +323,8 @@ namespace tests.Programme
                 File.WriteAllText(oCnf.sDirCtl + "/b.txt", "x");
                 Clic(oFrm, "bQuitter_Click");
                 Assert.True(oFrm.IsDisposed);
-                Assert.Empty(Directory.GetFiles(oCnf.sDirWks, "*", SearchOption.AllDirectories));
+                Assert.Empty(Directory.GetFiles(oCnf.sDirWks));
+                Assert.Empty(Directory.GetFiles(oCnf.sDirCtl));
             }
         }
 
