@@ -1,66 +1,24 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
+using static tests.Outils;
 
 namespace tests.Apres
 {
     /// <summary>Après un traitement : rapport, journaux, export, envoi, à partir de l'état que le traitement laisse dans OFrmPp.</summary>
     public class ApresTraitementTests
     {
-        const BindingFlags NP = BindingFlags.NonPublic | BindingFlags.Instance;
-
-        /// <summary>Ferme chaque fenêtre modale qui s'ouvre, après en avoir noté les textes ; la réponse dépend du texte.</summary>
-        sealed class Fermeur : IDisposable
-        {
-            public readonly List<string> Vus = new List<string>();
-            readonly Timer t = new Timer { Interval = 150 };
-            public Fermeur(Func<string, DialogResult> fRep)
-            {
-                t.Tick += (s, e) =>
-                {
-                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
-                    {
-                        string sTxt = Texte(f);
-                        Vus.Add(sTxt);
-                        f.DialogResult = fRep(sTxt);
-                    }
-                };
-                t.Start();
-            }
-            static string Texte(Control c)
-            {
-                FieldInfo fi = c.GetType().GetField("msgbox_text", NP);
-                return c.Text + "|" + (fi == null ? "" : fi.GetValue(c)) + "|" + string.Join("|", c.Controls.Cast<Control>().Select(Texte));
-            }
-            public void Dispose() { t.Dispose(); }
-        }
-
-        static object Champ(object o, string n) { return o.GetType().GetField(n, NP).GetValue(o); }
-        static void Pose(object o, string n, object v) { o.GetType().GetField(n, NP).SetValue(o, v); }
-        static void Clic(object o, string n) { o.GetType().GetMethod(n, NP).Invoke(o, new object[] { null, EventArgs.Empty }); }
-
         /// <summary>La fenêtre principale avec la configuration du dossier de test et des dossiers de travail vides.</summary>
         static genrha2008.OFrmPp Fenetre(out configuration.OConfig oCnf)
         {
-            string bin = Path.GetDirectoryName(typeof(ApresTraitementTests).Assembly.Location);
-            foreach (string d in new[] { "Format", "Tables", "Bd" }) Directory.CreateDirectory(Path.Combine(bin, "Config", "Systeme", d));
-            oCnf = new configuration.OConfig(Path.Combine(bin, "genrha2008.exe"));
+            oCnf = Conf();
             foreach (string d in new[] { oCnf.sDirLog, oCnf.sDirExp })
                 foreach (string f in Directory.GetFiles(d)) File.Delete(f);
             var oFrm = new genrha2008.OFrmPp();
             Pose(oFrm, "OCnfTt", oCnf);
             return oFrm;
-        }
-
-        static string Dossier()
-        {
-            string d = Path.Combine(Path.GetTempPath(), "ap_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(d);
-            return d;
         }
 
         const string Rapport = "<html><Head><script>function f(){}</script></Head><body><H3>R&eacute;alisation</H3><b>Contr&ocirc;le</b><div>12 RHS lus\r\n</div></body></html>";
@@ -75,13 +33,13 @@ namespace tests.Apres
             string sRap = oCnf.sDirLog + "/LogRHA2008.htm";
             File.WriteAllText(sRap, Rapport);
             if (bTraitement) Pose(oFrm, "sLogXML", sRap);
-            using (var oF = new Fermeur(s => DialogResult.OK))
+            using (var oF = Fermeur.SelonTexte(s => DialogResult.OK))
             {
                 Clic(oFrm, "mniVisuHTML_Click");
                 Assert.Contains(oF.Vus, s => s.StartsWith("Visualisation du journal") && s.Contains("Réalisation") && s.Contains("Contrôle") && s.Contains("12 RHS lus") && !s.Contains("function"));
                 Assert.Equal(!bTraitement, oF.Vus.Any(s => s.StartsWith("Attention")));
             }
-            Assert.Equal(bTraitement ? sRap : "", Champ(oFrm, "sLogXML"));
+            Assert.Equal(bTraitement ? sRap : "", Champ<string>(oFrm, "sLogXML"));
         }
 
         [Fact]
@@ -91,7 +49,7 @@ namespace tests.Apres
             File.WriteAllText(d + "/a.htm", Rapport);
             File.WriteAllText(d + "/b.txt", "journal b");
             var oLog = new traitement.rapport.OFrmLog("R");
-            var rtb = (RichTextBox)Champ(oLog, "rtbLog");
+            var rtb = Champ<RichTextBox>(oLog, "rtbLog");
             oLog.ViewLog(d + "/a.htm");
             oLog.ViewLog(d + "/b.txt");
             Clic(oLog, "btPagePrec_Click");
@@ -99,7 +57,7 @@ namespace tests.Apres
             Clic(oLog, "btPageSuiv_Click");
             Assert.Equal("journal b", rtb.Text);
             // Sans imprimante (Mono sous Xvfb), l'impression acceptée finit sur le message d'erreur.
-            using (var oF = new Fermeur(s => DialogResult.OK))
+            using (var oF = Fermeur.SelonTexte(s => DialogResult.OK))
             {
                 Clic(oLog, "btPrint_Click");
                 Assert.Contains(oF.Vus, s => s.Contains("impression du rapport"));
@@ -111,7 +69,7 @@ namespace tests.Apres
         {
             configuration.OConfig oCnf;
             var oFrm = Fenetre(out oCnf);
-            using (var oF = new Fermeur(s => DialogResult.OK))
+            using (var oF = Fermeur.SelonTexte(s => DialogResult.OK))
             {
                 Clic(oFrm, "mniFicCORR_Click");
                 Assert.Contains(oF.Vus, s => s.Contains("récupération du fichier CORR"));
@@ -131,9 +89,9 @@ namespace tests.Apres
             if (sCas != "rien") File.WriteAllText(sArch, "PK");
             if (sCas != "archive" && sCas != "rien") { Pose(oFrm, "sFicExp", sArch); Pose(oFrm, "EtatTraitement", true); }
             string sCible = Dossier();
-            ((FolderBrowserDialog)Champ(oFrm, "fbdDialog")).SelectedPath = sCible;
+            Champ<FolderBrowserDialog>(oFrm, "fbdDialog").SelectedPath = sCible;
             int n = 0;
-            using (var oF = new Fermeur(s => sCas == "annule" && n++ == 0 ? DialogResult.Cancel : DialogResult.OK))
+            using (var oF = Fermeur.SelonTexte(s => sCas == "annule" && n++ == 0 ? DialogResult.Cancel : DialogResult.OK))
             {
                 Clic(oFrm, "bExport_Click");
                 Assert.Contains(oF.Vus, s => s.Contains(sMessage));
@@ -158,7 +116,7 @@ namespace tests.Apres
             var oEpop = new Quatevia.ePOP3.EPOPClientConfiguration { RepertoireDepot = sDepot };
             if (bEnregistree) oEpop.SaveToFile();
             Pose(oFrm, "_OCnfEpmsi", oEpop);
-            using (var oF = new Fermeur(s => s.StartsWith("Confirmez") && !bConfirme ? DialogResult.Cancel : DialogResult.OK))
+            using (var oF = Fermeur.SelonTexte(s => s.StartsWith("Confirmez") && !bConfirme ? DialogResult.Cancel : DialogResult.OK))
             {
                 Clic(oFrm, "bExportePMSI_Click");
                 Assert.Contains(oF.Vus, s => s.StartsWith("Confirmez l'envoi vers le TEST"));

@@ -1,56 +1,20 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
+using static tests.Outils;
 
 namespace tests.Programme
 {
     /// <summary>La fenêtre principale sans traitement : démarrage, paramètres, période, choix des fichiers, à propos, sortie.</summary>
     public class ProgrammeTests
     {
-        const BindingFlags NP = BindingFlags.NonPublic | BindingFlags.Instance;
         const string P6_2013 = "31/Déc au 30/Jun (Période 6)";
-
-        /// <summary>Répond à chaque fenêtre modale qui s'ouvre (null : la laisse) après en avoir noté les textes.</summary>
-        sealed class Fermeur : IDisposable
-        {
-            public readonly List<string> Vus = new List<string>();
-            readonly Timer t = new Timer { Interval = 150 };
-            readonly HashSet<Form> vus = new HashSet<Form>();
-            public Fermeur(Func<Form, DialogResult?> fRep)
-            {
-                t.Tick += (s, e) =>
-                {
-                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible && !vus.Contains(f)).ToList())
-                    {
-                        DialogResult? r = fRep(f);
-                        if (r == null) continue;
-                        vus.Add(f);
-                        Vus.Add(Texte(f));
-                        f.DialogResult = r.Value;
-                    }
-                };
-                t.Start();
-            }
-            static string Texte(Control c)
-            {
-                FieldInfo fi = c.GetType().GetField("msgbox_text", NP);
-                return c.Text + "|" + (fi == null ? "" : fi.GetValue(c)) + "|" + string.Join("|", c.Controls.Cast<Control>().Select(Texte));
-            }
-            public void Dispose() { t.Dispose(); }
-        }
-
-        static T Champ<T>(object o, string n) { return (T)o.GetType().GetField(n, NP).GetValue(o); }
-        static void Clic(object o, string n) { o.GetType().GetMethod(n, NP).Invoke(o, new object[] { null, EventArgs.Empty }); }
 
         static configuration.OConfig Config()
         {
-            string bin = Path.GetDirectoryName(typeof(ProgrammeTests).Assembly.Location);
-            foreach (string d in new[] { "Format", "Tables", "Bd" }) Directory.CreateDirectory(Path.Combine(bin, "Config", "Systeme", d));
-            var oCnf = new configuration.OConfig(Path.Combine(bin, "genrha2008.exe"));
+            var oCnf = Conf();
             oCnf.VerifDossiers();
             return oCnf;
         }
@@ -66,7 +30,7 @@ namespace tests.Programme
             if (bEpop) new Quatevia.ePOP3.EPOPClientConfiguration { RepertoireDepot = Path.GetTempPath() }.SaveToFile();
             genrha2008.Properties.Settings.Default.AffichParam = false;
             var oFrm = new genrha2008.OFrmPp();
-            oFrm.GetType().GetField("OCnfTt", NP).SetValue(oFrm, oCnf);
+            Pose(oFrm, "OCnfTt", oCnf);
             oF = new Fermeur(fRep);
             oFrm.Show();
             return oFrm;
@@ -82,10 +46,9 @@ namespace tests.Programme
 
         static string Fichier(string sNom, string sContenu)
         {
-            string d = Path.Combine(Path.GetTempPath(), "pg_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(d);
-            File.WriteAllText(Path.Combine(d, sNom), sContenu);
-            return Path.Combine(d, sNom);
+            string f = Path.Combine(Dossier(), sNom);
+            File.WriteAllText(f, sContenu);
+            return f;
         }
 
         static string Ini(string sCle) { return new configuration.OGestionInterface { OConfCurr = Config() }.RenvoiVariableIni(sCle); }

@@ -1,16 +1,14 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Xunit;
 using static eYO1TM7iGlKLL86lCw.empvh6dZSo5pSUG8BZ;
+using static tests.Outils;
 
 namespace tests.Traitement
 {
     public class ChainageTests
     {
-        const BindingFlags NP = BindingFlags.NonPublic | BindingFlags.Instance;
-
         /// <summary>Ligne ANO-HOSP de 225 caractères signée : n° anonyme à 23, n° administratif à 40, date de référence, naissance, sexe.</summary>
         static string AnoH(string adm, string ano, string sexe)
         {
@@ -38,7 +36,7 @@ namespace tests.Traitement
             oTt.CreationFichierIUM();
             // genrha (plain) n'écrit rien : ses sorties sont posées ici, aux chemins que donnent les chaînes cachées
             // (séjours hebdomadaires, RHA, LEG, TRA, STA : un même fichier).
-            var oAno = (traitement.sejour.OAnoSej)typeof(traitement_donnees.OTtRHS).GetField("OAnoSejCurr", NP).GetValue(oTt);
+            var oAno = Champ<traitement.sejour.OAnoSej>(oTt, "OAnoSejCurr");
             File.WriteAllLines(oAno._FicSSRHATmp, Sej);
             File.WriteAllText(oCnf.sDirWks + @"\" + TraitementTests.P + eF0YZf0gO(44386), "");
             oTt.ChainageRHS();
@@ -53,9 +51,9 @@ namespace tests.Traitement
             oTt.sFicMEDOri = oTt.sFicMEDATUOri = "";
             Assert.Throws<traitement_donnees.OTraitementException>(() => oTt.CtlFichComp("N.R."));
             var oFrm = (genrha2008.OFrmPp)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(genrha2008.OFrmPp));
-            typeof(genrha2008.OFrmPp).GetField("OTtCurr", NP).SetValue(oFrm, oTt);
-            typeof(genrha2008.OFrmPp).GetMethod("CalcNA", NP).Invoke(oFrm, null);
-            oTt.nbNumerosAnonymes = (int)typeof(genrha2008.OFrmPp).GetField("_nbNumerosAnonymes", NP).GetValue(oFrm);
+            Pose(oFrm, "OTtCurr", oTt);
+            Appel(oFrm, "CalcNA");
+            oTt.nbNumerosAnonymes = Champ<int>(oFrm, "_nbNumerosAnonymes");
             oTt.Sauvegarde();
             // Les noms des entrées d'un zip sont en clair dans ses en-têtes.
             Func<string, string> Zip = z => File.ReadAllText(z, System.Text.Encoding.ASCII);
@@ -86,7 +84,7 @@ namespace tests.Traitement
         [Fact]
         public void Chainage_TypeA_ConcordancesEcartsEtDoublonsDeSejour()
         {
-            configuration.OConfig oCnf = TraitementTests.Conf();
+            configuration.OConfig oCnf = Conf();
             oCnf.RefreshDossiers();
             Directory.CreateDirectory(oCnf.sDirSauvIn);
             string dir = Path.Combine(Path.GetTempPath(), "ch_" + Guid.NewGuid().ToString("N"));

@@ -6,26 +6,13 @@ using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 using static eYO1TM7iGlKLL86lCw.empvh6dZSo5pSUG8BZ;
+using static tests.Outils;
 
 namespace tests.Traitement
 {
     /// <summary>Étapes qu'un lancement n'atteint pas (chaînes cachées), prises avec les entrées que l'étape d'avant laisse.</summary>
     public class EtapesIsoleesTests
     {
-        const BindingFlags NP = BindingFlags.NonPublic | BindingFlags.Instance;
-        static T Champ<T>(object o, string n) { return (T)o.GetType().GetField(n, NP).GetValue(o); }
-        static object Appel(object o, string n, params object[] a) { return o.GetType().GetMethod(n, NP).Invoke(o, a); }
-        static void Clic(object o, string n) { Appel(o, n, null, EventArgs.Empty); }
-
-        /// <summary>Le fermeur de fenêtres modales d'ApresTraitementTests ; rend la liste des textes vus.</summary>
-        static IDisposable Fermeur(Func<string, DialogResult> fRep, out List<string> lVus)
-        {
-            Type t = typeof(tests.Apres.ApresTraitementTests).GetNestedType("Fermeur", BindingFlags.NonPublic);
-            object o = Activator.CreateInstance(t, fRep);
-            lVus = (List<string>)t.GetField("Vus").GetValue(o);
-            return (IDisposable)o;
-        }
-
         /// <summary>Dans la boîte d'enregistrement ouverte : le nom sNom devient sCible, puis Enregistrer.</summary>
         static DialogResult Enregistre(string sNom, string sCible)
         {
@@ -35,13 +22,6 @@ namespace tests.Traitement
             fTous(f).OfType<ComboBox>().First(c => c.Text == sNom).Text = sCible;
             fTous(f).OfType<Button>().First(b => b.Text == "Save").PerformClick();
             return DialogResult.OK;
-        }
-
-        static string Dossier()
-        {
-            string d = Path.Combine(Path.GetTempPath(), "ei_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(d);
-            return d;
         }
 
         /// <summary>Étape 2 : la boîte des UM ouverte comme bLancement_Click, avec les FINESS SSR (Ssr = O) de la référence.</summary>
@@ -73,14 +53,14 @@ namespace tests.Traitement
             // Clés de la table des types d'hospitalisation du dialogue.
             foreach (DataGridViewRow r in dgv.Rows) r.Cells["TypHospit"].Value = "TC";
             // Validation refusée tant qu'UM02 n'a pas de FINESS : rien n'est écrit.
-            List<string> lVus;
-            using (Fermeur(s => DialogResult.OK, out lVus)) Clic(oG, "btValider_Click");
-            Assert.Contains(lVus, s => s.Contains("associée à un finess"));
+            Fermeur oF;
+            using (oF = Fermeur.SelonTexte(s => DialogResult.OK)) Clic(oG, "btValider_Click");
+            Assert.Contains(oF.Vus, s => s.Contains("associée à un finess"));
             Assert.False(oG.bValidation || File.Exists(oCnf.sFicUMSvg));
             dgv.Rows[1].Cells["FinessGeo"].Value = "990000037";
             dgv.Rows[1].Cells["Autorisations"].Value = "SSR locomoteur";
             string sCopie = Dossier() + "/um.csv";
-            using (Fermeur(s => s.StartsWith("Copie des unités") ? Enregistre("*.csv", sCopie) : DialogResult.OK, out lVus)) Clic(oG, "btValider_Click");
+            using (Fermeur.SelonTexte(s => s.StartsWith("Copie des unités") ? Enregistre("*.csv", sCopie) : DialogResult.OK)) Clic(oG, "btValider_Click");
             Assert.True(oG.bValidation);
             Assert.Equal(new[] { "UM01990000029501", "UM02990000037502" }, File.ReadAllLines(oCnf.sFicUMSvg).Select(l => l.Substring(0, 16)));
             Assert.Equal(UtilPOP.ControlIntegrite.CalculVersion(new[] { oCnf.sFicUMSvg }), File.ReadAllLines(oCnf.sFicUMSvgMnf)[0]);
@@ -101,29 +81,28 @@ namespace tests.Traitement
         {
             var oG = new traitement_donnees.GestionUM.OGestionUM();
             var e = (DataGridViewCellValidatingEventArgs)Activator.CreateInstance(typeof(DataGridViewCellValidatingEventArgs), NP, null, new object[] { 3, 0, sFiness }, null);
-            List<string> lVus;
-            using (Fermeur(s => DialogResult.OK, out lVus)) Appel(oG, "dgvGestionUM_CellValidating", null, e);
+            Fermeur oF;
+            using (oF = Fermeur.SelonTexte(s => DialogResult.OK)) Appel(oG, "dgvGestionUM_CellValidating", null, e);
             Assert.Equal(bRefus, e.Cancel);
-            Assert.Equal(bRefus, lVus.Any(s => s.Contains("9 chiffres")));
+            Assert.Equal(bRefus, oF.Vus.Any(s => s.Contains("9 chiffres")));
         }
 
         /// <summary>Étape 7, lancement C : le RHA (comme SHA et LEG) est sauvegardé où l'utilisateur le demande, hors du dossier du programme.</summary>
         [Fact]
         public void TypeC_SauvegardeDesFichiers()
         {
-            configuration.OConfig oCnf = TraitementTests.Conf();
+            configuration.OConfig oCnf = Conf();
             var oFrm = new genrha2008.OFrmPp();
-            typeof(genrha2008.OFrmPp).GetField("OCnfTt", NP).SetValue(oFrm, oCnf);
+            Pose(oFrm, "OCnfTt", oCnf);
             string sRHA = Dossier() + "/RHA.txt", sAutre = Dossier() + "/RHA.txt";
             File.WriteAllText(sRHA, "RHA");
             Func<string, string> fSauve = sCible =>
             {
-                List<string> lVus;
+                var oF = Fermeur.SelonTexte(s => s.StartsWith("Sauvegarder sous ... RHA.txt") ? (sCible == null ? DialogResult.Cancel : Enregistre("RHA.txt", sCible)) : DialogResult.OK);
                 try
                 {
-                    using (Fermeur(s => s.StartsWith("Sauvegarder sous ... RHA.txt") ? (sCible == null ? DialogResult.Cancel : Enregistre("RHA.txt", sCible)) : DialogResult.OK, out lVus))
-                        Appel(oFrm, "srEOkEKDa", sRHA);
-                    return lVus.Last();
+                    using (oF) Appel(oFrm, "srEOkEKDa", sRHA);
+                    return oF.Vus.Last();
                 }
                 catch (TargetInvocationException x) { return x.InnerException.Message; }
             };
@@ -150,7 +129,7 @@ namespace tests.Traitement
             File.WriteAllText(sRefFic, sRef);
             if (File.Exists(sLog)) File.Delete(sLog);
             foreach (var c in new[] { new[] { "_sFicMEDOri", "/med" }, new[] { "_sFicMEDRtt", "/med.rtt" }, new[] { "_sFicMEDATURtt", "/atu" } })
-                typeof(traitement_donnees.OTtRHS).GetField(c[0], NP).SetValue(oTt, d + c[1]);
+                Pose(oTt, c[0], d + c[1]);
             try { Appel(oTt, "SeparationMEDATU"); }
             finally { File.Delete(sRefFic); }
             string[] tMED = File.ReadAllLines(d + "/med.rtt");

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using Xunit;
+using static tests.Outils;
 
 namespace tests.Traitement
 {
@@ -26,20 +27,12 @@ namespace tests.Traitement
             Rhs("0000001", "11032013", "17032013", "112013", "UM01"), Rhs("0000001", "04032013", "10032013", "102013", "UM01"),
             Rhs("0000003", "04032013", "10032013", "102013", "UM02") };
 
-        internal static configuration.OConfig Conf()
-        {
-            string bin = Path.GetDirectoryName(typeof(TraitementTests).Assembly.Location);
-            foreach (string d in new[] { "Format", "Tables", "Bd" }) Directory.CreateDirectory(Path.Combine(bin, "Config", "Systeme", d));
-            return new configuration.OConfig(Path.Combine(bin, "genrha2008.exe"));
-        }
-
         /// <summary>OTtRHS prêt comme bLancement_Click le prépare (paramètres, références, fichier RHS).</summary>
         internal static traitement_donnees.OTtRHS Prepare(string[] rhs, string sFicUM, out configuration.OConfig oCnf)
         {
             oCnf = Conf();
             oCnf.RefreshDossiers();
-            string dir = Path.Combine(Path.GetTempPath(), "tt_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
+            string dir = Dossier();
             File.WriteAllLines(dir + "/rhs.txt", rhs);
             var oTt = new traitement_donnees.OTtRHS();
             oTt.OConfCurr = oCnf;
@@ -49,7 +42,7 @@ namespace tests.Traitement
             oTt.InitialiseReference();
             oTt.InitialiseFINESSReference();
             // La liste des autorisations est statique : chargée une fois par processus, elle n'est remise qu'au premier OTtRHS.
-            ((traitement_donnees.GestionUM.OCtrlUM)typeof(traitement_donnees.OTtRHS).GetField("OCtrlUMCurr", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(oTt)).lstAutorRef = oTt.lstAutorisationRef;
+            Champ<traitement_donnees.GestionUM.OCtrlUM>(oTt, "OCtrlUMCurr").lstAutorRef = oTt.lstAutorisationRef;
             traitement_donnees.GestionErr.InitialiserErr();
             oTt.sFicRHSEnt = dir + "/rhs.txt";
             if (sFicUM != null) File.WriteAllText(dir + "/um.csv", sFicUM);
