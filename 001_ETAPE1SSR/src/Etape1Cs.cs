@@ -377,7 +377,7 @@ namespace ETAPE1SSR
 						{
 							s2 = "N";
 						}
-						swOutFile.WriteLine("{0,3}\t{1,1}\t{2,1}\t{3,1}\t{4,3}\t{5,1}\t{6,17}\t{7,7}\t{8,56}", new object[]
+						swOutFile.WriteLine("{0,3}\t{1,1}\t{2,1}\t{3,1}\t{4,3}\t{5,1}\t{6,17}\t{7,7}\t{8,53}", new object[]
 						{
 							"000",
 							(newAnoPat.Substring(4, 1) == "5" || newAnoPat.Substring(4, 1) == "U") ? "2" : newAnoPat.Substring(4, 1),
