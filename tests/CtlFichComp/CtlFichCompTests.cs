@@ -172,5 +172,17 @@ namespace tests.CtlFichComp
             Assert.Equal(new[] { 1, 3 }, Detail().Where(d => d.Value == CST.sErr_L1DEFTARN3).Select(d => d.Key));
             Assert.Contains("Numéro administratif exclu, ligne écartée : 2", File.ReadAllText(oCtl.sNomLogG, Encoding.Default));
         }
+
+        // Dernier jour de la période (mois de 30 jours, février bissextile, période inconnue) ; le tirage couvre toute la population.
+        [Fact]
+        public void Utils_DernierJourDePeriodeEtTirage()
+        {
+            Func<int, int, string> fFin = (p, a) => global::QUATEVIA.API.PP.COMMUN.CtlFichComp.Utils.LastDayOfPeriod(p, a).ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
+            Assert.Equal(new[] { "30/04/2015", "30/06/2015", "30/09/2015", "30/11/2015", "29/02/2016", "31/12/2015" },
+                new[] { fFin(4, 2015), fFin(6, 2015), fFin(9, 2015), fFin(11, 2015), fFin(2, 2016), fFin(13, 2015) });
+            var lTirages = Enumerable.Range(0, 50).SelectMany(i => global::QUATEVIA.API.PP.COMMUN.CtlFichComp.Utils.TAS(1, 2)).ToList();
+            Assert.Contains(1, lTirages);
+            Assert.All(lTirages, i => Assert.InRange(i, 0, 1));
+        }
     }
 }

@@ -18,7 +18,7 @@ namespace CtlFichComp.COMMUN
         {
             get
             {
-                return System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString().Substring(0, 5);
+                return System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString(3);
             }
         }
     }
@@ -76,7 +76,7 @@ namespace QUATEVIA.API.PP.COMMUN.CtlFichComp
                 {
                     for (int i = 0; i < TailleEchan2; i++)
                     {
-                        TAS_LIST.Add(random.Next(0, TaillePopu - 1));
+                        TAS_LIST.Add(random.Next(0, TaillePopu));
                     }
                     // Distinct drops repeated draws, so only the shortfall is redrawn on the next
                     // pass. For example, a sample of 5 that yields 4 distinct positions draws 1
@@ -141,6 +141,12 @@ namespace QUATEVIA.API.PP.COMMUN.CtlFichComp
                         break;
                     case 3:
                         l_INT_last_day = 31;
+                        break;
+                    case 4:
+                    case 6:
+                    case 9:
+                    case 11:
+                        l_INT_last_day = 30;
                         break;
                     case 5:
                         l_INT_last_day = 31;
