@@ -225,6 +225,36 @@ namespace tests.Programme
             }
         }
 
+        /// <summary>Un lancement enregistre les fichiers MED et MED-ATU et le mode à deux fichiers ; le démarrage suivant les reprend.</summary>
+        [Fact]
+        public void Lancement_FichiersMEDRepris()
+        {
+            Fermeur oF;
+            var oFrm = Demarre(out oF);
+            string sAtu = Fichier("f.ATU", "x");
+            var oCnf = Champ<configuration.OConfig>(oFrm, "OCnfTt");
+            using (oF)
+            using (oFrm)
+            {
+                oF.Dispose();
+                Champ<RadioButton>(oFrm, "rbMEDATU_DeuxFic").Checked = true;
+                Choisit(oFrm, "btBrowse_Click", Fichier("a.rhs", Traitement.TraitementTests.Rhs4[0] + "\r\n990000011121 courte\r\n"));
+                Choisit(oFrm, "bFicMED_Click", Fichier("f.med", "x"));
+                Choisit(oFrm, "bFicMEDATU_Click", sAtu);
+                // Sans fichier ANO : on continue ; la ligne courte est une erreur du RHS : on s'arrête là.
+                using (Fermeur.SelonTexte(s => s.Contains("erreur(s) dans votre RHS") ? DialogResult.No : DialogResult.Yes))
+                    Clic(oFrm, "bLancement_Click");
+            }
+            genrha2008.Properties.Settings.Default.AffichParam = false;
+            using (var oSuivant = new genrha2008.OFrmPp())
+            {
+                Pose(oSuivant, "OCnfTt", oCnf);
+                oSuivant.Show();
+                Assert.True(Champ<RadioButton>(oSuivant, "rbMEDATU_DeuxFic").Checked);
+                Assert.Equal(sAtu, Champ<TextBox>(oSuivant, "tbficMEDATU").Text);
+            }
+        }
+
         [Fact]
         public void AutresFichiers_PlieEtDeplie_FenetreSuit()
         {

@@ -49,7 +49,7 @@ namespace tests.Traitement
             // Mode MED seul sans fichier : le chemin ATU par défaut (chaînes cachées) est celui de la copie des UM, qui existe :
             // le contrôle ATU part sur ce fichier et échoue.
             oTt.sFicMEDOri = oTt.sFicMEDATUOri = "";
-            Assert.Throws<traitement_donnees.OTraitementException>(() => oTt.CtlFichComp("N.R."));
+            Assert.Throws<traitement_donnees.OTraitementException>(() => oTt.CtlFichComp("NON"));
             var oFrm = (genrha2008.OFrmPp)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(genrha2008.OFrmPp));
             Pose(oFrm, "OTtCurr", oTt);
             Appel(oFrm, "CalcNA");
@@ -70,6 +70,8 @@ namespace tests.Traitement
             oTt.GestionLog();
             Assert.Equal(Path.GetFullPath(oCnf.sDirLog + "/LogRHA2008.htm"), Path.GetFullPath(oTt.sLogXML));
             Assert.Contains("TRI DU FICHIER ANO-PMSI", File.ReadAllText(oTt.sLogXML));
+            // Chaque section se replie : la cellule sL0 vise le bloc d0.
+            Assert.Contains("<div id='d0'>", File.ReadAllText(oTt.sLogXML));
             // Nettoyage de fin de lancement : le dossier de travail est vidé (SAUVEGARDE l'est au lancement suivant).
             oTt.Nettoyage();
             oCnf.DeleteDossiers();
@@ -79,7 +81,8 @@ namespace tests.Traitement
 
         /// <summary>
         /// Type A (séjours HOSP-PMSI du générateur) : ADM0000009 sans séjour, le séjour 0000003 sans anonymisation,
-        /// le séjour 0000002 sous deux n° administratifs (doublon de séjour, écarté).
+        /// le séjour 0000002 sous deux n° administratifs (doublon de séjour, écarté), ADM0000005 sous deux n° anonymes
+        /// (doublon de clé, écarté), une date de référence du RHS antérieure à celle de l'anonymisation (séjour 0000001).
         /// </summary>
         [Fact]
         public void Chainage_TypeA_ConcordancesEcartsEtDoublonsDeSejour()
@@ -89,20 +92,26 @@ namespace tests.Traitement
             Directory.CreateDirectory(oCnf.sDirSauvIn);
             string dir = Path.Combine(Path.GetTempPath(), "ch_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
-            File.WriteAllLines(dir + "/anoh", new[] { "0000001", "0000002", "0000004", "0000009" }.Select(a => AnoH(a, "PAT" + a, "1")));
+            File.WriteAllLines(dir + "/anoh", new[] { "0000001", "0000002", "0000004", "0000005", "0000009" }.Select(a => AnoH(a, "PAT" + a, "1")).Concat(new[] { AnoH("0000005", "AUTRE", "2") }));
             File.WriteAllLines(dir + "/hpp", Hosp("0000001", "0000002", "0000003").Concat(new[] { "0000002" + "ADM0000004".PadRight(20) }));
             File.WriteAllLines(dir + "/ssrha", Sej);
             var oCh = new genrha2008.traitement_donnees.OChainage { OConfCurr = oCnf, sParametres = TraitementTests.P };
             oCh.sFicAnoH = dir + "/anoh";
             oCh.sFicHospP = "";
             oCh._sFicHospP_tmp = dir + "/hpp";
-            oCh.LstInfoRHS = new[] { "0000001", "0000002", "0000003" }.Select(s => new traitement.format.OCohInfo { sID = s, DateNaissance = "01011950", Sexe = "1", DateReference = "01012013" }).ToList();
+            oCh.LstInfoRHS = new[] { "0000001", "0000002", "0000003" }.Select(s => new traitement.format.OCohInfo { sID = s, DateNaissance = "01011950", Sexe = "1", DateReference = s == "0000001" ? "01012012" : "01012013" }).ToList();
             oCh.Chain_Etape1();
-            Assert.Contains("ADM0000009", File.ReadAllText(oCnf.sDirWks + "/err_E1_.txt"));
+            string sErr = File.ReadAllText(oCnf.sDirWks + "/err_E1_.txt");
+            Assert.Contains("ADM0000009", sErr);
+            Assert.DoesNotContain("ADM0000005", sErr);
             oCh.sFicSrhaTemp = dir + "/ssrha";
             oCh.Chain_Etape2();
             Assert.Equal(new[] { "0000002" }, oCh.AlLstNumSejExclus.Cast<string>());
-            Assert.Equal(new[] { "00000010", "00000028", "00000030" }, File.ReadAllLines(oCh.sFicANO).Select(l => l.Substring(52, 7) + l[27]));
+            string[] ano = File.ReadAllLines(oCh.sFicANO);
+            Assert.Equal(new[] { "00000010", "00000028", "00000030" }, ano.Select(l => l.Substring(52, 7) + l[27]));
+            // Date de référence du RHS antérieure : « 2 » sur les 8 caractères du champ, les lignes gardent leur longueur.
+            Assert.Equal("2       ", ano[0].Substring(207, 8));
+            Assert.Single(ano.Select(l => l.Length).Distinct());
             Assert.Contains("Numéros de séjour en doublon : 1", File.ReadAllText(oCh.sLogANO));
             oCnf.DeleteDossiers();
             oCnf.RefreshDossiers();

@@ -57,6 +57,8 @@ namespace tests.Traitement
             using (oF = Fermeur.SelonTexte(s => DialogResult.OK)) Clic(oG, "btValider_Click");
             Assert.Contains(oF.Vus, s => s.Contains("associée à un finess"));
             Assert.False(oG.bValidation || File.Exists(oCnf.sFicUMSvg));
+            // La liste de l'appelant reste entière.
+            Assert.Equal(new[] { "UM01", "UM02" }, oTt.lstUM.Select(u => u.CodeUM));
             dgv.Rows[1].Cells["FinessGeo"].Value = "990000037";
             dgv.Rows[1].Cells["Autorisations"].Value = "SSR locomoteur";
             string sCopie = Dossier() + "/um.csv";
@@ -85,6 +87,61 @@ namespace tests.Traitement
             using (oF = Fermeur.SelonTexte(s => DialogResult.OK)) Appel(oG, "dgvGestionUM_CellValidating", null, e);
             Assert.Equal(bRefus, e.Cancel);
             Assert.Equal(bRefus, oF.Vus.Any(s => s.Contains("9 chiffres")));
+        }
+
+        /// <summary>
+        /// Étape 3, fin de l'anonymisation : le RHA du générateur reprend l'autorisation, le type d'hospitalisation et le FINESS
+        /// de l'UM de chaque séjour (au format caché : une ligne « _ ») ; une UM absente de la liste arrête l'étape et laisse le RHA tel quel.
+        /// </summary>
+        [Fact]
+        public void AnonymisationRHA_UMDuSejourOuRHALaisse()
+        {
+            var oTt = TraitementTests.Prepare(TraitementTests.Rhs4, null, out configuration.OConfig oCnf);
+            var oAno = Champ<traitement.sejour.OAnoSej>(oTt, "OAnoSejCurr");
+            File.WriteAllText(oCnf.sDirWks + @"\" + TraitementTests.P + eF0YZf0gO(44386), "");
+            string[] tRHA = { new string('R', 120), new string('S', 120) };
+            File.WriteAllLines(oAno.sFicRHA, tRHA);
+            string sEnt = Dossier() + "/ent";
+            File.WriteAllLines(sEnt, TraitementTests.Rhs4.Take(2).Select(l => new string(' ', 13) + l));
+            Pose(oAno, "_sFicRHSEnt", sEnt);
+            Func<string, traitement.format.UM> fUM = c => new traitement.format.UM { CodeUM = c, Annee = "2013", Autorisation = "501", TypeHosp = "C", FinessGeographique = "990000029" };
+            oAno.lstUM = new List<traitement.format.UM> { fUM("UM01") };
+            Assert.Throws<TargetInvocationException>(() => Appel(oAno, "AnonymiseCarteIdentite"));
+            Assert.Equal(tRHA, File.ReadAllLines(oAno.sFicRHA));
+            oAno.lstUM = new List<traitement.format.UM> { fUM("UM01"), fUM("UM02") };
+            Appel(oAno, "AnonymiseCarteIdentite");
+            Assert.Equal(new[] { "_", "_" }, File.ReadAllLines(oAno.sFicRHA));
+        }
+
+        /// <summary>
+        /// Étape 6, signature de la sauvegarde : sous une culture au séparateur de date « . », et après un essai arrêté par
+        /// un reste du dossier temporaire, que l'essai nettoie.
+        /// </summary>
+        [Fact]
+        public void SauvegardeSignature_CultureAPointEtResteDuDossierTemporaire()
+        {
+            configuration.OConfig oCnf = Conf();
+            oCnf.RefreshDossiers();
+            Directory.CreateDirectory(oCnf.sDirSauvOut);
+            var oCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                var oSvg = new sauvegarde.OSauvegarde { OConfCurr = oCnf, sParametres = TraitementTests.P };
+                string d = Dossier(), sTmp = oCnf.sDirWks + @"\integrite";
+                File.WriteAllText(d + "/a.RHS", "RHS");
+                File.WriteAllText(d + "/b.txt", "RHA");
+                Directory.CreateDirectory(sTmp);
+                File.WriteAllText(sTmp + "/a.RHS", "reste");
+                Assert.ThrowsAny<Exception>(() => oSvg.CreaFicSignDatim(new[] { d + "/a.RHS" }, new[] { d + "/b.txt" }, 2));
+                Assert.False(Directory.Exists(sTmp));
+                oSvg.CreaFicSignDatim(new[] { d + "/a.RHS" }, new[] { d + "/b.txt" }, 2);
+                string[] sig = File.ReadAllLines(oSvg.sFicSIGDATIM);
+                Assert.Equal(UtilPOP.ControlIntegrite.CalculVersion(new[] { d + "/a.RHS", d + "/b.txt" }), oSvg.sSngDATIM);
+                Assert.Contains("NB_RHS_ANONYM=2", sig);
+                Assert.Contains(sig, l => System.Text.RegularExpressions.Regex.IsMatch(l, @"990000011\.2013\.3\.\d{14}$"));
+            }
+            finally { System.Threading.Thread.CurrentThread.CurrentCulture = oCulture; }
         }
 
         /// <summary>Étape 7, lancement C : le RHA (comme SHA et LEG) est sauvegardé où l'utilisateur le demande, hors du dossier du programme.</summary>

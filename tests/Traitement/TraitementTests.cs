@@ -41,8 +41,6 @@ namespace tests.Traitement
             oTt.sFichierReferenceFINESS = oCnf.sDirRef + @"\CtrlFiness.exe";
             oTt.InitialiseReference();
             oTt.InitialiseFINESSReference();
-            // La liste des autorisations est statique : chargée une fois par processus, elle n'est remise qu'au premier OTtRHS.
-            Champ<traitement_donnees.GestionUM.OCtrlUM>(oTt, "OCtrlUMCurr").lstAutorRef = oTt.lstAutorisationRef;
             traitement_donnees.GestionErr.InitialiserErr();
             oTt.sFicRHSEnt = dir + "/rhs.txt";
             if (sFicUM != null) File.WriteAllText(dir + "/um.csv", sFicUM);
@@ -77,18 +75,53 @@ namespace tests.Traitement
             Assert.Equal(sAttendu.PadRight(45), genrha2008.traitement_donnees.OTtPrelimSej.NormaliseLigne(sEnt.PadRight(45), sFmt, new StringBuilder()));
         }
 
+        /// <summary>Le bloc de groupage suit le champ de version : RHS 1.4 (1.4.04 à part), version décalée d'un caractère, autre version.</summary>
+        [Theory]
+        [InlineData("RHSPMSI;1.4.04", 0, "ERHS14KHL")]
+        [InlineData("RHSPMSI;1.4.02", 0, "GP12;")]
+        [InlineData(" RHSPMSI;1.4  ", 13, "GP12;")]
+        [InlineData("121", 0, "GP12;")]
+        public void Typage_DecalageEtFormatDeGroupage(string sVersion, int iDecalage, string sFmtGp)
+        {
+            var oFmt = new traitement.format.OFmtRHS();
+            oFmt.Typage(("990000011" + sVersion).PadRight(130));
+            Assert.Equal(iDecalage, oFmt.iOffGrp);
+            Assert.Equal(sFmtGp, oFmt.sFmtGp);
+        }
+
+        /// <summary>Les autorisations (Diag.ref), lues une fois par processus, passent au contrôle des UM de chaque OTtRHS ; un chargement en échec est repris.</summary>
+        [Fact]
+        public void References_AutorisationsPartageesEtRepriseApresEchec()
+        {
+            var fListe = typeof(traitement_donnees.OTtRHS).GetField("_lstAutorisationRef", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+            configuration.OConfig oCnf = Conf();
+            Func<string, traitement_donnees.OTtRHS> fCharge = sRef =>
+            {
+                var o = new traitement_donnees.OTtRHS { OConfCurr = oCnf, sParametres = P, sFichierReference = oCnf.sDirRef + sRef };
+                o.InitialiseReference();
+                return o;
+            };
+            fListe.SetValue(null, null);
+            Assert.ThrowsAny<Exception>(() => fCharge(@"bsent.ref"));
+            fCharge(@"\Diag.ref");
+            traitement_donnees.OTtRHS oTt = fCharge(@"\Diag.ref");
+            Assert.Equal(4, oTt.lstAutorisationRef.Count);
+            Assert.Same(oTt.lstAutorisationRef, Champ<traitement_donnees.GestionUM.OCtrlUM>(oTt, "OCtrlUMCurr").lstAutorRef);
+        }
+
         [Fact]
         public void ImportUM_UniteInconnueSignaleeEtFinessControle()
         {
-            // UM01 sur un FINESS SSR de 2013, UM99 absente du RHS, UM02 sur un FINESS non SSR, une ligne trop courte.
-            traitement_donnees.OTtRHS oTt = Prepare(Rhs4, "UM01990000029501\r\nUM99990000029502\r\nUM02990000045501\r\nUM0\r\n", out configuration.OConfig oCnf);
+            // UM01 sur un FINESS SSR de 2013, UM99 absente du RHS, UM02 sur un FINESS non SSR puis sur un FINESS SSR, une ligne trop courte.
+            traitement_donnees.OTtRHS oTt = Prepare(Rhs4, "UM01990000029501\r\nUM99990000029502\r\nUM02990000045501\r\nUM02990000037502\r\nUM0\r\n", out configuration.OConfig oCnf);
             oTt.CtlFmtRHS();
             oTt.GestionUM();
             var lErr = traitement_donnees.GestionErr.ColListErrUM;
             Assert.Contains(lErr, e => e.CodeErr == "120" && e.ValeurErr == "UM99");
             Assert.Contains(lErr, e => e.CodeErr == "415" && e.ValeurErr == "990000045");
             Assert.Contains(lErr, e => e.CodeErr == "UM" && e.LibelleErr == "Mauvais format");
-            Assert.Equal(new[] { "UM01990000029501", "UM02" }, oTt.lstUM.Select(u => u.ToString().Substring(0, u.CodeUM == "UM01" ? 16 : 4)));
+            // UM02 garde son unité sur le FINESS SSR, malgré celle sur le FINESS non SSR.
+            Assert.Equal(new[] { "UM01990000029501", "UM02990000037502" }, oTt.lstUM.Select(u => u.ToString().Substring(0, 16)));
         }
     }
 }

@@ -57,10 +57,9 @@ namespace commun
             }
             catch (Exception e)
             {
-                // Every failure, including OException, is rewrapped as a plain Exception; the
-                // caught exception's own inner exception is passed on, not the caught exception
-                // itself.
-                throw new Exception("Erreur interne de conversion Ansi de ce fichier " + Environment.NewLine + e.Message, e.InnerException);
+                // Every failure, including OException, is rewrapped as a plain Exception that
+                // carries the caught exception.
+                throw new Exception("Erreur interne de conversion Ansi de ce fichier " + Environment.NewLine + e.Message, e);
             }
         }
 

@@ -253,7 +253,7 @@ namespace configuration
         {
             get
             {
-                return Assembly.GetExecutingAssembly().GetName().Version.ToString().Substring(0, 5);
+                return Assembly.GetExecutingAssembly().GetName().Version.ToString(3);
             }
         }
         #endregion
@@ -361,9 +361,8 @@ namespace configuration
             catch (Exception except)
             {
                 // Any failure while reading the settings or adding the links is rethrown as
-                // OException. It carries the message text and the original exception's inner
-                // exception.
-                throw new OException("Erreur lors de la lecture du fichier de conf !" + Environment.NewLine + except.Message, except.InnerException);
+                // OException. It carries the message text and the original exception.
+                throw new OException("Erreur lors de la lecture du fichier de conf !" + Environment.NewLine + except.Message, except);
             }
             
         }

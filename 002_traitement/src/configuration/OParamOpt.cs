@@ -665,7 +665,7 @@ public class OParamOpt : System.Windows.Forms.Form
             }
             else
             {
-                throw new commun.OException(strLibelleRepertoire + " : répertoire inexistant : " + strNomRepertoire + "\\nVeuillez en indiquer un valide...");
+                throw new commun.OException(strLibelleRepertoire + " : répertoire inexistant : " + strNomRepertoire + "\nVeuillez en indiquer un valide...");
             }
 
         }
@@ -700,7 +700,7 @@ public class OParamOpt : System.Windows.Forms.Form
                     tbWarning.Text = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) +
                         "\\" + this._OCnf.sNomCompany.ToUpper() + "\\" + this._OCnf.sAppli.ToUpper() + strMessage;
                     System.Windows.Forms.MessageBox.Show("Le nom de répertoire ne doit pas commencer par (C:\\Windows ou C:\\Program files)\n" +
-                                                                                    "Il doit être sous le dossier ProgramData"
+                                                                                    "Il doit être sous le dossier AppData"
                                                                                      , "Paramétrage option", System.Windows.Forms.MessageBoxButtons.OK,
                                                                                      System.Windows.Forms.MessageBoxIcon.Warning);
             }

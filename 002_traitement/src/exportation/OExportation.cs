@@ -141,9 +141,7 @@ namespace exportation
             }
             catch (Exception ex)
             {
-                // Only the message and the inner exception of the caught error are carried over,
-                // so its own stack trace is not kept.
-                throw new commun.OException(/*Erreur lors de la construction de l'archive :*/eF0YZf0gO(43920) + Environment.NewLine + ex.Message, ex.InnerException);
+                throw new commun.OException(/*Erreur lors de la construction de l'archive :*/eF0YZf0gO(43920) + Environment.NewLine + ex.Message, ex);
             }
             finally
             {

@@ -275,11 +275,11 @@ namespace genrha2008
             //
             // Page de Saisie rationalisée
             //
-            if (OGstTt.RenvoiVariableIni("FicMedATU") ==  "N.R.")
+            if (OGstTt.RenvoiVariableIni("OptionMED") ==  "N.R.")
             {
                 rbMEDATU_UnFic.Checked = true;
             }
-            else if (OGstTt.RenvoiVariableIni("FicMedATU") ==  "OUI")
+            else if (OGstTt.RenvoiVariableIni("OptionMED") ==  "OUI")
             {
                 rbMEDATU_DeuxFic.Checked = true;
             }
@@ -321,7 +321,7 @@ namespace genrha2008
         /// <returns></returns>
         private string IdFicMedAtu()
         {
-            string sRetour = "N.R.";
+            string sRetour = "NON";
             if (this.rbMEDATU_UnFic.Checked)
             {
                 sRetour = "N.R.";
@@ -617,10 +617,9 @@ namespace genrha2008
                     }
                     OGstTt.EcritVariableIni("FicMedATU", sFicMEDATU);
                     OGstTt.EcritVariableIni("sttXPGrpBox", xpGroupBox1.Status.ToString());
-                    // This second write to "FicMedATU" replaces the path written just above with
-                    // the mode value ("N.R." or "OUI"). That is the value InitOngletPp_BH reads
-                    // back at the next start.
-                    OGstTt.EcritVariableIni("FicMedATU", IdFicMedAtu());
+                    // The mode value ("NON", "N.R." or "OUI") is kept apart from the ATU path;
+                    // InitOngletPp_BH reads both back at the next start.
+                    OGstTt.EcritVariableIni("OptionMED", IdFicMedAtu());
                     OGstTt.EcritVariableIni("FicImportUM", sFicUM);
 
                     OTtCurr.sFicRHSEnt = sFicRHS;
@@ -783,6 +782,8 @@ namespace genrha2008
                 while ((tmp = oSR.ReadLine()) != null)
                 {
                     iNL++;
+                    // A blank or short line carries no anonymous number.
+                    if (tmp.Length < 45) continue;
                     //Stocker merge unique,numerior anonymse,numero de finess
                     string sTmp = tmp.Substring(28, 17);
                     if (!merge.ContainsKey(sTmp))
@@ -867,8 +868,9 @@ namespace genrha2008
             }
             finally
             {
-                // The dialog is closed in every case, including when ShowDialog fails.
+                // The dialog is closed and released in every case, including when ShowDialog fails.
                 fenpOPT.Close();
+                fenpOPT.Dispose();
             }
 
         }
@@ -1076,10 +1078,9 @@ namespace genrha2008
                             B.AddFile(this.sFicExp);
                             B.Export(fbdDialog.SelectedPath);
                             sReturnExportText = "Export terminé";
-                            // Success is also reported by throwing, so the catch block shows
-                            // "Export terminé". sReturnExportText keeps the text for the status
-                            // bar.
-                            throw new global::commun.OException(sReturnExportText);
+                            // sReturnExportText also goes to the status bar.
+                            MessageBox.Show(sReturnExportText, "Export", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                            break;
                     }
                 }
                 else
@@ -1166,7 +1167,7 @@ namespace genrha2008
                         //
                         // intégration ePop vers client  (Note : recopie à l'identique du traitement du serveur).
                         //
-                        switch (sEpmsiURL.ToUpper())
+                        switch ((sEpmsiURL ?? string.Empty).ToUpper())
                         {
                             case "PROD":
                                 _OCnfEpmsi.EpmsiURL = "http://prod-server.example/EpopServer/xml-rpc/";

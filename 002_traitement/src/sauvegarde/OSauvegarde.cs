@@ -245,7 +245,7 @@ namespace sauvegarde
             DateTime OCurr = DateTime.Now;
             // Day, month and year come from the formatted date; hours, minutes and seconds are
             // padded to two digits, giving 14 characters in all.
-            sTemp     = OCurr.Date.ToString("dd/MM/yyyy").Split(sep);
+            sTemp     = OCurr.Date.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture).Split(sep);
 
             // Date au format ddMMyyyyHHmmss
             string sDateNow = sTemp[0].PadLeft(2, '0') + 
@@ -281,9 +281,7 @@ namespace sauvegarde
             }
             catch (Exception ex)
             {
-                // Only the caught exception's message and its inner exception are carried into the
-                // new exception.
-                throw new commun.OException("Erreur dans la création de la sauvegarde" + Environment.NewLine + ex.Message, ex.InnerException);
+                throw new commun.OException("Erreur dans la création de la sauvegarde" + Environment.NewLine + ex.Message, ex);
             }            
         }
 
@@ -324,31 +322,31 @@ namespace sauvegarde
                 Directory.CreateDirectory(_RepertoireTempIntegrite);
             }
 
-            // Copie des fichiers à traiter
-            for(int i = 0; i< _SDatIntIn.Count; i++)
-            {
-                string[] sFic = _SDatIntIn[i].ToString().Split('\\');
-                string sFic2 = Path.GetFileName(sFic[sFic.Length - 1]);
-                // The signature files and the FMT file are left out, so the signature never covers
-                // itself.
-                if (!sFic2.EndsWith("SIGCNAM.txt")
-                    && !sFic2.EndsWith("SIGDATIM.txt")
-                    && !sFic2.EndsWith("XXXXXXXXX.FMT"))
-                {
-                    // Copies without overwrite. A leftover file in the temporary directory, or two
-                    // sources with the same file name, throw IOException here. That happens before
-                    // the try, so the cleanup in finally does not run.
-                    File.Copy(_SDatIntIn[i].ToString(), _RepertoireTempIntegrite + @"\" + sFic2);
-                }
-            }
-
-            string[] stfic = Directory.GetFiles(_RepertoireTempIntegrite);
-            // Sorted so the computed version does not depend on the order the names were passed
-            // in.
-            Array.Sort(stfic);
-
             try
             {
+                // Copie des fichiers à traiter
+                for(int i = 0; i< _SDatIntIn.Count; i++)
+                {
+                    string[] sFic = _SDatIntIn[i].ToString().Split('\\');
+                    string sFic2 = Path.GetFileName(sFic[sFic.Length - 1]);
+                    // The signature files and the FMT file are left out, so the signature never covers
+                    // itself.
+                    if (!sFic2.EndsWith("SIGCNAM.txt")
+                        && !sFic2.EndsWith("SIGDATIM.txt")
+                        && !sFic2.EndsWith("XXXXXXXXX.FMT"))
+                    {
+                        // Copies without overwrite. A leftover file in the temporary directory, or two
+                        // sources with the same file name, throw IOException here; the finally below
+                        // still empties and removes the temporary directory for the next run.
+                        File.Copy(_SDatIntIn[i].ToString(), _RepertoireTempIntegrite + @"\" + sFic2);
+                    }
+                }
+
+                string[] stfic = Directory.GetFiles(_RepertoireTempIntegrite);
+                // Sorted so the computed version does not depend on the order the names were passed
+                // in.
+                Array.Sort(stfic);
+
                 // Génération du fichier SIGDATIM dans le répertoire de sortie
                 sSngDATIM = UtilPOP.ControlIntegrite.CalculVersion(stfic);
 

@@ -1481,12 +1481,14 @@ public class OTtRHS {
 		try{
 			
 			// The list is static, so the reference file is read once per process. Any later call,
-			// from any instance, returns here before setting lstAutorRef on its own unit
-			// controller.
+			// from any instance, hands the loaded list to its own unit controller and returns.
 			if (_lstAutorisationRef == null)
 				_lstAutorisationRef = new List<traitement.format.AutorMed>();
 			else
+			{
+				this.OCtrlUMCurr.lstAutorRef = _lstAutorisationRef;
 				return;
+			}
 			
 			if (_lstAutorisationRef == null)
 				throw new Exception(empvh6dZSo5pSUG8BZ.eF0YZf0gO(24530));
@@ -1494,7 +1496,7 @@ public class OTtRHS {
 			srFichierRef = new StreamReader(this.sFichierReference, Encoding.Default);
 			
 			// Each line of the reference file becomes one entry, and a parse error stops the load
-			// part-way. The list is not reset then, so later calls still return early.
+			// part-way. The list is then reset, so the next call reads the file again.
 			while ( (sLigne = srFichierRef.ReadLine()) != null)
 			{
 				_lstAutorisationRef.Add(traitement.format.AutorMed.Parse(sLigne));
@@ -1504,6 +1506,7 @@ public class OTtRHS {
 			this.OCtrlUMCurr.lstAutorRef = _lstAutorisationRef;
 		}catch(Exception ex)
 		{
+			_lstAutorisationRef = null;
 			throw new Exception(empvh6dZSo5pSUG8BZ.eF0YZf0gO(24554) + Environment.NewLine + ex.Message, ex.InnerException);
 		}
 		finally

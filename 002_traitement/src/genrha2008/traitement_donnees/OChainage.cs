@@ -382,9 +382,8 @@ namespace genrha2008.traitement_donnees
                                 }
                                 else
                                 {
-                                    // A single "1" (or "2") is shorter than the 8 characters the
-                                    // field reserves, so output lines of this kind come out 7
-                                    // characters shorter than the rest.
+                                    // A single "1" (or "2") is padded to the 8 characters the field
+                                    // reserves when the line is written.
                                     sAgeCorrige = "1";
                                 }
                             }
@@ -408,7 +407,7 @@ namespace genrha2008.traitement_donnees
                     // Layout: 0 to 27 are kept, 28 and 29 are the flags, 30 to 206 are kept (177
                     // characters), then the 8-character field, then 215 to 245. Each input line
                     // must therefore be at least 246 characters long.
-                    sWrtAno.WriteLine("{0}{1}{2}{3}{4}", LigneCurr.Substring(0, 28), sSexeNaissance, LigneCurr.Substring(30, 177), sAgeCorrige, LigneCurr.Substring(215, 31));
+                    sWrtAno.WriteLine("{0}{1}{2}{3}{4}", LigneCurr.Substring(0, 28), sSexeNaissance, LigneCurr.Substring(30, 177), sAgeCorrige.PadRight(8), LigneCurr.Substring(215, 31));
                 }
 
                 sRdAno.Close();
@@ -752,9 +751,7 @@ namespace genrha2008.traitement_donnees
             }
             catch (System.Exception eX)
             {
-                // Only the name "checkExAnoH" and the inner exception reach the caller; the
-                // original message is dropped.
-                throw new System.Exception("checkExAnoH", eX.InnerException);
+                throw new System.Exception("checkExAnoH" + System.Environment.NewLine + eX.Message, eX);
             }
             finally
             {
@@ -1010,9 +1007,8 @@ namespace genrha2008.traitement_donnees
         }
 
         /// <summary>
-        /// Rewrites the file without the lines whose key is in the list. The comparison is exact
-        /// and untrimmed, while getLstCleCorrompue trims its keys, so keys with padding never
-        /// match. A line shorter than iFromPos + iEndPos throws.
+        /// Rewrites the file without the lines whose key is in the list. The key is trimmed, as
+        /// getLstCleCorrompue trims the keys it lists. A line shorter than iFromPos + iEndPos throws.
         /// </summary>
         private static void supprimerCleErr(string fichierSource, ArrayList ListeCleErr, int iFromPos, int iEndPos)
         {
@@ -1026,7 +1022,7 @@ namespace genrha2008.traitement_donnees
 
                 while ((LigneCurr = oStreamReaderTamp.ReadLine()) != null)
                 {
-                    if (!ListeCleErr.Contains(LigneCurr.Substring(iFromPos, iEndPos)))
+                    if (!ListeCleErr.Contains(LigneCurr.Substring(iFromPos, iEndPos).Trim()))
                     {
                         oStreamWriterTmp.WriteLine(LigneCurr);
                     }
@@ -1102,7 +1098,7 @@ namespace genrha2008.traitement_donnees
                 oTrimCompltDonneesSsrha = null;
                 lstParam = null;
                 //On supprime les fichiers tmp
-                if (System.IO.File.Exists(this.sFicHPP_tmpNorm + ".tempSortOri.csv")) File.Delete(this.sFicHPP_tmpNorm + ".tempSortOri.csv");
+                if (System.IO.File.Exists(this.sSsrhaTmpSor + ".tempSortOri.csv")) File.Delete(this.sSsrhaTmpSor + ".tempSortOri.csv");
             }
         }
 

@@ -1234,7 +1234,7 @@ namespace genrha2008.traitement_donnees
 		/// <exception>commun.OException</exception>
 		private void CreaFicCTLSDef2()
 		{
-			StreamReader l_stmFicCTLTri = new StreamReader(sFicCTL + ".Trie",System.Text.Encoding.Default);
+			StreamReader l_stmFicCTLTri = new StreamReader(sFicCTL + "_TRIE",System.Text.Encoding.Default);
 			StreamWriter l_stmFicCTL = new StreamWriter(sFicCTL,false,System.Text.Encoding.Default);
 
 			StringBuilder l_sbUnexpression = new StringBuilder();	
@@ -1302,9 +1302,9 @@ namespace genrha2008.traitement_donnees
 				l_stmFicCTL= null;
 
 				// The sorted intermediate file is removed even when the rewrite failed.
-				if (File.Exists(sFicCTL + ".Trie")) 
+				if (File.Exists(sFicCTL + "_TRIE")) 
 				{	
-					File.Delete(sFicCTL + ".Trie");
+					File.Delete(sFicCTL + "_TRIE");
 				}
 				
 				l_sParamLignCTLTmp = null;						

@@ -98,7 +98,7 @@ namespace genrha2008.traitement_donnees
 					// the copy fails, or the backup is named only ".RHS". Any earlier backup with
 					// the same name is overwritten.
 					File.Copy(_sFicRHSOri, _OConfCurr.sDirSauvIn + "\\" + _sParametres + ".RHS", overwrite: true);
-					_sFicRHSOriSvg = _OConfCurr.sDirSauvIn + "\\" + _sParametres + ".svg";
+					_sFicRHSOriSvg = _OConfCurr.sDirSauvIn + "\\" + _sParametres + ".RHS";
 					return;
 				}
 				throw new OException("Fichier contrôle formatage vide à charger");
@@ -201,9 +201,10 @@ namespace genrha2008.traitement_donnees
 			}
 			catch (Exception ex)
 			{
-				// The readable log is also produced on failure, before the error is rethrown. Only
-				// the message and the inner exception are carried over.
-				xrBilanSec();
+				// The readable log is also produced on failure, before the error is rethrown, when
+				// its two work files were written. Only the message and the inner exception are
+				// carried over.
+				if (File.Exists(sNFmt) && File.Exists(sFicErrCopie)) xrBilanSec();
 				throw new OException("Erreur lors du control de formatage" + Environment.NewLine + ex.Message, ex.InnerException);
 			}
 			finally
@@ -386,7 +387,7 @@ namespace genrha2008.traitement_donnees
 			}
 			catch (Exception ex)
 			{
-				throw new Exception("Erreur lors de la normalisation degrain RHS", ex.InnerException);
+				throw new Exception("Erreur lors de la normalisation degrain RHS" + Environment.NewLine + ex.Message, ex);
 			}
 			finally
 			{
@@ -548,11 +549,13 @@ namespace genrha2008.traitement_donnees
 		private void xrBilanSec()
 		{
 			StreamReader streamReader = new StreamReader(sNFmt, Encoding.Default);
-			StreamReader streamReader2 = new StreamReader(sFicErrCopie, Encoding.Default);
-			StreamWriter streamWriter = new StreamWriter(sLogFMT, append: false, Encoding.Default);
+			StreamReader streamReader2 = null;
+			StreamWriter streamWriter = null;
 			string text = string.Empty;
 			try
 			{
+				streamReader2 = new StreamReader(sFicErrCopie, Encoding.Default);
+				streamWriter = new StreamWriter(sLogFMT, append: false, Encoding.Default);
 				streamWriter.WriteLine("##############################################################################");
 				streamWriter.WriteLine("#### Sécurisation du Controle de formatage. La RAM est insuffisante #####");
 				streamWriter.WriteLine();
@@ -578,8 +581,14 @@ namespace genrha2008.traitement_donnees
 			finally
 			{
 				streamReader.Close();
-				streamReader2.Close();
-				streamWriter.Close();
+				if (streamReader2 != null)
+				{
+					streamReader2.Close();
+				}
+				if (streamWriter != null)
+				{
+					streamWriter.Close();
+				}
 				text = null;
 			}
 		}

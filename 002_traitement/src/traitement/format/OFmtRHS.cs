@@ -24,6 +24,7 @@ namespace traitement.format
         public static int LG_NO_FINESS = 9;
         public static int LG_INFO_GRP = 13;
         public static int LG_VER_FMT = 3;
+        public static int LG_VER_GRP = 14;
         public static int LG_JOUR_PRES = 7;
         public static int LG_DATE = 8;
         public static int LG_NUM_SEM = 6;
@@ -42,15 +43,16 @@ namespace traitement.format
         }
 
         /// <summary>
-        /// Sets iOffGrp and sFmtGp from the format version field. A line shorter than POS_VER_FMT +
-        /// 1 + LG_VER_FMT (13) characters makes Substring throw.
+        /// Sets iOffGrp and sFmtGp from the format version field, read over LG_VER_GRP characters so
+        /// that it can hold "RHSPMSI;1.4.04". A line shorter than POS_VER_FMT + 1 + LG_VER_GRP (24)
+        /// characters makes Substring throw.
         /// </summary>
         public void Typage(string sLig)
         {
-            string sVerFmtCour = sLig.Substring( POS_VER_FMT, LG_VER_FMT).ToUpper();
+            string sVerFmtCour = sLig.Substring( POS_VER_FMT, LG_VER_GRP).ToUpper();
             // The same field read one character further right, for lines where the version field
             // is shifted by one.
-            string sVerFmtDecale = sLig.Substring(POS_VER_FMT + 1, LG_VER_FMT).ToUpper();
+            string sVerFmtDecale = sLig.Substring(POS_VER_FMT + 1, LG_VER_GRP).ToUpper();
             if (sVerFmtCour.StartsWith("RHSPMSI;1.4"))
             {
                 if (sVerFmtCour.EndsWith("1.4.04"))

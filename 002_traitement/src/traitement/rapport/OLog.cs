@@ -57,7 +57,7 @@ namespace traitement.rapport
                     swRaptt.WriteLine("<tr><td id='sL{0}' onclick=\"fcMemo('d{0}', 'sL{0}', 'd{0}')\">-</td>", iNumeroRapport.ToString());
                     swRaptt.WriteLine("<td><b  style='background-color: #FFFF99;'>{0}</b></td></tr>", this[iNumeroRapport].sLib);
 
-                    swRaptt.WriteLine("<tr><td></td><td><div>");
+                    swRaptt.WriteLine("<tr><td></td><td><div id='d{0}'>", iNumeroRapport.ToString());
                     // The log text goes in unencoded, so any markup in it is rendered as HTML.
                     swRaptt.WriteLine(sLireLog(this[iNumeroRapport].sLog));
                     swRaptt.WriteLine("</div></td></tr><tr><td></td><td border='0px'><table border='0px'>");
@@ -75,7 +75,7 @@ namespace traitement.rapport
             }
             catch (Exception Ex)
             {
-                throw new OException("Erreur durant la génération du rapport" + Environment.NewLine + Ex.Message,Ex.InnerException);
+                throw new OException("Erreur durant la génération du rapport" + Environment.NewLine + Ex.Message,Ex);
             }
             finally
             {
@@ -126,7 +126,7 @@ namespace traitement.rapport
                 }
                 catch (Exception ex)
                 {
-                    throw new OException("Erreur à la lecture du fichier de log" + Environment.NewLine + ex.Message, ex.InnerException);
+                    throw new OException("Erreur à la lecture du fichier de log" + Environment.NewLine + ex.Message, ex);
                 }
                 finally
                 {

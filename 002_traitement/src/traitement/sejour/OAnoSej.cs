@@ -402,6 +402,8 @@ namespace traitement.sejour
             }
             catch
             {
+                // The RHA file is left as it was: the copy of the temp file below is not reached.
+                throw;
             }
             finally
             {
@@ -428,14 +430,15 @@ namespace traitement.sejour
         }
         private void GenereLogPrincipal()
         {
-            // Both streams are opened outside the try, so a missing generator log throws directly
+            // The reader is opened outside the try, so a missing generator log throws directly
             // instead of going through the catch below.
             StreamReader srLogGenrha = new StreamReader(sLogGenrha, Encoding.Default);
-            StreamWriter swLogDiff = new StreamWriter(sLogDIFF, false, Encoding.Default);
+            StreamWriter swLogDiff = null;
 
             string sLogPath = string.Empty;
             try
             {
+                swLogDiff = new StreamWriter(sLogDIFF, false, Encoding.Default);
                 //Debut fichier de log
                 swLogDiff.WriteLine(/* * LA DIFFUSION REPRESENTATIVE SUBSTITUANT LA DIFFUSION SUR INTERNET DES CHIFFRES RELATIFS A L'ACTIVITE HOSPITALIERE DES ACTEURS DE L'OFFRE DE SOINS PSYCHIATRIQUE EST I*/eF0YZf0gO(45500));
                 swLogDiff.WriteLine(/* *   PREPARATION DES RAPPORTS HOSPITALIERS SPECIALISES                    * G E N R H A *                      *    */eF0YZf0gO(45648));
@@ -470,7 +473,8 @@ namespace traitement.sejour
             finally
             {
                 srLogGenrha.Close();
-                swLogDiff.Close();
+                if (swLogDiff != null)
+                    swLogDiff.Close();
                 sLogPath = null;
             }
         }

@@ -192,12 +192,9 @@ namespace traitement_donnees.GestionUM
                         // on prend le premier
                         try
                         {
-                            // Inside the filter, Last() on an empty sequence throws
-                            // InvalidOperationException as soon as any unit's site is not a
-                            // rehabilitation site in the reference list. The catch then empties
-                            // the whole result for this reference row, not just the one unit, so
-                            // the code falls through to the search on units with an empty site.
-                            lstUmARechercher = lstUM.Where(e => e.CodeUM == UMtmp.CodeUM && lstFinessRef.Where(h => h.NoFinessEta == e.FinessGeographique && h.Ssr == "O").Select(h => h.Annee).Last().Contains(UMtmp.Annee)).ToList();
+                            // A unit whose site is not a rehabilitation site in the reference list
+                            // has no year to compare (an empty one), so only that unit is left out.
+                            lstUmARechercher = lstUM.Where(e => e.CodeUM == UMtmp.CodeUM && lstFinessRef.Where(h => h.NoFinessEta == e.FinessGeographique && h.Ssr == "O").Select(h => h.Annee).DefaultIfEmpty(string.Empty).Last().Contains(UMtmp.Annee)).ToList();
                         }
                         catch (InvalidOperationException)
                         {
@@ -485,18 +482,6 @@ namespace traitement_donnees.GestionUM
                 lstErr = (from err in GestionErr.ColListErrUM where err.CodeErr == "415" select err).ToList();
                 if (lstErr.Count > 0)
                     swErrCoh.WriteLine("     Pour le contrôle COH 415 : {0} signalements", lstErr.Count);
-
-                lstErr = (from err in GestionErr.ColListErrUM where err.CodeErr == "121" select err).ToList();
-                if (lstErr.Count > 0)
-                    swErrCoh.WriteLine("     Pour le contrôle COH 121 : {0} signalements", lstErr.Count);
-
-                lstErr = (from err in GestionErr.ColListErrUM where err.CodeErr == "122" select err).ToList();
-                if (lstErr.Count > 0)
-                    swErrCoh.WriteLine("     Pour le contrôle COH 122 : {0} signalements", lstErr.Count);
-
-                lstErr = (from err in GestionErr.ColListErrUM where err.CodeErr == "415" select err).ToList();
-                if (lstErr.Count > 0)
-                    swErrCoh.WriteLine("     Pour le contrôle COH 415 : {0} signalements", lstErr.Count);
             }
             catch (Exception ex)
             {
@@ -518,11 +503,10 @@ namespace traitement_donnees.GestionUM
 
             try
             {
-                swErrCohExploit.WriteLine("ObjCS;CODE ERREUR;VALEUR ERREUR");
+                swErrCohExploit.WriteLine("ObjCS;OBS;CODE ERREUR;VALEUR ERREUR");
 
                 foreach (ErrUM err in GestionErr.ColListErrUM)
                 {
-                    // Each row has four values, while the header names three columns.
                     swErrCohExploit.WriteLine("UM;{0};{1};{2}"
                                                 , err.ObjetErr.nObs
                                                 , err.CodeErr

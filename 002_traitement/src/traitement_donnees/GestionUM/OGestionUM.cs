@@ -232,10 +232,9 @@ namespace traitement_donnees.GestionUM
                 {
                     L.Selected = false;
                 }
-                // The list is emptied before the rows are checked. If a row fails the checks, the
-                // method returns with lstUMCurr holding only the rows accepted before it, and no
-                // file is written.
-                lstUMCurr.Clear();
+                // The rows are checked into a list of their own. If a row fails the checks, the
+                // method returns with lstUMCurr as it was, and no file is written.
+                List<UM> lstUMValides = new List<UM>();
 
                 foreach( DataGridViewRow L in this.dgvGestionUM.Rows )
                 {
@@ -287,8 +286,10 @@ namespace traitement_donnees.GestionUM
                         L.Cells["TypHospit"].Selected = true;
                         return;
                     }
-                    lstUMCurr.Add(UMCurr);
+                    lstUMValides.Add(UMCurr);
                 }
+                lstUMCurr.Clear();
+                lstUMCurr.AddRange(lstUMValides);
                 ecrire_fichier_mnf();
                 if(cbCopieUM.Checked)
                 {
