@@ -466,24 +466,24 @@ namespace ETAPE1SSR
 			// which file is read again.
 			string Value_Null = string.Empty.PadLeft(LG_ANO_HOSP_MAX, 'Z');
 			string Value_Null2 = string.Empty.PadLeft(LG_HOSP_PMSI, 'Y');
-			StreamReader streamReader = null;
-			StreamReader streamReader2 = null;
-			StreamWriter streamWriter = null;
-			StreamWriter streamWriter2 = null;
-			StreamWriter streamWriter3 = null;
+			StreamReader srAnoFile = null;
+			StreamReader srHospFile = null;
+			StreamWriter swResult = null;
+			StreamWriter swStat = null;
+			StreamWriter swErr = null;
 			string cKey = Value_Null;
 			string cKey2 = Value_Null2;
 			try
 			{
 				try
 				{
-					streamReader = new StreamReader(this.AnoHospFile, Encoding.Default);
-					streamReader2 = new StreamReader(this.HospPmsiFile, Encoding.Default);
+					srAnoFile = new StreamReader(this.AnoHospFile, Encoding.Default);
+					srHospFile = new StreamReader(this.HospPmsiFile, Encoding.Default);
 					// The output record file is overwritten on each run, while the statistics and
 					// error files are appended to.
-					streamWriter = new StreamWriter(this.AnoPmsiFile, false, Encoding.Default);
-					streamWriter2 = new StreamWriter(this.OutputDir + "\\stat.txt", true, Encoding.Default);
-					streamWriter3 = new StreamWriter(this.OutputDir + "\\err_E1_.txt", true, Encoding.Default);
+					swResult = new StreamWriter(this.AnoPmsiFile, false, Encoding.Default);
+					swStat = new StreamWriter(this.OutputDir + "\\stat.txt", true, Encoding.Default);
+					swErr = new StreamWriter(this.OutputDir + "\\err_E1_.txt", true, Encoding.Default);
 					// Counters are reset here, so repeated calls on the same instance start from
 					// zero.
 					this.Init();
@@ -495,7 +495,7 @@ namespace ETAPE1SSR
 							// The second out argument receives the previous anonymous line, not a
 							// stay line. It becomes newAnoPat in LireHosppmsi, so duplicate stays
 							// are written against the record that was current before this read.
-							this.LireAnoHospors(streamReader, streamWriter3, cKey, out cKey, out newHospPat, out endAnoFile);
+							this.LireAnoHospors(srAnoFile, swErr, cKey, out cKey, out newHospPat, out endAnoFile);
 						}
 						if (endAnoFile)
 						{
@@ -509,7 +509,7 @@ namespace ETAPE1SSR
 							// num still holds the previous iteration's comparison (0 on the first
 							// pass). A nonzero value makes LireHosppmsi treat following duplicate
 							// stays as unmatched.
-							this.LireHosppmsi(streamReader2, streamWriter3, streamWriter, cKey2, newHospPat, out cKey2, num, endAnoFile, out endHospFile);
+							this.LireHosppmsi(srHospFile, swErr, swResult, cKey2, newHospPat, out cKey2, num, endAnoFile, out endHospFile);
 						}
 						if (endHospFile)
 						{
@@ -528,7 +528,7 @@ namespace ETAPE1SSR
 							{
 								if (!endHospFile)
 								{
-									streamWriter3.WriteLine("{0}Enreg.{1}{2}{1}HOSPPMSI : absent de ANOHOSPORS (fin de fichier ANOHOSPORS){1}{3}", new object[]
+									swErr.WriteLine("{0}Enreg.{1}{2}{1}HOSPPMSI : absent de ANOHOSPORS (fin de fichier ANOHOSPORS){1}{3}", new object[]
 									{
 										Environment.NewLine,
 										'\t',
@@ -536,7 +536,7 @@ namespace ETAPE1SSR
 										cKey2
 									});
 									this.cret = "8";
-									this.WriteErrorCode(streamWriter, cKey, cKey2, 0, streamWriter3);
+									this.WriteErrorCode(swResult, cKey, cKey2, 0, swErr);
 									this.nba20 += 1L;
 								}
 							}
@@ -544,7 +544,7 @@ namespace ETAPE1SSR
 							{
 								if (!endHospFile)
 								{
-									streamWriter3.WriteLine("{0}Enreg.{1}{2}{1}ANOHOSPORS : absent de HOSPPMSI{1}{3}", new object[]
+									swErr.WriteLine("{0}Enreg.{1}{2}{1}ANOHOSPORS : absent de HOSPPMSI{1}{3}", new object[]
 									{
 										Environment.NewLine,
 										'\t',
@@ -554,7 +554,7 @@ namespace ETAPE1SSR
 								}
 								else
 								{
-									streamWriter3.WriteLine("{0}Enreg.{1}{2}{1}ANOHOSPORS : absent de HOSPPMSI (fin de fichier HOSPPMSI){1}{3}", new object[]
+									swErr.WriteLine("{0}Enreg.{1}{2}{1}ANOHOSPORS : absent de HOSPPMSI (fin de fichier HOSPPMSI){1}{3}", new object[]
 									{
 										Environment.NewLine,
 										'\t',
@@ -573,7 +573,7 @@ namespace ETAPE1SSR
 							{
 								if (!endAnoFile)
 								{
-									streamWriter3.WriteLine("{0}Enreg.{1}{2}{1}ANOHOSPORS : absent de HOSPPMSI (fin de fichier HOSPPMSI){1}{3}", new object[]
+									swErr.WriteLine("{0}Enreg.{1}{2}{1}ANOHOSPORS : absent de HOSPPMSI (fin de fichier HOSPPMSI){1}{3}", new object[]
 									{
 										Environment.NewLine,
 										'\t',
@@ -587,7 +587,7 @@ namespace ETAPE1SSR
 							{
 								if (!endAnoFile)
 								{
-									streamWriter3.WriteLine("{0}Enreg.{1}{2}{1}HOSPPMSI : absent de ANOHOSPORS{1}{3}", new object[]
+									swErr.WriteLine("{0}Enreg.{1}{2}{1}HOSPPMSI : absent de ANOHOSPORS{1}{3}", new object[]
 									{
 										Environment.NewLine,
 										'\t',
@@ -597,7 +597,7 @@ namespace ETAPE1SSR
 								}
 								else
 								{
-									streamWriter3.WriteLine("{0}Enreg.{1}{2}{1}HOSPPMSI : absent de ANOHOSPORS (fin de fichier ANOHOSPORS){1}{3}", new object[]
+									swErr.WriteLine("{0}Enreg.{1}{2}{1}HOSPPMSI : absent de ANOHOSPORS (fin de fichier ANOHOSPORS){1}{3}", new object[]
 									{
 										Environment.NewLine,
 										'\t',
@@ -613,7 +613,7 @@ namespace ETAPE1SSR
 							// pending until the next WriteErrorCode call.
 							if (!endHospFile)
 							{
-								this.WriteErrorCode(streamWriter, cKey, cKey2, 0, streamWriter3);
+								this.WriteErrorCode(swResult, cKey, cKey2, 0, swErr);
 							}
 							bforceReadAnoFile = false;
 							bforceReadHospFile = true;
@@ -625,7 +625,7 @@ namespace ETAPE1SSR
 							// the stay sentinel.
 							if (!endHospFile)
 							{
-								this.WriteErrorCode(streamWriter, cKey, cKey2, 1, streamWriter3);
+								this.WriteErrorCode(swResult, cKey, cKey2, 1, swErr);
 							}
 							bforceReadAnoFile = true;
 							bforceReadHospFile = true;
@@ -647,36 +647,36 @@ namespace ETAPE1SSR
 					// Converted to double so the percentage uses real division; the nonzero check
 					// below prevents dividing by zero.
 					double num3 = (double)this.nblsor;
-					streamWriter2.WriteLine();
-					streamWriter2.WriteLine("Nbre d'enreg.de la catégorie 1                       :{0}", (object)this.nbenr1);
-					streamWriter2.WriteLine("Nbre d'enreg.de la catégorie 2                       :{0}", (object)this.nbenr2);
-					streamWriter2.WriteLine("Nbre d'enreg.en sortie                               :{0}", (object)this.nblsor);
+					swStat.WriteLine();
+					swStat.WriteLine("Nbre d'enreg.de la catégorie 1                       :{0}", (object)this.nbenr1);
+					swStat.WriteLine("Nbre d'enreg.de la catégorie 2                       :{0}", (object)this.nbenr2);
+					swStat.WriteLine("Nbre d'enreg.en sortie                               :{0}", (object)this.nblsor);
 					if (this.nblsor != 0L)
 					{
-						streamWriter2.WriteLine("Nbre d'enreg.traités correctement                    :{0}  ({1})", (object)this.nbok, (this.nbok / num3).ToString("0.00%", CultureInfo.InvariantCulture));
+						swStat.WriteLine("Nbre d'enreg.traités correctement                    :{0}  ({1})", (object)this.nbok, (this.nbok / num3).ToString("0.00%", CultureInfo.InvariantCulture));
 					}
 					else
 					{
-						streamWriter2.WriteLine("Pas d'enreg.traité correctement");
+						swStat.WriteLine("Pas d'enreg.traité correctement");
 					}
-					streamWriter2.WriteLine(string.Empty.PadLeft(80, '+'));
-					streamWriter2.WriteLine(string.Empty.PadLeft(80, '='));
-					streamWriter2.WriteLine("+ Légende : + erreurs rencontrées lors du traitement ");
-					streamWriter2.WriteLine();
-					streamWriter2.WriteLine();
-					streamWriter2.WriteLine();
-					streamWriter2.WriteLine("- Enregistrements qui n'existent pas issus du fichier ANOHOSPORS");
-					streamWriter2.WriteLine("    - Nbre d'enreg.qui figurent dans HOSPPMSI et qui ne sont pas dans ANOHOSPORS: {0}", (object)this.nba20);
-					streamWriter2.WriteLine("    - Nbre d'enreg.qui figurent dans ANOHOSPORS et qui ne sont pas dans HOSPPMSI: {0}", (object)this.nba10);
+					swStat.WriteLine(string.Empty.PadLeft(80, '+'));
+					swStat.WriteLine(string.Empty.PadLeft(80, '='));
+					swStat.WriteLine("+ Légende : + erreurs rencontrées lors du traitement ");
+					swStat.WriteLine();
+					swStat.WriteLine();
+					swStat.WriteLine();
+					swStat.WriteLine("- Enregistrements qui n'existent pas issus du fichier ANOHOSPORS");
+					swStat.WriteLine("    - Nbre d'enreg.qui figurent dans HOSPPMSI et qui ne sont pas dans ANOHOSPORS: {0}", (object)this.nba20);
+					swStat.WriteLine("    - Nbre d'enreg.qui figurent dans ANOHOSPORS et qui ne sont pas dans HOSPPMSI: {0}", (object)this.nba10);
 					if (this.nba14 != 0L)
 					{
-						streamWriter2.WriteLine("    - Nbre d'enreg.anomalie identique de HOSPMSI vers ANOHOSPORS               : {0}", (object)this.nba14);
+						swStat.WriteLine("    - Nbre d'enreg.anomalie identique de HOSPMSI vers ANOHOSPORS               : {0}", (object)this.nba14);
 					}
 					if (this.nbladm != 0L)
 					{
-						streamWriter2.WriteLine("    - Nbre d'enreg.en double dans ANOHOSPORS                                   : {0}", (object)this.nbladm);
+						swStat.WriteLine("    - Nbre d'enreg.en double dans ANOHOSPORS                                   : {0}", (object)this.nbladm);
 					}
-					streamWriter2.WriteLine("+ Nbre d'enreg.liés à un code erreur                         : {0}", (object)this.nbcrc);
+					swStat.WriteLine("+ Nbre d'enreg.liés à un code erreur                         : {0}", (object)this.nbcrc);
 				}
 				catch
 				{
@@ -687,25 +687,25 @@ namespace ETAPE1SSR
 			}
 			finally
 			{
-				if (streamReader != null)
+				if (srAnoFile != null)
 				{
-					streamReader.Close();
+					srAnoFile.Close();
 				}
-				if (streamReader2 != null)
+				if (srHospFile != null)
 				{
-					streamReader2.Close();
+					srHospFile.Close();
 				}
-				if (streamWriter != null)
+				if (swResult != null)
 				{
-					streamWriter.Close();
+					swResult.Close();
 				}
-				if (streamWriter2 != null)
+				if (swStat != null)
 				{
-					streamWriter2.Close();
+					swStat.Close();
 				}
-				if (streamWriter3 != null)
+				if (swErr != null)
 				{
-					streamWriter3.Close();
+					swErr.Close();
 				}
 			}
 		}
