@@ -487,7 +487,7 @@ namespace ETAPE1SSR
 					// Counters are reset here, so repeated calls on the same instance start from
 					// zero.
 					this.Init();
-					string newHospPat = string.Empty;
+					string currentAnoPat = string.Empty;
 					while (!endAnoFile || !endHospFile)
 					{
 						if (bforceReadAnoFile)
@@ -495,7 +495,7 @@ namespace ETAPE1SSR
 							// The second out argument receives the previous anonymous line, not a
 							// stay line. It becomes newAnoPat in LireHosppmsi, so duplicate stays
 							// are written against the record that was current before this read.
-							this.LireAnoHospors(srAnoFile, swErr, cKey, out cKey, out newHospPat, out endAnoFile);
+							this.LireAnoHospors(srAnoFile, swErr, cKey, out cKey, out currentAnoPat, out endAnoFile);
 						}
 						if (endAnoFile)
 						{
@@ -509,7 +509,7 @@ namespace ETAPE1SSR
 							// num still holds the previous iteration's comparison (0 on the first
 							// pass). A nonzero value makes LireHosppmsi treat following duplicate
 							// stays as unmatched.
-							this.LireHosppmsi(srHospFile, swErr, swResult, cKey2, newHospPat, out cKey2, num, endAnoFile, out endHospFile);
+							this.LireHosppmsi(srHospFile, swErr, swResult, cKey2, currentAnoPat, out cKey2, num, endAnoFile, out endHospFile);
 						}
 						if (endHospFile)
 						{
