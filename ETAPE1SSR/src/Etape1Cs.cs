@@ -457,7 +457,7 @@ namespace ETAPE1SSR
 		}
 		private void Process1()
 		{
-			int num = 0;
+			int iCompare = 0;
 			bool endAnoFile = false;
 			bool endHospFile = false;
 			bool bforceReadAnoFile = true;
@@ -506,10 +506,10 @@ namespace ETAPE1SSR
 						}
 						if (bforceReadHospFile)
 						{
-							// num still holds the previous iteration's comparison (0 on the first
+							// iCompare still holds the previous iteration's comparison (0 on the first
 							// pass). A nonzero value makes LireHosppmsi treat following duplicate
 							// stays as unmatched.
-							this.LireHosppmsi(srHospFile, swErr, swResult, cKey2, currentAnoPat, out cKey2, num, endAnoFile, out endHospFile);
+							this.LireHosppmsi(srHospFile, swErr, swResult, cKey2, currentAnoPat, out cKey2, iCompare, endAnoFile, out endHospFile);
 						}
 						if (endHospFile)
 						{
@@ -521,8 +521,8 @@ namespace ETAPE1SSR
 						// length-dependent offset of the anonymous record with the 20 characters
 						// starting at offset 7 of the stay record. Negative means the anonymous
 						// key is lower, positive means the stay key is lower, and zero is a match.
-						num = string.Compare(cKey, this.GetTypePat(cKey), cKey2, 7, 20);
-						if (num < 0)
+						iCompare = string.Compare(cKey, this.GetTypePat(cKey), cKey2, 7, 20);
+						if (iCompare < 0)
 						{
 							if (endAnoFile)
 							{
@@ -567,7 +567,7 @@ namespace ETAPE1SSR
 							bforceReadAnoFile = true;
 							bforceReadHospFile = false;
 						}
-						if (num > 0)
+						if (iCompare > 0)
 						{
 							if (endHospFile)
 							{
@@ -618,7 +618,7 @@ namespace ETAPE1SSR
 							bforceReadAnoFile = false;
 							bforceReadHospFile = true;
 						}
-						if (num == 0)
+						if (iCompare == 0)
 						{
 							// At end of both files the two sentinels can compare equal only by
 							// chance, and this guard stops a matched record from being written for

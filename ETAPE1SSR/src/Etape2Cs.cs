@@ -148,21 +148,21 @@ namespace Etape2SSR
 				string sSej = this.LireSsrha(srSej, swErr);
 				while (sAno != null || sSej != null)
 				{
-					int num = (sAno == null) ? 1 : ((sSej == null) ? -1 : string.CompareOrdinal(sAno, this.GetPosSej(sAno), sSej, 0, LG_NUM_SEJ));
-					if (num < 0)
+					int iCompare = (sAno == null) ? 1 : ((sSej == null) ? -1 : string.CompareOrdinal(sAno, this.GetPosSej(sAno), sSej, 0, LG_NUM_SEJ));
+					if (iCompare < 0)
 					{
 						this.EcrireErr(swErr, this.nbenr1, "ANOPMSI : absent de SSRHA", sAno);
 						this.nba10 += 1L;
 						sAno = this.LireAnoPmsi(srAno, swErr, sAno);
 						continue;
 					}
-					if (num > 0)
+					if (iCompare > 0)
 					{
 						this.EcrireErr(swErr, this.nbenr2, "SSRHA : absent de ANOPMSI", sSej);
 						this.nba20 += 1L;
 					}
 					// One ANO line for the stay, one SHA line for each of its weeks.
-					this.WriteAno(swAno, (num == 0) ? sAno : null, sSej);
+					this.WriteAno(swAno, (iCompare == 0) ? sAno : null, sSej);
 					string sCle = sSej.Substring(0, LG_NUM_SEJ);
 					do
 					{
@@ -170,7 +170,7 @@ namespace Etape2SSR
 						this.nbsha += 1L;
 					}
 					while ((sSej = this.LireSsrha(srSej, swErr)) != null && sSej.StartsWith(sCle, StringComparison.Ordinal));
-					if (num == 0)
+					if (iCompare == 0)
 					{
 						sAno = this.LireAnoPmsi(srAno, swErr, sAno);
 					}
