@@ -70,7 +70,7 @@ namespace ETAPE1SSR
 		{
 			try
 			{
-				nbenr1 = (nbenr2 = (nbok = (nba10 = (nblv = (nbladm = (nba20 = (nbcrc = (nba14 = (nblsor = 0L)))))))));
+				nbenr1 = nbenr2 = nbok = nba10 = nblv = nbladm = nba20 = nbcrc = nba14 = nblsor = 0L;
 				cret = "0";
 			}
 			catch
@@ -339,11 +339,10 @@ namespace ETAPE1SSR
 				{
 					case 45:
 					{
-						string s = string.Empty;
 						// For the short layouts a few single-character codes are normalised: "6"
 						// becomes "5" and "G" becomes "N" here, "5" or "U" becomes "2", and "M" or
 						// "F" becomes "1".
-						s = newAnoPat.Substring(6, 1);
+						string s = newAnoPat.Substring(6, 1);
 						if (s == "6")
 						{
 							s = "5";
@@ -367,8 +366,7 @@ namespace ETAPE1SSR
 					}
 					case 102:
 					{
-						string s2 = string.Empty;
-						s2 = newAnoPat.Substring(6, 1);
+						string s2 = newAnoPat.Substring(6, 1);
 						if (s2 == "6")
 						{
 							s2 = "5";
@@ -644,16 +642,13 @@ namespace ETAPE1SSR
 							bforceReadHospFile = false;
 						}
 					}
-					// Converted to double so the percentage uses real division; the nonzero check
-					// below prevents dividing by zero.
-					double num3 = (double)this.nblsor;
 					swStat.WriteLine();
-					swStat.WriteLine("Nbre d'enreg.de la catégorie 1                       :{0}", (object)this.nbenr1);
-					swStat.WriteLine("Nbre d'enreg.de la catégorie 2                       :{0}", (object)this.nbenr2);
-					swStat.WriteLine("Nbre d'enreg.en sortie                               :{0}", (object)this.nblsor);
+					swStat.WriteLine("Nbre d'enreg.de la catégorie 1                       :{0}", this.nbenr1);
+					swStat.WriteLine("Nbre d'enreg.de la catégorie 2                       :{0}", this.nbenr2);
+					swStat.WriteLine("Nbre d'enreg.en sortie                               :{0}", this.nblsor);
 					if (this.nblsor != 0L)
 					{
-						swStat.WriteLine("Nbre d'enreg.traités correctement                    :{0}  ({1})", (object)this.nbok, (this.nbok / num3).ToString("0.00%", CultureInfo.InvariantCulture));
+						swStat.WriteLine("Nbre d'enreg.traités correctement                    :{0}  ({1})", this.nbok, ((double)this.nbok / this.nblsor).ToString("0.00%", CultureInfo.InvariantCulture));
 					}
 					else
 					{
@@ -666,23 +661,23 @@ namespace ETAPE1SSR
 					swStat.WriteLine();
 					swStat.WriteLine();
 					swStat.WriteLine("- Enregistrements qui n'existent pas issus du fichier ANOHOSPORS");
-					swStat.WriteLine("    - Nbre d'enreg.qui figurent dans HOSPPMSI et qui ne sont pas dans ANOHOSPORS: {0}", (object)this.nba20);
-					swStat.WriteLine("    - Nbre d'enreg.qui figurent dans ANOHOSPORS et qui ne sont pas dans HOSPPMSI: {0}", (object)this.nba10);
+					swStat.WriteLine("    - Nbre d'enreg.qui figurent dans HOSPPMSI et qui ne sont pas dans ANOHOSPORS: {0}", this.nba20);
+					swStat.WriteLine("    - Nbre d'enreg.qui figurent dans ANOHOSPORS et qui ne sont pas dans HOSPPMSI: {0}", this.nba10);
 					if (this.nba14 != 0L)
 					{
-						swStat.WriteLine("    - Nbre d'enreg.anomalie identique de HOSPMSI vers ANOHOSPORS               : {0}", (object)this.nba14);
+						swStat.WriteLine("    - Nbre d'enreg.anomalie identique de HOSPMSI vers ANOHOSPORS               : {0}", this.nba14);
 					}
 					if (this.nbladm != 0L)
 					{
-						swStat.WriteLine("    - Nbre d'enreg.en double dans ANOHOSPORS                                   : {0}", (object)this.nbladm);
+						swStat.WriteLine("    - Nbre d'enreg.en double dans ANOHOSPORS                                   : {0}", this.nbladm);
 					}
-					swStat.WriteLine("+ Nbre d'enreg.liés à un code erreur                         : {0}", (object)this.nbcrc);
+					swStat.WriteLine("+ Nbre d'enreg.liés à un code erreur                         : {0}", this.nbcrc);
 				}
 				catch
 				{
 					// Any failure inside the loop is replaced by this message holding the two read
 					// flags. The original exception is not kept as the inner exception.
-					throw new Exception(string.Format("ReadTabHosp : {0} {1}", (object)bforceReadAnoFile, (object)bforceReadHospFile));
+					throw new Exception(string.Format("ReadTabHosp : {0} {1}", bforceReadAnoFile, bforceReadHospFile));
 				}
 			}
 			finally

@@ -143,7 +143,7 @@ namespace Etape2SSR
 				// The two logs are the chaining's own, already started by OChainage: appended to.
 				swLog = new StreamWriter(this.sFicLog, true, Encoding.Default);
 				swErr = new StreamWriter(this.sFicErr, true, Encoding.Default);
-				nbenr1 = (nbenr2 = (nbano = (nbsha = (nbok = (nba10 = (nba20 = (nbladm = (nbcrc = 0L))))))));
+				nbenr1 = nbenr2 = nbano = nbsha = nbok = nba10 = nba20 = nbladm = nbcrc = 0L;
 				string sAno = this.LireAnoPmsi(srAno, swErr, null);
 				string sSej = this.LireSsrha(srSej, swErr);
 				while (sAno != null || sSej != null)
@@ -176,25 +176,25 @@ namespace Etape2SSR
 					}
 				}
 				swLog.WriteLine();
-				swLog.WriteLine("Nbre d'enreg.ANOPMSI                                 :{0}", (object)this.nbenr1);
-				swLog.WriteLine("Nbre d'enreg.SSRHA                                   :{0}", (object)this.nbenr2);
-				swLog.WriteLine("Nbre d'enreg.ANO en sortie                           :{0}", (object)this.nbano);
-				swLog.WriteLine("Nbre d'enreg.SHA en sortie                           :{0}", (object)this.nbsha);
+				swLog.WriteLine("Nbre d'enreg.ANOPMSI                                 :{0}", this.nbenr1);
+				swLog.WriteLine("Nbre d'enreg.SSRHA                                   :{0}", this.nbenr2);
+				swLog.WriteLine("Nbre d'enreg.ANO en sortie                           :{0}", this.nbano);
+				swLog.WriteLine("Nbre d'enreg.SHA en sortie                           :{0}", this.nbsha);
 				if (this.nbano != 0L)
 				{
-					swLog.WriteLine("Nbre d'enreg.chaînés correctement                    :{0}  ({1})", (object)this.nbok, ((double)this.nbok / this.nbano).ToString("0.00%", CultureInfo.InvariantCulture));
+					swLog.WriteLine("Nbre d'enreg.chaînés correctement                    :{0}  ({1})", this.nbok, ((double)this.nbok / this.nbano).ToString("0.00%", CultureInfo.InvariantCulture));
 				}
 				else
 				{
 					swLog.WriteLine("Pas d'enreg.chaîné correctement");
 				}
-				swLog.WriteLine("    - Nbre d'enreg.qui figurent dans ANOPMSI et qui ne sont pas dans SSRHA: {0}", (object)this.nba10);
-				swLog.WriteLine("    - Nbre d'enreg.qui figurent dans SSRHA et qui ne sont pas dans ANOPMSI: {0}", (object)this.nba20);
+				swLog.WriteLine("    - Nbre d'enreg.qui figurent dans ANOPMSI et qui ne sont pas dans SSRHA: {0}", this.nba10);
+				swLog.WriteLine("    - Nbre d'enreg.qui figurent dans SSRHA et qui ne sont pas dans ANOPMSI: {0}", this.nba20);
 				if (this.nbladm != 0L)
 				{
-					swLog.WriteLine("    - Nbre d'enreg.en double dans ANOPMSI                                 : {0}", (object)this.nbladm);
+					swLog.WriteLine("    - Nbre d'enreg.en double dans ANOPMSI                                 : {0}", this.nbladm);
 				}
-				swLog.WriteLine("+ Nbre d'enreg.liés à un code erreur                         : {0}", (object)this.nbcrc);
+				swLog.WriteLine("+ Nbre d'enreg.liés à un code erreur                         : {0}", this.nbcrc);
 			}
 			finally
 			{
