@@ -82,7 +82,7 @@ namespace traitement_donnees.GestionUM
         private bool _bValidation = false;
         public bool bValidation { get { return _bValidation; } set { _bValidation = value; } }
 
-        private void OGestionUM_Load(object e, EventArgs g)
+        private void OGestionUM_Load(object sender, EventArgs e)
         {
             try
             {
@@ -185,7 +185,7 @@ namespace traitement_donnees.GestionUM
             }
         }
         
-        private void cbUM_SelectedIndexChanged(object e, EventArgs g)
+        private void cbUM_SelectedIndexChanged(object sender, EventArgs e)
         {
             try
             {
@@ -209,7 +209,7 @@ namespace traitement_donnees.GestionUM
             }
         }
 
-        private void btAnnuler_Click(object e, EventArgs g)
+        private void btAnnuler_Click(object sender, EventArgs e)
         {
             try
             {
@@ -222,7 +222,7 @@ namespace traitement_donnees.GestionUM
             }
         }
 
-        private void btValider_Click(object e, EventArgs g)
+        private void btValider_Click(object sender, EventArgs e)
         {
             StreamWriter strmFichierUM = null;
             StreamWriter strmFichierUMMnf = null;
@@ -520,22 +520,22 @@ namespace traitement_donnees.GestionUM
             return sLibelle;
         }
 
-        private void dgvGestionUM_CellValidating(object e, DataGridViewCellValidatingEventArgs g)
+        private void dgvGestionUM_CellValidating(object sender, DataGridViewCellValidatingEventArgs e)
         {
             try
             {
                 // Column 3 is FinessGeo. A non-blank value must be exactly 9 digits. For example,
                 // "123456789" passes, while "12345678" or "12345678A" cancels the edit.
-                if(g.ColumnIndex == 3)
+                if(e.ColumnIndex == 3)
                 {
-                    string s = g.FormattedValue.ToString();
+                    string s = e.FormattedValue.ToString();
                     if(s.Trim() != string.Empty)
                     {
                         if(!Regex.IsMatch(s.ToString(), @"^(\d{9})$"))
                         {
                             // Cancel is set before throwing, so the edit stays blocked even though
                             // the catch only shows a message.
-                            g.Cancel = true;
+                            e.Cancel = true;
                             throw new Exception("Le code Finess doit comporter 9 chiffres"); 
                         }
                     }
@@ -547,7 +547,7 @@ namespace traitement_donnees.GestionUM
             }
         }
 
-        private void lAide_MouseEnter(object e, EventArgs g)
+        private void lAide_MouseEnter(object sender, EventArgs e)
         {
             ttGestionUM.SetToolTip(lAide, "Les Numéros Finess modifiables sont les numéros géographiques avant septembre 2012" + Environment.NewLine + "Les Numéros Finess géographiques après septembre 2012 sont par défaut et non modifiables");
         }
