@@ -156,27 +156,27 @@ namespace traitement_donnees.GestionUM
                     // hospitalisation type, geographic FINESS, empty authorisation. The returned
                     // index addresses the new row, because sorting or earlier rows make the
                     // position unpredictable.
-                    int iAddRange = dgvGestionUM.Rows.Add( UMCurr.CodeUM, UMCurr.Annee, string.Empty, UMCurr.FinessGeographique, string.Empty );
+                    int iLigneAjoutee = dgvGestionUM.Rows.Add( UMCurr.CodeUM, UMCurr.Annee, string.Empty, UMCurr.FinessGeographique, string.Empty );
 
-                    ((DataGridViewComboBoxCell) dgvGestionUM.Rows[iAddRange].Cells["Autorisations"]).DataSource = this.lstAutorRef;
-                    ((DataGridViewComboBoxCell) dgvGestionUM.Rows[iAddRange].Cells["Autorisations"]).DisplayMember = "Libelle";
-                    dgvGestionUM.Rows[iAddRange].Cells["Autorisations"].Value = libelle_autorisation( UMCurr.Autorisation );
+                    ((DataGridViewComboBoxCell) dgvGestionUM.Rows[iLigneAjoutee].Cells["Autorisations"]).DataSource = this.lstAutorRef;
+                    ((DataGridViewComboBoxCell) dgvGestionUM.Rows[iLigneAjoutee].Cells["Autorisations"]).DisplayMember = "Libelle";
+                    dgvGestionUM.Rows[iLigneAjoutee].Cells["Autorisations"].Value = libelle_autorisation( UMCurr.Autorisation );
 
                     if(bAnneeUM)
                     {
-                        ((DataGridViewComboBoxCell) dgvGestionUM.Rows[iAddRange].Cells["FinessGeo" ]).DataSource = lstFinessCtrlCurr;
-                        ((DataGridViewComboBoxCell) dgvGestionUM.Rows[iAddRange].Cells["FinessGeo"]).DisplayMember = "NoFinessEta";
-                        dgvGestionUM.Rows[iAddRange].Cells["FinessGeo"].Value = UMCurr.FinessGeographique;
+                        ((DataGridViewComboBoxCell) dgvGestionUM.Rows[iLigneAjoutee].Cells["FinessGeo" ]).DataSource = lstFinessCtrlCurr;
+                        ((DataGridViewComboBoxCell) dgvGestionUM.Rows[iLigneAjoutee].Cells["FinessGeo"]).DisplayMember = "NoFinessEta";
+                        dgvGestionUM.Rows[iLigneAjoutee].Cells["FinessGeo"].Value = UMCurr.FinessGeographique;
                     }
                     else
                     {
-                        ((DataGridViewComboBoxCell) dgvGestionUM.Rows[iAddRange].Cells["FinessGeo"]).DataSource = this.lstFinessRef.FindAll( x => x.Annee == UMCurr.Annee ).ToList();
-                        ((DataGridViewComboBoxCell) dgvGestionUM.Rows[iAddRange].Cells["FinessGeo"]).DisplayMember = "NoFinessEta";
+                        ((DataGridViewComboBoxCell) dgvGestionUM.Rows[iLigneAjoutee].Cells["FinessGeo"]).DataSource = this.lstFinessRef.FindAll( x => x.Annee == UMCurr.Annee ).ToList();
+                        ((DataGridViewComboBoxCell) dgvGestionUM.Rows[iLigneAjoutee].Cells["FinessGeo"]).DisplayMember = "NoFinessEta";
                         // A FINESS that does not belong to the UM's year is blanked rather than
                         // kept. Validation then forces the user to pick one from that year's list.
-                        dgvGestionUM.Rows[iAddRange].Cells["FinessGeo"].Value = this.lstFinessRef.FindAll( x => x.Annee == UMCurr.Annee ).Select( x => x.NoFinessEta ).Contains( UMCurr.FinessGeographique ) ? UMCurr.FinessGeographique : string.Empty;
+                        dgvGestionUM.Rows[iLigneAjoutee].Cells["FinessGeo"].Value = this.lstFinessRef.FindAll( x => x.Annee == UMCurr.Annee ).Select( x => x.NoFinessEta ).Contains( UMCurr.FinessGeographique ) ? UMCurr.FinessGeographique : string.Empty;
                     }
-                    ((DataGridViewComboBoxCell) dgvGestionUM.Rows[iAddRange].Cells["TypHospit"]).Value = libelle_TypeHostpi( UMCurr.TypeHosp );
+                    ((DataGridViewComboBoxCell) dgvGestionUM.Rows[iLigneAjoutee].Cells["TypHospit"]).Value = libelle_TypeHostpi( UMCurr.TypeHosp );
                 }
             }
             catch(Exception x)
