@@ -528,10 +528,10 @@ namespace traitement_donnees.GestionUM
                 // "123456789" passes, while "12345678" or "12345678A" cancels the edit.
                 if(e.ColumnIndex == 3)
                 {
-                    string s = e.FormattedValue.ToString();
-                    if(s.Trim() != string.Empty)
+                    string sFiness = e.FormattedValue.ToString();
+                    if(sFiness.Trim() != string.Empty)
                     {
-                        if(!Regex.IsMatch(s.ToString(), @"^(\d{9})$"))
+                        if(!Regex.IsMatch(sFiness, @"^(\d{9})$"))
                         {
                             // Cancel is set before throwing, so the edit stays blocked even though
                             // the catch only shows a message.
