@@ -337,16 +337,16 @@ namespace traitement_donnees.GestionUM
 
                 //Contrôle de l'exhaustivité 
 
-                UM UMtmp2;
+                UM UMRefTrouvee;
 
                 // The loop runs backwards so that RemoveAt does not shift entries that have not
                 // been visited yet. A unit whose code is not in lstUMRef is logged as error 120
                 // and then removed.
                 for (int i = lstUM.Count; i > 0; i--)
                 {
-                    UMtmp2 = lstUMRef.Find(h => h.CodeUM == lstUM[i - 1].CodeUM);
+                    UMRefTrouvee = lstUMRef.Find(h => h.CodeUM == lstUM[i - 1].CodeUM);
 
-                    if (UMtmp2 == null)
+                    if (UMRefTrouvee == null)
                     {
                         // contrôle du code UM non référencé
                         GestionErr.ColListErrUM.Add(new ErrUM(lstUM[i - 1]
