@@ -165,8 +165,8 @@ namespace traitement_donnees.GestionUM
 
                         if (lstUmARechercher.Count != 0)
                         {
-                            UM LstUmLoc = UM.Copy(lstUmARechercher.ToList().First());
-                            lstUmSansDoublon.Add(LstUmLoc);
+                            UM UMLoc = UM.Copy(lstUmARechercher.ToList().First());
+                            lstUmSansDoublon.Add(UMLoc);
                             continue;
                         }
 
@@ -178,8 +178,8 @@ namespace traitement_donnees.GestionUM
 
                         if (lstUmARechercher.ToList().Count() != 0)
                         {
-                            UM LstUmLoc = UM.Copy(lstUmARechercher.First());
-                            lstUmSansDoublon.Add(LstUmLoc);
+                            UM UMLoc = UM.Copy(lstUmARechercher.First());
+                            lstUmSansDoublon.Add(UMLoc);
                         }
                     }
                 }
@@ -204,9 +204,9 @@ namespace traitement_donnees.GestionUM
 
                         if (lstUmARechercher.Count != 0)
                         {
-                            UM LstUmLoc = UM.Copy(lstUmARechercher.ToList().First());
-                            LstUmLoc.Annee = UMtmp.Annee;
-                            lstUmSansDoublon.Add(LstUmLoc);
+                            UM UMLoc = UM.Copy(lstUmARechercher.ToList().First());
+                            UMLoc.Annee = UMtmp.Annee;
+                            lstUmSansDoublon.Add(UMLoc);
                             continue;
                         }
 
@@ -218,19 +218,19 @@ namespace traitement_donnees.GestionUM
 
                         if (lstUmARechercher.ToList().Count() != 0)
                         {
-                            UM LstUmLoc = UM.Copy(lstUmARechercher.First());
-                            LstUmLoc.Annee = UMtmp.Annee;
-                            lstUmSansDoublon.Add(LstUmLoc);
+                            UM UMLoc = UM.Copy(lstUmARechercher.First());
+                            UMLoc.Annee = UMtmp.Annee;
+                            lstUmSansDoublon.Add(UMLoc);
                         }
                         else
                         {
                             // When no imported unit matches, a placeholder holding only the code
                             // and year is added. This way every code and year from the stay file
                             // appears in the result.
-                            UM LstUmLoc = new UM();
-                            LstUmLoc.CodeUM = UMtmp.CodeUM;
-                            LstUmLoc.Annee = UMtmp.Annee;
-                            lstUmSansDoublon.Add(LstUmLoc);
+                            UM UMLoc = new UM();
+                            UMLoc.CodeUM = UMtmp.CodeUM;
+                            UMLoc.Annee = UMtmp.Annee;
+                            lstUmSansDoublon.Add(UMLoc);
                         }
                     }
 
