@@ -33,22 +33,22 @@ namespace traitement.chainage
         /// <summary>
         /// Numéro de séjour
         /// </summary>
-        public string sNumSej { get { return sEngtSsrhab.Substring(0,7).Trim(); } }
+        public string sNumSej { get { return sEngtSsrhab.Substring(POS_NUMSEJ,LG_NUMSEJ).Trim(); } }
 
         /// <summary>
         /// Numéro de séquence
         /// </summary>
-        public string sNumSeq { get { return sEngtSsrhab.Substring(POS_NUMSEQ,7).Trim(); } }
+        public string sNumSeq { get { return sEngtSsrhab.Substring(POS_NUMSEQ,LG_NUMSEQ).Trim(); } }
 
         /// <summary>
         /// Numéro Finess (N° SRHA)
         /// </summary>
-        public string sFiness { get { return sEngtSsrhab.Substring(POS_SRHA,9); } }
+        public string sFiness { get { return sEngtSsrhab.Substring(POS_SRHA,LG_FINESS); } }
 
         /// <summary>
         /// Date lundi
         /// </summary>
-        public string sDateRef { get { return sEngtSsrhab.Substring(7,8); } }
+        public string sDateRef { get { return sEngtSsrhab.Substring(POS_DATELUNDI,LG_DATELUNDI); } }
 
         /// <summary>
         /// Mois lundi
@@ -68,7 +68,7 @@ namespace traitement.chainage
         /// <summary>
         /// Date d'entrée
         /// </summary>
-        public string sDateEntree { get { return sEngtSsrhab.Substring(POS_DATEENTREE, 8); } }
+        public string sDateEntree { get { return sEngtSsrhab.Substring(POS_DATEENTREE, LG_DATEENTREE); } }
 
         /// <summary>
         /// Date de sortie : ajouté pour cas de test de date a partir (en seconde bannette)
