@@ -34,8 +34,8 @@ namespace traitement.format
 			// Fixed-width record: stay number in columns 0 to 6 and administrative number in
 			// columns 7 to 26. A line shorter than 27 characters throws
 			// ArgumentOutOfRangeException.
-			oHOSP_PMSI.sNumSej = ligne.Substring(0,7).Trim();
-			oHOSP_PMSI.sNumAdmin = ligne.Substring(7,20).Trim();
+			oHOSP_PMSI.sNumSej = ligne.Substring(0,OFmtRHS.LG_NUM_SEJ).Trim();
+			oHOSP_PMSI.sNumAdmin = ligne.Substring(7,OFmtRHS.LG_NUM_ADMIN).Trim();
 			return oHOSP_PMSI;
 		}
 	}
