@@ -271,8 +271,8 @@ namespace traitement.format
                 // message prefixed.
                 string[] ss = sLig.Split(';');
                 _LigneTraite = new AutorMed();
-                _LigneTraite.CodeAutorMed = ss[0].ToString();
-                _LigneTraite.Libelle = ss[1].ToString();
+                _LigneTraite.CodeAutorMed = ss[0];
+                _LigneTraite.Libelle = ss[1];
             }
             catch (Exception ex)
             {
