@@ -442,7 +442,7 @@ namespace genrha2008
         /// an ANO file plus an RSF file, and "C" means no ANO file, confirmed by the user. It stays
         /// empty when the user declines the warning, and the run stops.
         /// </summary>
-        private void TDR9ga69f()
+        private void TypeChainage()
         {
             try
             {
@@ -581,7 +581,7 @@ namespace genrha2008
                     //
                     // Récup Finess, et type de chaînage et contrôle si le fichier RHS est conforme.
                     //
-                    TDR9ga69f();
+                    TypeChainage();
                     CqDis2Rsa(sFicRHS);
                     //
                     // Param série rationalisée
