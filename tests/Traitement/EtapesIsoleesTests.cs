@@ -158,7 +158,7 @@ namespace tests.Traitement
                 var oF = Fermeur.SelonTexte(s => s.StartsWith("Sauvegarder sous ... RHA.txt") ? (sCible == null ? DialogResult.Cancel : Enregistre("RHA.txt", sCible)) : DialogResult.OK);
                 try
                 {
-                    using (oF) Appel(oFrm, "srEOkEKDa", sRHA);
+                    using (oF) Appel(oFrm, "SauvegardeFichier", sRHA);
                     return oF.Vus.Last();
                 }
                 catch (TargetInvocationException x) { return x.InnerException.Message; }

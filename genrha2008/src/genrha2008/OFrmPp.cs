@@ -504,7 +504,7 @@ namespace genrha2008
         /// Copies one generated file to a location the user picks. Cancelling throws, so the other
         /// copies that follow in the same sequence are skipped.
         /// </summary>
-        private void srEOkEKDa(string sInputFile)
+        private void SauvegardeFichier(string sInputFile)
         {
             try
             {
@@ -722,9 +722,9 @@ namespace genrha2008
                     else
                     {
                         stbProgess.Text = "Traitement des fichiers compl. ...";
-                        srEOkEKDa(OTtCurr.sFicRHA);
-                        srEOkEKDa(OTtCurr.sFicSHA);
-                        srEOkEKDa(OTtCurr.sFicLEG);
+                        SauvegardeFichier(OTtCurr.sFicRHA);
+                        SauvegardeFichier(OTtCurr.sFicSHA);
+                        SauvegardeFichier(OTtCurr.sFicLEG);
                         lstTtErr = "Traitement terminé, mais export et chaînage annulé (GenRHA2009 version C selectionnée)";
                     }
 
