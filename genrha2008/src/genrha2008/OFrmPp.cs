@@ -362,7 +362,7 @@ namespace genrha2008
         /// file. The FINESS is written to the ini file only after it passes the reference lookup,
         /// so a rejected file keeps the previous value.
         /// </summary>
-        private void CqDis2Rsa(string sChktt)
+        private void CtlFinessRHS(string sChktt)
         {
             string FinessRef = string.Empty;
             string nvRef = string.Empty;
@@ -582,7 +582,7 @@ namespace genrha2008
                     // Récup Finess, et type de chaînage et contrôle si le fichier RHS est conforme.
                     //
                     TypeChainage();
-                    CqDis2Rsa(sFicRHS);
+                    CtlFinessRHS(sFicRHS);
                     //
                     // Param série rationalisée
                     //
@@ -929,7 +929,7 @@ namespace genrha2008
                 {
                     tbRHS.Text = oFileDlg.FileName;
                     this.sFicRHS = tbRHS.Text;
-                    CqDis2Rsa(tbRHS.Text);
+                    CtlFinessRHS(tbRHS.Text);
                     this.Text = LancAppParam();
                     ParamBase();
                 }
