@@ -565,9 +565,9 @@ namespace genrha2008
         /// <summary>
         /// Procedure permettant de traiter le fichier RHS
         /// </summary>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        /// <param name="g"></param>
-        private void bLancement_Click(object e, EventArgs g)
+        private void bLancement_Click(object sender, EventArgs e)
         {
             string lstTtErr = string.Empty; ;
             try
@@ -798,9 +798,9 @@ namespace genrha2008
         /// <summary>
         /// Ouverture de la documentation
         /// </summary>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        /// <param name="g"></param>
-        private void mniDoc_Click(object e, EventArgs g)
+        private void mniDoc_Click(object sender, EventArgs e)
         {
             try
             {
@@ -818,13 +818,13 @@ namespace genrha2008
         /// <summary>
         /// Méthode qui est invoquée lors de l'événement clic du menu à propos
         /// </summary>
-        /// <param name="e">
+        /// <param name="sender">
         /// Objet
         /// </param>
-        /// <param name="g">
+        /// <param name="e">
         /// Arguments
         /// </param>
-        private void mniApropos_Click(object e, EventArgs g)
+        private void mniApropos_Click(object sender, EventArgs e)
         {
             try
             {
@@ -842,9 +842,9 @@ namespace genrha2008
         /// <summary>
         /// Provoque l'affichage de la fenêtre de paramètres utilisateurs
         /// </summary>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        /// <param name="g"></param>
-        private void mniParams_Click(object e, EventArgs g)
+        private void mniParams_Click(object sender, EventArgs e)
         {
             stbProgess.Text = "Chargement des paramètres ...";
             //
@@ -878,9 +878,9 @@ namespace genrha2008
         /// <summary>
         /// 
         /// </summary>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        /// <param name="g"></param>
-        private void cbPeriode_SelectedIndexChanged(object e, EventArgs g)
+        private void cbPeriode_SelectedIndexChanged(object sender, EventArgs e)
         {
             stbProgess.Text = "Ecriture des paramètres ...";
             string sPeriode = OGstTt.RenvoiPer(cbPeriode);
@@ -893,9 +893,9 @@ namespace genrha2008
         /// <summary>
         /// 
         /// </summary>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        /// <param name="g"></param>
-        private void cbAnnee_SelectedIndexChanged(object e, EventArgs g)
+        private void cbAnnee_SelectedIndexChanged(object sender, EventArgs e)
         {
             stbProgess.Text = "Ecriture des paramètres ...";
 
@@ -911,9 +911,9 @@ namespace genrha2008
         /// <summary>
         /// 
         /// </summary>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        /// <param name="g"></param>
-        private void btBrowse_Click(object e, EventArgs g)
+        private void btBrowse_Click(object sender, EventArgs e)
         {
             try
             {
@@ -947,9 +947,9 @@ namespace genrha2008
         /// <summary>
         /// Evénement envoyé lors de la changeentre HOSP/PMSI
         /// </summary>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        /// <param name="g"></param>
-        private void cbHospPmsi_CheckedChanged(object e, EventArgs g)
+        private void cbHospPmsi_CheckedChanged(object sender, EventArgs e)
         {
             if (cbHospPmsi.Checked == false)
             {
@@ -974,9 +974,9 @@ namespace genrha2008
         /// <summary>
         /// 
         /// </summary>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        /// <param name="g"></param>
-        private void bFicANOHosp_Click(object e, EventArgs g)
+        private void bFicANOHosp_Click(object sender, EventArgs e)
         {
             oFileDlg.Title = lbANOHosp.Text;
             oFileDlg.Filter = "Fichier d'anonymisation du MCO (*.ano)|*.ano";
@@ -990,9 +990,9 @@ namespace genrha2008
         /// <summary>
         /// 
         /// </summary>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        /// <param name="g"></param>
-        private void bFicHOSPp_Click(object e, EventArgs g)
+        private void bFicHOSPp_Click(object sender, EventArgs e)
         {
             oFileDlg.Title = cbHospPmsi.Text;
             oFileDlg.Filter = "Fichier RSF généré (*.rsf)|*.rsf";
@@ -1005,9 +1005,9 @@ namespace genrha2008
         /// <summary>
         /// 
         /// </summary>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        /// <param name="g"></param>
-        private void btClearRHS_Click(object e, EventArgs g)
+        private void btClearRHS_Click(object sender, EventArgs e)
         {
             tbRHS.Text = string.Empty;
             this.sFicRHS = tbRHS.Text;
@@ -1015,9 +1015,9 @@ namespace genrha2008
         /// <summary>
         /// 
         /// </summary>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        /// <param name="g"></param>
-        private void btClearAnoH_Click(object e, EventArgs g)
+        private void btClearAnoH_Click(object sender, EventArgs e)
         {
             tbANOHOSP.Text = string.Empty;
             sFicANO = tbANOHOSP.Text;
@@ -1025,9 +1025,9 @@ namespace genrha2008
         /// <summary>
         /// 
         /// </summary>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        /// <param name="g"></param>
-        private void btClearHOSPp_Click(object e, EventArgs g)
+        private void btClearHOSPp_Click(object sender, EventArgs e)
         {
             tbHOSPPMSI.Text = string.Empty;
             sFicHOSP = tbHOSPPMSI.Text;
@@ -1036,9 +1036,9 @@ namespace genrha2008
         /// <summary>
         /// 
         /// </summary>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        /// <param name="g"></param>
-        private void bExport_Click(object e, EventArgs g)
+        private void bExport_Click(object sender, EventArgs e)
         {
             string sReturnExportText = String.Empty;
             bool bFicmpCreate = false;
@@ -1108,9 +1108,9 @@ namespace genrha2008
         /// <summary>
         /// 
         /// </summary>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        /// <param name="g"></param>
-        private void bExportePMSI_Click(object e, EventArgs g)
+        private void bExportePMSI_Click(object sender, EventArgs e)
         {
             bool bFicmpCreate = false;
             try
@@ -1211,9 +1211,9 @@ namespace genrha2008
         /// <summary>
         /// 
         /// </summary>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        /// <param name="g"></param>
-        private void bQuitter_Click(object e, EventArgs g)
+        private void bQuitter_Click(object sender, EventArgs e)
         {
             try
             {
@@ -1237,9 +1237,9 @@ namespace genrha2008
         /// <summary>
         /// 
         /// </summary>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        /// <param name="g"></param>
-        private void mniVisuHTML_Click(object e, EventArgs g)
+        private void mniVisuHTML_Click(object sender, EventArgs e)
         {
             stbProgess.Text = "Récup Rapport ...";
             bool bFicmpCreate = false;
@@ -1282,9 +1282,9 @@ namespace genrha2008
         /// <summary>
         /// 
         /// </summary>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        /// <param name="g"></param>
-        private void mniVisuTEXT_Click(object e, EventArgs g)
+        private void mniVisuTEXT_Click(object sender, EventArgs e)
         {
             try
             {
@@ -1305,9 +1305,9 @@ namespace genrha2008
         /// <summary>
         /// 
         /// </summary>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        /// <param name="g"></param>
-        private void mniFicCORR_Click(object e, EventArgs g)
+        private void mniFicCORR_Click(object sender, EventArgs e)
         {
             try
             {
@@ -1330,9 +1330,9 @@ namespace genrha2008
         /// <summary>
         /// Bouton qui permet d'afficher le groupe de FICHCOMP
         /// </summary>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        /// <param name="g"></param>
-        private void xpGroupBox1_StateChanged(object e, EventArgs g)
+        private void xpGroupBox1_StateChanged(object sender, EventArgs e)
         {
             // Expanding shrinks the form and moves both panels up by the height captured at load.
             // Collapsing restores the captured heights. The sizes stay correct only while the
@@ -1356,7 +1356,7 @@ namespace genrha2008
         }
 
 
-        private void rbMED_CheckedChanged(object e, EventArgs g)
+        private void rbMED_CheckedChanged(object sender, EventArgs e)
         {
             if (rbMED.Checked)
             {
@@ -1374,7 +1374,7 @@ namespace genrha2008
             }
         }
 
-        private void rbMEDATU_UnFic_CheckedChanged(object e, EventArgs g)
+        private void rbMEDATU_UnFic_CheckedChanged(object sender, EventArgs e)
         {
             if (rbMEDATU_UnFic.Checked)
             {
@@ -1391,7 +1391,7 @@ namespace genrha2008
             }
         }
 
-        private void rbMEDATU_DeuxFic_CheckedChanged(object e, EventArgs g)
+        private void rbMEDATU_DeuxFic_CheckedChanged(object sender, EventArgs e)
         {
             if (rbMEDATU_DeuxFic.Checked)
             {
@@ -1409,9 +1409,9 @@ namespace genrha2008
         /// <summary>
         /// 
         /// </summary>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        /// <param name="g"></param>
-        private void bFicMED_Click(object e, EventArgs g)
+        private void bFicMED_Click(object sender, EventArgs e)
         {
             oFileDlg.Title = lbFicMED.Text;
             oFileDlg.Filter = "Fichier Medicaments (*.med)|*.med";
@@ -1425,9 +1425,9 @@ namespace genrha2008
         /// <summary>
         /// 
         /// </summary>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        /// <param name="g"></param>
-        private void bClearFIcMed_Click(object e, EventArgs g)
+        private void bClearFIcMed_Click(object sender, EventArgs e)
         {
             tbFicMED.Text = string.Empty;
             sFicMED = tbFicMED.Text;
@@ -1435,9 +1435,9 @@ namespace genrha2008
         /// <summary>
         /// 
         /// </summary>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        /// <param name="g"></param>
-        private void bFicMEDATU_Click(object e, EventArgs g)
+        private void bFicMEDATU_Click(object sender, EventArgs e)
         {
             oFileDlg.Title = lbFicMEDATU.Text;
             oFileDlg.Filter = "Fichier Medicaments ATU(*.ATU)|*.ATU";
@@ -1450,47 +1450,47 @@ namespace genrha2008
         /// <summary>
         /// 
         /// </summary>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        /// <param name="g"></param>
-        private void bCLearFicMEDATU_Click(object e, EventArgs g)
+        private void bCLearFicMEDATU_Click(object sender, EventArgs e)
         {
             tbficMEDATU.Text = string.Empty;
             sFicMEDATU = tbficMEDATU.Text;
         }
 
         #region Menu contextuel
-        private void nomDuFichierDeRHSToolStripMenuItem_Click(object e, EventArgs g)
+        private void nomDuFichierDeRHSToolStripMenuItem_Click(object sender, EventArgs e)
         {
             bFicRHS.PerformClick();
         }
 
-        private void nomDuFichierANOHOSPToolStripMenuItem_Click(object e, EventArgs g)
+        private void nomDuFichierANOHOSPToolStripMenuItem_Click(object sender, EventArgs e)
         {
             bFicANOHosp.PerformClick();
         }
 
-        private void nomDuFichierHOSPPMSIToolStripMenuItem_Click(object e, EventArgs g)
+        private void nomDuFichierHOSPPMSIToolStripMenuItem_Click(object sender, EventArgs e)
         {
             bFicHOSPp.PerformClick();
         }
 
-        private void lancementToolStripMenuItem_Click(object e, EventArgs g)
+        private void lancementToolStripMenuItem_Click(object sender, EventArgs e)
         {
             bLancement.PerformClick();
         }
 
-        private void envoiEPMSIToolStripMenuItem_Click(object e, EventArgs g)
+        private void envoiEPMSIToolStripMenuItem_Click(object sender, EventArgs e)
         {
             bExportePMSI.PerformClick();
         }
 
-        private void toolStripMenuItemEnvoiRemarques_Click(object e, EventArgs g)
+        private void toolStripMenuItemEnvoiRemarques_Click(object sender, EventArgs e)
         {
             System.Diagnostics.Process.Start("http://extranet-server.example/envoi/");
         }
         #endregion
 
-        private void bFicImportUM_Click(object e, EventArgs g)
+        private void bFicImportUM_Click(object sender, EventArgs e)
         {
             // Choosing a new UM import file forces the UM review on the next run, even if the
             // dialog is cancelled.
@@ -1504,7 +1504,7 @@ namespace genrha2008
             }
         }
 
-        private void cClearImportUM_Click(object e, EventArgs g)
+        private void cClearImportUM_Click(object sender, EventArgs e)
         {
             tbFicImportUM.Text = string.Empty;
             sFicUM = tbFicImportUM.Text;
