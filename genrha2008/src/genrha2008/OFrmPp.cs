@@ -569,7 +569,7 @@ namespace genrha2008
         /// <param name="e"></param>
         private void bLancement_Click(object sender, EventArgs e)
         {
-            string lstTtErr = string.Empty; ;
+            string sMsgStatut = string.Empty;
             try
             {
                     //
@@ -717,7 +717,7 @@ namespace genrha2008
                         // rely on it, unless they fall back to a .cmp file found in the export
                         // folder.
                         EtatTraitement = true;
-                        lstTtErr = "Traitement terminé";
+                        sMsgStatut = "Traitement terminé";
                     }
                     else
                     {
@@ -725,7 +725,7 @@ namespace genrha2008
                         SauvegardeFichier(OTtCurr.sFicRHA);
                         SauvegardeFichier(OTtCurr.sFicSHA);
                         SauvegardeFichier(OTtCurr.sFicLEG);
-                        lstTtErr = "Traitement terminé, mais export et chaînage annulé (GenRHA2009 version C selectionnée)";
+                        sMsgStatut = "Traitement terminé, mais export et chaînage annulé (GenRHA2009 version C selectionnée)";
                     }
 
                     MessageBox.Show("Traitement terminé", "Information", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -735,7 +735,7 @@ namespace genrha2008
             {
                MessageBox.Show("Erreur lors de l'exécution du traitement" + Environment.NewLine + eTmp.Message, "Erreur", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 sTypChain = string.Empty;
-                lstTtErr = "Erreur lors du traitement";
+                sMsgStatut = "Erreur lors du traitement";
 
             }
             finally
@@ -764,7 +764,7 @@ namespace genrha2008
                 OTtCurr.Nettoyage();
                 OCnfTt.DeleteDossiers();
             }
-            stbProgess.Text = lstTtErr;
+            stbProgess.Text = sMsgStatut;
         }
 
         /// <summary>
