@@ -772,8 +772,7 @@ namespace genrha2008
         /// </summary>
         private void CalcNA()
         {
-            Hashtable merge = null;
-            merge = new Hashtable();
+            Hashtable merge = new Hashtable();
 
             using (System.IO.StreamReader oSR = new System.IO.StreamReader(this.OTtCurr.sFicANO, Encoding.Default))
             {
