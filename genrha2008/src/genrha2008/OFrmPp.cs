@@ -373,14 +373,14 @@ namespace genrha2008
                 using (StreamReader oSR = new StreamReader(sChktt, Encoding.Default))
                 {
 
-                    string s = oSR.ReadLine();
-                    if (s != null && s.Length > 25)
+                    string sLigne = oSR.ReadLine();
+                    if (sLigne != null && sLigne.Length > 25)
                     {
                         // The two probes overlap by two characters: nvRef covers characters 9 to
                         // 11 and teSte covers 10 to 12. They pick where the 9-character FINESS
                         // starts on the line.
-                        nvRef = s.Substring(9, 3);
-                        teSte = s.Substring(10, 3);
+                        nvRef = sLigne.Substring(9, 3);
+                        teSte = sLigne.Substring(10, 3);
                         int pos1 = -1;
                         if (nvRef.StartsWith("12"))
                         {
@@ -399,7 +399,7 @@ namespace genrha2008
                         }
                         else
                         {
-                            FinessRef = s.Substring(pos1, 9);
+                            FinessRef = sLigne.Substring(pos1, 9);
                             //
                             // Appel du noyau Diamant pour vérifier la validité du finess
                             //
@@ -776,15 +776,15 @@ namespace genrha2008
 
             using (System.IO.StreamReader oSR = new System.IO.StreamReader(this.OTtCurr.sFicANO, Encoding.Default))
             {
-                string tmp;
+                string sLigne;
                 int iNL = 0;
-                while ((tmp = oSR.ReadLine()) != null)
+                while ((sLigne = oSR.ReadLine()) != null)
                 {
                     iNL++;
                     // A blank or short line carries no anonymous number.
-                    if (tmp.Length < 45) continue;
+                    if (sLigne.Length < 45) continue;
                     //Stocker merge unique,numerior anonymse,numero de finess
-                    string sTmp = tmp.Substring(28, 17);
+                    string sTmp = sLigne.Substring(28, 17);
                     if (!merge.ContainsKey(sTmp))
                     {
                         merge.Add(sTmp, iNL);
