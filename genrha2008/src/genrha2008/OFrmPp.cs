@@ -1048,11 +1048,11 @@ namespace genrha2008
                 // on crée le fichier de sauvgarde.
                 //
                 string[] files = System.IO.Directory.GetFiles(OCnfTt.sDirExp, "*.cmp");
-                if ((this.sFicExp == string.Empty) && (files.Length != 0) && (files[0].ToString()) != string.Empty)
+                if ((this.sFicExp == string.Empty) && (files.Length != 0) && (files[0] != string.Empty))
                 {
                     MessageBox.Show("ATTENTION\nMême si le traitement n'a pas été lancé vous avez sélectionné un fichier dans l'explorateur, un fichier a donc été créé sans avoir creusé les erreurs de traitement" +
                                     Environment.NewLine + "le prochain export se trouvera donc à l'endroit initialement prévu par l'application (\\export)", "Attention", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                    this.sFicExp = files[0].ToString();
+                    this.sFicExp = files[0];
                     bFicmpCreate = true;
                 }
                 else if (this.sFicExp == string.Empty)
@@ -1119,11 +1119,11 @@ namespace genrha2008
                 // on crée le fichier de sauvgarde.
                 //
                 string[] files = System.IO.Directory.GetFiles(OCnfTt.sDirExp, "*.cmp");
-                if ((this.sFicExp == string.Empty) && (files.Length != 0) && (files[0].ToString()) != string.Empty)
+                if ((this.sFicExp == string.Empty) && (files.Length != 0) && (files[0] != string.Empty))
                 {
                     MessageBox.Show("ATTENTION\nMême si le traitement n'a pas été lancé vous avez sélectionné un fichier dans l'explorateur, un fichier a donc été créé sans avoir creusé les erreurs de traitement" +
                                     Environment.NewLine + "le prochain export se trouvera donc à l'endroit initialement prévu par l'application (\\export)", "Attention", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                    this.sFicExp = files[0].ToString();
+                    this.sFicExp = files[0];
                     bFicmpCreate = true;
                 }
                 else if (this.sFicExp == string.Empty)
@@ -1252,11 +1252,11 @@ namespace genrha2008
                 string[] files = System.IO.Directory.GetFiles(OCnfTt.sDirLog, "LogRHA*.htm");
                 // With no run in this session, the report left in the log folder is
                 // shown. sLogXML is emptied again afterwards.
-                if ((this.sLogXML == string.Empty) && (files.Length != 0) && (files[0].ToString()) != string.Empty)
+                if ((this.sLogXML == string.Empty) && (files.Length != 0) && (files[0] != string.Empty))
                 {
                     MessageBox.Show("ATTENTION\nMême si le traitement n'a pas été lancé vous avez sélectionné un fichier dans l'explorateur, un fichier a donc été créé sans avoir creusé les erreurs de traitement" +
                                         Environment.NewLine + "le prochain export se trouvera donc à l'endroit initialement prévu par l'application (\\rapport)", "Attention", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                    this.sLogXML = files[0].ToString();
+                    this.sLogXML = files[0];
                     bFicmpCreate = true;
                 }
 
@@ -1288,7 +1288,7 @@ namespace genrha2008
             try
             {
                 string[] files = System.IO.Directory.GetFiles(OCnfTt.sDirLog, "LogRHA*.htm");
-                if ((this.sLogXML == string.Empty) && (files.Length != 0) && (files[0].ToString()) != string.Empty)
+                if ((this.sLogXML == string.Empty) && (files.Length != 0) && (files[0] != string.Empty))
                 {
                     MessageBox.Show("ATTENTION\nMême si le traitement n'a pas été lancé vous avez sélectionné un fichier dans l'explorateur, un fichier a donc été créé sans avoir creusé les erreurs de traitement" +
                                         Environment.NewLine + "le prochain export se trouvera donc à l'endroit initialement prévu par l'application (\\rapport)", "Attention", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -1311,7 +1311,7 @@ namespace genrha2008
             try
             {
                 string[] files = System.IO.Directory.GetFiles(OCnfTt.sDirLog, "*corr*.txt");
-                if ((this.sLogCORR == string.Empty) && (files.Length != 0) && (files[0].ToString()) != string.Empty)
+                if ((this.sLogCORR == string.Empty) && (files.Length != 0) && (files[0] != string.Empty))
                 {
                     MessageBox.Show("ATTENTION\nMême si le traitement n'a pas été lancé vous avez sélectionné un fichier dans l'explorateur, un fichier a donc été créé sans avoir creusé les erreurs de traitement" +
                                         Environment.NewLine + "le prochain export se trouvera donc à l'endroit initialement prévu par l'application (\\rapport)", "Attention", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -1319,7 +1319,7 @@ namespace genrha2008
                 }
                 // This opens the first *corr*.txt file even when sLogCORR is set. An empty folder
                 // makes the index throw, and the catch shows a message.
-                System.Diagnostics.Process.Start(files[0].ToString());
+                System.Diagnostics.Process.Start(files[0]);
             }
             catch
             {
