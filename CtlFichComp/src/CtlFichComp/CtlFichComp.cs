@@ -676,29 +676,29 @@ namespace CtlFichComp
         /// <summary>
         /// Ramène le type d'hospitalisation à sa valeur de base (retire 4 au-delà de 4)
         /// </summary>
-        /// <param name="iSem"></param>
+        /// <param name="sTypeHosp"></param>
         /// <returns></returns>
-        private string NormaliseTypeHosp(string iSem)
+        private string NormaliseTypeHosp(string sTypeHosp)
         { 
-            int iNumSem;
+            int iTypeHosp;
             string strRetour;
 
             try
             {
-                iNumSem = Convert.ToInt32(iSem);
+                iTypeHosp = Convert.ToInt32(sTypeHosp);
             
-                if (iNumSem > 4)
+                if (iTypeHosp > 4)
                 {
-                    strRetour = (iNumSem - 4).ToString();
+                    strRetour = (iTypeHosp - 4).ToString();
                 }
                 else
                 {
-                    strRetour = iSem;
+                    strRetour = sTypeHosp;
                 }
             }
             catch
             {
-                strRetour = iSem;
+                strRetour = sTypeHosp;
             }
 
             return strRetour;
