@@ -760,12 +760,12 @@ namespace CtlFichComp
         /// <returns></returns>
         private bool EstDansPeriode(DateTime dDateComptable, int iPeriode, int iAnnee)
         {
-            int[] SemaineMaxAn2011 = { 201108, 201208, 201309, 201409, 201509 };
-            int[] SemaineMaxAn2012 = { 201117, 201217, 201317, 201417, 201518 };
-            int[] SemaineMaxAn2013 = { 201126, 201226, 201326, 201426, 201526 };
-            int[] SemaineMaxAn2014 = { 201134, 201235, 201335, 201435, 201535 };
-            int[] SemaineMaxAn2015 = { 201143, 201243, 201344, 201444, 201544 };
-            int[] SemaineMaxAn2016 = { 201152, 201252, 201352, 201452, 201553 };
+            int[] SemaineMaxPeriode2 = { 201108, 201208, 201309, 201409, 201509 };
+            int[] SemaineMaxPeriode4 = { 201117, 201217, 201317, 201417, 201518 };
+            int[] SemaineMaxPeriode6 = { 201126, 201226, 201326, 201426, 201526 };
+            int[] SemaineMaxPeriode8 = { 201134, 201235, 201335, 201435, 201535 };
+            int[] SemaineMaxPeriode10 = { 201143, 201243, 201344, 201444, 201544 };
+            int[] SemaineMaxPeriode12 = { 201152, 201252, 201352, 201452, 201553 };
 
             int iSemaineMax = 0;
 
@@ -786,23 +786,23 @@ namespace CtlFichComp
                         // The tables are indexed by year minus 2011. A year outside the tables
                         // causes an index exception, which the catch turns into false, so every
                         // line fails the period check.
-                        iSemaineMax = SemaineMaxAn2011[iAnnee - anneeminimum];
+                        iSemaineMax = SemaineMaxPeriode2[iAnnee - anneeminimum];
                         break;
                     case 4:
-                        iSemaineMax = SemaineMaxAn2012[iAnnee - anneeminimum];
+                        iSemaineMax = SemaineMaxPeriode4[iAnnee - anneeminimum];
                         break;
                     case 6:
-                        iSemaineMax = SemaineMaxAn2013[iAnnee - anneeminimum];
+                        iSemaineMax = SemaineMaxPeriode6[iAnnee - anneeminimum];
                         break;
                     case 8:
-                        iSemaineMax = SemaineMaxAn2014[iAnnee - anneeminimum];
+                        iSemaineMax = SemaineMaxPeriode8[iAnnee - anneeminimum];
                         break;
                     case 10:
-                        iSemaineMax = SemaineMaxAn2015[iAnnee - anneeminimum];
+                        iSemaineMax = SemaineMaxPeriode10[iAnnee - anneeminimum];
                         break;
                     // Any period other than 2, 4, 6, 8 or 10 uses the last table.
                     default:
-                        iSemaineMax = SemaineMaxAn2016[iAnnee - anneeminimum];
+                        iSemaineMax = SemaineMaxPeriode12[iAnnee - anneeminimum];
                         break;
                 }
 
