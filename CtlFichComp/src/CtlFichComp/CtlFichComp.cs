@@ -706,30 +706,30 @@ namespace CtlFichComp
         /// <summary>
         /// Compare l'année et la semaine données à la semaine PMSI de la date fournie (1, 0 ou -1).
         /// </summary>
-        /// <param name="sNumsemPMSI">date au format JJMMAAAA</param>
+        /// <param name="sDate">date au format JJMMAAAA</param>
         /// <param name="iNumSem">numéro de semaine</param>
         /// <param name="sAnnee">année</param>
         /// <returns></returns>
-        private int CompareSemaine(string sNumsemPMSI, int iNumSem, string sAnnee)
+        private int CompareSemaine(string sDate, int iNumSem, string sAnnee)
         {
             int resultCompSem = 0;
             try
             {
                 // The result is read as a six-digit YYYYWW number, for example 201532 for year
                 // 2015, week 32. A result with fewer digits throws in Substring.
-                int iSemPmsi = commun.AppelDllExternes.CalculNumSem(sNumsemPMSI);
+                int iSemPmsi = commun.AppelDllExternes.CalculNumSem(sDate);
                 int iSemPeri = Convert.ToInt32(iSemPmsi.ToString().Substring(4, 2));
-                int dAnneeAdmin = Convert.ToInt32(iSemPmsi.ToString().Substring(0, 4));
+                int iAnneeAdmin = Convert.ToInt32(iSemPmsi.ToString().Substring(0, 4));
 
-                if (Convert.ToInt32(sAnnee) > dAnneeAdmin)
+                if (Convert.ToInt32(sAnnee) > iAnneeAdmin)
                 {
                     resultCompSem = 1;
                 }
-                else if (Convert.ToInt32(sAnnee) < dAnneeAdmin)
+                else if (Convert.ToInt32(sAnnee) < iAnneeAdmin)
                 {
                     resultCompSem = -1;
                 }
-                else if (Convert.ToInt32(sAnnee) == dAnneeAdmin)
+                else if (Convert.ToInt32(sAnnee) == iAnneeAdmin)
                 {
                     if (iNumSem > iSemPeri)
                     {
