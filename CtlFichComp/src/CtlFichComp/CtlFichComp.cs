@@ -434,9 +434,9 @@ namespace CtlFichComp
         /// <summary>
         /// Écarte les lignes dont le numéro administratif est exclu et numérote les autres.
         /// </summary>
-        /// <param name="f">fichier MED d'entrée</param>
-        /// <param name="g">fichier MED de travail</param>
-        private void Elimination(string f, string g)
+        /// <param name="sFicMedEnt">fichier MED d'entrée</param>
+        /// <param name="sFicMedRtt">fichier MED de travail</param>
+        private void Elimination(string sFicMedEnt, string sFicMedRtt)
         {
             StreamReader sr = null;
             StreamWriter sw = null;
@@ -444,8 +444,8 @@ namespace CtlFichComp
             int compteur = 0;
             try
             {
-                sr = new StreamReader(f, System.Text.Encoding.Default);
-                sw = new StreamWriter(g, false, System.Text.Encoding.Default);
+                sr = new StreamReader(sFicMedEnt, System.Text.Encoding.Default);
+                sw = new StreamWriter(sFicMedRtt, false, System.Text.Encoding.Default);
 
                 while ((valeur = sr.ReadLine()) != null)
                 {
@@ -501,23 +501,23 @@ namespace CtlFichComp
         /// no minus sign. Every other line of 54 characters or more is logged as an error. Shorter
         /// lines are only counted in _iErrNonId.
         /// </summary>
-        private void SuppressionSamu(string f)
+        private void SuppressionSamu(string sFicMedRtt)
         {
             StreamReader sr = null;
             StreamWriter sw = null;
 
             string ligne = string.Empty;
-            string fichierDeSortie = f + ".OUT";
+            string fichierDeSortie = sFicMedRtt + ".OUT";
 
             _iErrNonId = 0;
 
             try
             {
                 // The output file is pre-filled and then rewritten. The finally block copies it
-                // back over f even after an exception, so f may then hold a partial result.
-                File.Copy(f, fichierDeSortie, true);
+                // back over sFicMedRtt even after an exception, so sFicMedRtt may then hold a partial result.
+                File.Copy(sFicMedRtt, fichierDeSortie, true);
 
-                sr = new StreamReader(f, System.Text.Encoding.Default);
+                sr = new StreamReader(sFicMedRtt, System.Text.Encoding.Default);
                 sw = new StreamWriter(fichierDeSortie, false, System.Text.Encoding.Default);
 
                 while ((ligne = sr.ReadLine()) != null)
@@ -567,7 +567,7 @@ namespace CtlFichComp
                     sw.Close();
                 if (File.Exists(fichierDeSortie))
                 {
-                    File.Copy(fichierDeSortie, f, true);
+                    File.Copy(fichierDeSortie, sFicMedRtt, true);
                     File.Delete(fichierDeSortie);
                 }
             }
