@@ -823,9 +823,7 @@ namespace CtlFichComp
         /// <returns></returns>
         private string FormateDate(DateTime dDateComptable)
         {
-            int JOUR = dDateComptable.Day;
-
-            return JOUR.ToString("D2") + dDateComptable.Month.ToString("D2") + dDateComptable.Year.ToString("D4");
+            return dDateComptable.Day.ToString("D2") + dDateComptable.Month.ToString("D2") + dDateComptable.Year.ToString("D4");
 
         }
 
