@@ -635,7 +635,7 @@ namespace CtlFichComp
                 }
 
                 // requete is lazy, so EstDansPeriode is evaluated again on each enumeration.
-                this._INFOS_ERR.AddRange(requete.Where(totOK => !LstLigne.Contains(totOK.iNumLigne)).Select(fichcomp =>
+                this._INFOS_ERR.AddRange(requete.Where(fichcomptot => !LstLigne.Contains(fichcomptot.iNumLigne)).Select(fichcomp =>
                     new ErreurFichComp
                     {
                         sNumAdmin = fichcomp.sNumAdmin,
@@ -647,18 +647,18 @@ namespace CtlFichComp
                 // Only lines that passed the week check are examined. If any of them is dated
                 // before the stay entry, or the entry date is the default value, error 003 is
                 // added to every in-period line sharing that administrative number.
-                var matching2 = matching.Join(result, fichcomp => fichcomp.sNumAdmin, rhs => rhs.sNumAdmin, (fichcomp, rhs) => new { fichcomp = fichcomp, rhs = rhs })
+                var horsSejour = matching.Join(result, fichcomp => fichcomp.sNumAdmin, rhs => rhs.sNumAdmin, (fichcomp, rhs) => new { fichcomp = fichcomp, rhs = rhs })
                     .Where(f => f.fichcomp.dDateAdmin < f.rhs.dDateEntSej || f.rhs.dDateEntSej == Utils.DATE_DEB_DEFAUT)
                     .Select(f => f.fichcomp);
 
-                List<string> LstNumAdmin2 = new List<string>();
-                foreach (var fichcomptot in matching2)
+                List<string> LstNumAdminHorsSejour = new List<string>();
+                foreach (var fichcomptot in horsSejour)
                 {
-                    if (!LstNumAdmin2.Contains(fichcomptot.sNumAdmin))
-                        LstNumAdmin2.Add(fichcomptot.sNumAdmin);
+                    if (!LstNumAdminHorsSejour.Contains(fichcomptot.sNumAdmin))
+                        LstNumAdminHorsSejour.Add(fichcomptot.sNumAdmin);
                 }
 
-                this._INFOS_ERR.AddRange(requete.Where(fichcomptot => LstNumAdmin2.Contains(fichcomptot.sNumAdmin)).Select(fichcomp =>
+                this._INFOS_ERR.AddRange(requete.Where(fichcomptot => LstNumAdminHorsSejour.Contains(fichcomptot.sNumAdmin)).Select(fichcomp =>
                     new ErreurFichComp
                     {
                         sNumAdmin = fichcomp.sNumAdmin,
