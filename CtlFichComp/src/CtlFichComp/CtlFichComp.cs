@@ -884,9 +884,9 @@ namespace CtlFichComp
             try
             {
                 List<int> LstNumLigne = new List<int>();
-                foreach (var ierr in _INFOS_ERR)
+                foreach (var err in _INFOS_ERR)
                 {
-                    LstNumLigne.Add(ierr.iNumLigne);
+                    LstNumLigne.Add(err.iNumLigne);
                 }
 
                 // Any error on a line removes it, whether it comes from an exclusion, a format
