@@ -185,9 +185,7 @@ namespace CtlFichComp.DOMAINE
       private List<ErreurFichComp> GetListErreurFiltre()
       {
          // _OlstErr must be set before GenereLog is called; it has no default value.
-         List<ErreurFichComp> listErrFiltre = this._OlstErr.Where(f => SSR_FICHCOMPCodesErreurs.OLstErrFichComp.Contains(f.sCode_Err)).ToList();
-
-         return listErrFiltre;
+         return this._OlstErr.Where(f => SSR_FICHCOMPCodesErreurs.OLstErrFichComp.Contains(f.sCode_Err)).ToList();
       }
 
       private void GenereLogDetaille()
