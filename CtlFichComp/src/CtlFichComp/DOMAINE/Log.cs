@@ -207,8 +207,8 @@ namespace CtlFichComp.DOMAINE
                                    this._sFiness,
                                    this._iPeriode.ToString().PadLeft(2, '0'),
                                    this._sAnnee,
-                                   grpErr.Key.sNumAdmin.ToString().PadLeft(20, ' '),
-                                   grpErr.Key.sCodeUCD.ToString().PadLeft(15, ' '),
+                                   grpErr.Key.sNumAdmin.PadLeft(20, ' '),
+                                   grpErr.Key.sCodeUCD.PadLeft(15, ' '),
                                    grpErr.Key.iNumLigne.ToString(Constante.sLOG_DETAIL_NUMLIGNE_FORMAT),
                                    grpErr.Count()
                                    );
