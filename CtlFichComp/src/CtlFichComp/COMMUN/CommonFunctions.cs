@@ -68,13 +68,13 @@ namespace QUATEVIA.API.PP.COMMUN.CtlFichComp
         public static IEnumerable<int> TAS(int TailleEchan, int TaillePopu)
         {
             List<int> TAS_LIST = new List<int>();
-            int TailleEchan2 = TailleEchan;
+            int TailleReste = TailleEchan;
             IEnumerable<int> TAS_UNIQUE = null;
             if (TaillePopu > TailleEchan)
             {
-                while (TailleEchan2 != 0)
+                while (TailleReste != 0)
                 {
-                    for (int i = 0; i < TailleEchan2; i++)
+                    for (int i = 0; i < TailleReste; i++)
                     {
                         TAS_LIST.Add(random.Next(0, TaillePopu));
                     }
@@ -84,7 +84,7 @@ namespace QUATEVIA.API.PP.COMMUN.CtlFichComp
                     TAS_UNIQUE = TAS_LIST.Distinct<int>().OrderBy(f => f);
                     // TAS_UNIQUE is a deferred query over TAS_LIST, so Count() and every later
                     // enumeration re-read the whole list.
-                    TailleEchan2 = TailleEchan - TAS_UNIQUE.Count();
+                    TailleReste = TailleEchan - TAS_UNIQUE.Count();
                 }
             }
             else
