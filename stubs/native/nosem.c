@@ -8,8 +8,8 @@ static long jours(int a, int m, int j)
     a -= m <= 2;
     long ere = (a >= 0 ? a : a - 399) / 400;
     long an = a - ere * 400;
-    long jan = (153 * (m + (m > 2 ? -3 : 9)) + 2) / 5 + j - 1;
-    return ere * 146097 + an * 365 + an / 4 - an / 100 + jan - 719468;
+    long quantieme = (153 * (m + (m > 2 ? -3 : 9)) + 2) / 5 + j - 1;
+    return ere * 146097 + an * 365 + an / 4 - an / 100 + quantieme - 719468;
 }
 
 int no_semaine(const char *drep)
