@@ -280,14 +280,14 @@ namespace CtlFichComp
         {
             // For each stay, keeps the RHS rows of its highest week number. If several rows share
             // that week, each of them is kept.
-            var seules = _RHS.GroupBy(res => res.sNumSej)
+            var dernieresSem = _RHS.GroupBy(res => res.sNumSej)
                 .Select(res => new
                 {
                     sNumSej = res.Key,
                     iNumSemMax = res.Max(x => x.iNumSem)
                 });
 
-            var result = seules.Join(_RHS, rhs => rhs.sNumSej, rhstot => rhstot.sNumSej, (rhs, rhstot) => new { rhs = rhs, rhstot = rhstot })
+            var result = dernieresSem.Join(_RHS, rhs => rhs.sNumSej, rhstot => rhstot.sNumSej, (rhs, rhstot) => new { rhs = rhs, rhstot = rhstot })
                 .Where(f => f.rhstot.iNumSem == f.rhs.iNumSemMax)
                 .Select(f => new
                 {
