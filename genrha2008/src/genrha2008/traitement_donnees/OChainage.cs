@@ -33,7 +33,7 @@ namespace genrha2008.traitement_donnees
             this._sFicAnoH = string.Empty;
             this._sFicSrhaTemp = string.Empty;
             this._sLogEtap1Log = string.Empty;
-            this._sLogEpap1Err = string.Empty;
+            this._sLogEtap1Err = string.Empty;
             this._sFicHPP_tmp = string.Empty;
             this._sFicAnoP_sor = string.Empty;
             if (this.LstInfoANOHOSP == null)
@@ -158,9 +158,9 @@ namespace genrha2008.traitement_donnees
         {
             get
             {
-                if (File.Exists(this._sLogEpap1Err))
+                if (File.Exists(this._sLogEtap1Err))
                 {
-                    System.IO.File.Copy(this._sLogEpap1Err, this._OConfCurr.sDirLog + "\\ParSSR_Etap1Err" + this._sParametres + ".err", true);
+                    System.IO.File.Copy(this._sLogEtap1Err, this._OConfCurr.sDirLog + "\\ParSSR_Etap1Err" + this._sParametres + ".err", true);
                 }
                 else
                 {
@@ -278,7 +278,7 @@ namespace genrha2008.traitement_donnees
                 oEtape2Cs.ShaFile = this.sFicSHA;
                 oEtape2Cs.AnoFile = this.sFicANO;
                 oEtape2Cs.sFicLog = this._sLogEtap1Log;
-                oEtape2Cs.sFicErr = this._sLogEpap1Err;
+                oEtape2Cs.sFicErr = this._sLogEtap1Err;
                 oEtape2Cs.Process();
                 UpdateSexeAge();
             }
@@ -444,7 +444,7 @@ namespace genrha2008.traitement_donnees
             if (System.IO.File.Exists(this._sFicAnoP_sor)) System.IO.File.Delete(this._sFicAnoP_sor);
             if (System.IO.File.Exists(this.sSsrhaTmpSor)) System.IO.File.Delete(this.sSsrhaTmpSor);
             if (System.IO.File.Exists(this.sFicHPP_sor)) System.IO.File.Delete(this.sFicHPP_sor);
-            if (System.IO.File.Exists(this._sLogEpap1Err)) System.IO.File.Delete(this._sLogEpap1Err);
+            if (System.IO.File.Exists(this._sLogEtap1Err)) System.IO.File.Delete(this._sLogEtap1Err);
             if (System.IO.File.Exists(this._sLogEtap1Log)) System.IO.File.Delete(this._sLogEtap1Log);
             if (System.IO.File.Exists(this._sFicSrhaTemp)) System.IO.File.Delete(this._sFicSrhaTemp);
             if (System.IO.File.Exists(this._sFicHPP_tmp)) System.IO.File.Delete(this._sFicHPP_tmp);
@@ -466,12 +466,12 @@ namespace genrha2008.traitement_donnees
         private void initLogError()
         {
             this._sLogEtap1Log = this._OConfCurr.sDirWks + "\\Etap1Log.log";
-            this._sLogEpap1Err = this._OConfCurr.sDirWks + "\\EtapEtap1Err.err";
+            this._sLogEtap1Err = this._OConfCurr.sDirWks + "\\EtapEtap1Err.err";
             string[] sarrParam = new string[3];
             try
             {
                 if (System.IO.File.Exists(this._sLogEtap1Log)) System.IO.File.Delete(this._sLogEtap1Log);
-                if (System.IO.File.Exists(this._sLogEpap1Err)) System.IO.File.Delete(this._sLogEpap1Err);
+                if (System.IO.File.Exists(this._sLogEtap1Err)) System.IO.File.Delete(this._sLogEtap1Err);
 
                 sarrParam[0] = getVersion("QUATEVIA.API.PP.COMMUN.MAGIC");
                 sarrParam[1] = getVersion("QUATEVIA.Evolutions.Etape1Cs");
@@ -774,7 +774,7 @@ namespace genrha2008.traitement_donnees
             ulong u64NB_LIGNE_EN_SORTIE; ulong u64NB_LIGNE_EN_ENTREE; ulong u64NB_LIGNE_EN_ERREUR_DB; ulong u64NB_LIGNE_EN_ERREUR_DB2;
             string[] lstInfo = new string[5];
             string var_sFicHospP = this._sFicHospP;
-            string var_sLogEpap1Err = this._sLogEpap1Err + ".tmp";
+            string var_sLogEpap1Err = this._sLogEtap1Err + ".tmp";
             if (System.IO.File.Exists(var_sLogEpap1Err)) System.IO.File.Delete(var_sLogEpap1Err);
             try
             {
@@ -793,7 +793,7 @@ namespace genrha2008.traitement_donnees
 
                 lstInfo[0] = var_sFicHospP + ".tempSortOri";
                 lstInfo[1] = this.sFicHPP_sor + ".tempHospPmsiTmpSor.sor";
-                lstInfo[2] = this._sLogEpap1Err;
+                lstInfo[2] = this._sLogEtap1Err;
                 lstInfo[3] = traitement.format.OFmtRHS.LG_NUM_ADMIN.ToString();
                 lstInfo[4] = "SSP_MonEnvHospTmp.csv";
                 ecritureCSVTmp(genrha2008.service.Ssp_fichier.HOSPPMSI, lstInfo);
@@ -910,14 +910,14 @@ namespace genrha2008.traitement_donnees
             CTrier oTriAnoSsr = new CTrier();
             ulong u64NB_LIGNE_EN_SORTIE; ulong u64NB_LIGNE_EN_ENTREE; ulong u64NB_LIGNE_EN_ERREUR_DB; ulong u64NB_LIGNE_EN_ERREUR_DB2;
             string[] lstParam = new string[5];
-            string var_sLogEpap1Err = this._sLogEpap1Err + ".tmp";
+            string var_sLogEpap1Err = this._sLogEtap1Err + ".tmp";
             if (System.IO.File.Exists(var_sLogEpap1Err)) System.IO.File.Delete(var_sLogEpap1Err);
             try
             {
                 WriteLogs(genrha2008.service.Log.TRI_ANOHOSP, genrha2008.service.Log.TRI_ANOHOSP, null);
                 lstParam[0] = sFicAnoH;
                 lstParam[1] = this.sFicHPP_tmpNorm + ".tempSortOri.csv";
-                lstParam[2] = _sLogEpap1Err;
+                lstParam[2] = _sLogEtap1Err;
                 lstParam[3] = traitement.format.OFmtRHS.LG_NUM_ADMIN.ToString();
                 lstParam[4] = "SSP_MonEnvAno.csv";
                 ecritureCSVTmp(genrha2008.service.Ssp_fichier.ANOHOSP, lstParam);
@@ -1059,14 +1059,14 @@ namespace genrha2008.traitement_donnees
             ulong u64NB_LIGNE_EN_ERREUR_DB;
             ulong u64NB_LIGNE_EN_ERREUR_DB2;
             string[] lstParam = new string[5];
-            string var_sLogEpap1Err = this._sLogEpap1Err + ".tmp";
+            string var_sLogEpap1Err = this._sLogEtap1Err + ".tmp";
             if (System.IO.File.Exists(var_sLogEpap1Err)) System.IO.File.Delete(var_sLogEpap1Err);
             try
             {
                 WriteLogs(genrha2008.service.Log.TRI_ANOPMSI, genrha2008.service.Log.TRI_ANOPMSI, null);
                 lstParam[0] = this._sFicAnoP_sor;
                 lstParam[1] = this.sSsrhaTmpSor + ".tempSortOri.csv";
-                lstParam[2] = _sLogEpap1Err;
+                lstParam[2] = _sLogEtap1Err;
                 lstParam[3] = traitement.format.OFmtRHS.LG_NUM_SEJ.ToString();
                 lstParam[4] = "SSP_MonEnvHospPmsi.csv";
                 ecritureCSVTmp(genrha2008.service.Ssp_fichier.ANOPMSI, lstParam);
@@ -1163,7 +1163,7 @@ namespace genrha2008.traitement_donnees
                 WriteLogs(genrha2008.service.Log.TRI_SRHAB, genrha2008.service.Log.TRI_SRHAB, null);
                 lstParam[0] = _sFicSrhaTemp;
                 lstParam[1] = this.sSsrhaTmpOut;
-                lstParam[2] = _sLogEpap1Err;
+                lstParam[2] = _sLogEtap1Err;
                 lstParam[3] = traitement.format.OFmtRHS.LG_NUM_SEJ.ToString();
                 lstParam[4] = "SSP_MonEnvSsrhG.csv";
                 ecritureCSVTmp(genrha2008.service.Ssp_fichier.SSRHAB, lstParam);
@@ -1200,7 +1200,7 @@ namespace genrha2008.traitement_donnees
         private void WriteLogs(string sFmtLogLigneTmp, string sFmtLogErrorLigneTmp, string[] param)
         {
             StreamWriter implStmWriterLog = new StreamWriter(this._sLogEtap1Log, true, System.Text.Encoding.Default);
-            StreamWriter implStmWriterLogErr = new StreamWriter(this._sLogEpap1Err, true, System.Text.Encoding.Default);
+            StreamWriter implStmWriterLogErr = new StreamWriter(this._sLogEtap1Err, true, System.Text.Encoding.Default);
             try
             {
                 if (param == null)
@@ -1343,7 +1343,7 @@ namespace genrha2008.traitement_donnees
         private string _sFicAnoH;
         private string _sFicSrhaTemp;
         private string _sLogEtap1Log;
-        private string _sLogEpap1Err;
+        private string _sLogEtap1Err;
         private string _sFicHPP_tmp;
         private string _sFicAnoP_sor;
         private System.Collections.Hashtable CorrespNumSejNumSeq;
