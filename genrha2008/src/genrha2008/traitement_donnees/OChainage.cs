@@ -774,8 +774,8 @@ namespace genrha2008.traitement_donnees
             ulong u64NB_LIGNE_EN_SORTIE; ulong u64NB_LIGNE_EN_ENTREE; ulong u64NB_LIGNE_EN_ERREUR_DB; ulong u64NB_LIGNE_EN_ERREUR_DB2;
             string[] lstInfo = new string[5];
             string var_sFicHospP = this._sFicHospP;
-            string var_sLogEpap1Err = this._sLogEtap1Err + ".tmp";
-            if (System.IO.File.Exists(var_sLogEpap1Err)) System.IO.File.Delete(var_sLogEpap1Err);
+            string sLogEtap1ErrTmp = this._sLogEtap1Err + ".tmp";
+            if (System.IO.File.Exists(sLogEtap1ErrTmp)) System.IO.File.Delete(sLogEtap1ErrTmp);
             try
             {
                 WriteLogs(genrha2008.service.Log.TRI_HOSPPMSI, genrha2008.service.Log.TRI_HOSPPMSI, null);
@@ -805,7 +805,7 @@ namespace genrha2008.traitement_donnees
                 if (u64NB_LIGNE_EN_ENTREE == 0) WriteLogs(string.Empty, genrha2008.service.Log.RES_RAS, null);
                 lstInfo[0] = this.sFicHPP_sor + ".tempHospPmsiTmpSor.sor";
                 lstInfo[1] = this.sFicHPP_sor;
-                lstInfo[2] = var_sLogEpap1Err;
+                lstInfo[2] = sLogEtap1ErrTmp;
                 lstInfo[3] = traitement.format.OFmtRHS.LG_NUM_ADMIN.ToString();
                 lstInfo[4] = "SSP_MonEnvAnosorHospPmsi.csv";
 
@@ -818,7 +818,7 @@ namespace genrha2008.traitement_donnees
                 // The two counts are passed in swapped order relative to checkDoublons' parameter
                 // names. The log line therefore reads the first sort's input count as "sortie" and
                 // its output count as "entree".
-                checkDoublons(this.sFicHPP_sor, u64NB_LIGNE_EN_SORTIE, u64NB_LIGNE_EN_ENTREE, u64NB_LIGNE_EN_ERREUR_DB2, var_sLogEpap1Err, 7);
+                checkDoublons(this.sFicHPP_sor, u64NB_LIGNE_EN_SORTIE, u64NB_LIGNE_EN_ENTREE, u64NB_LIGNE_EN_ERREUR_DB2, sLogEtap1ErrTmp, 7);
             }
             catch (System.Exception eX)
             {
@@ -910,8 +910,8 @@ namespace genrha2008.traitement_donnees
             CTrier oTriAnoSsr = new CTrier();
             ulong u64NB_LIGNE_EN_SORTIE; ulong u64NB_LIGNE_EN_ENTREE; ulong u64NB_LIGNE_EN_ERREUR_DB; ulong u64NB_LIGNE_EN_ERREUR_DB2;
             string[] lstParam = new string[5];
-            string var_sLogEpap1Err = this._sLogEtap1Err + ".tmp";
-            if (System.IO.File.Exists(var_sLogEpap1Err)) System.IO.File.Delete(var_sLogEpap1Err);
+            string sLogEtap1ErrTmp = this._sLogEtap1Err + ".tmp";
+            if (System.IO.File.Exists(sLogEtap1ErrTmp)) System.IO.File.Delete(sLogEtap1ErrTmp);
             try
             {
                 WriteLogs(genrha2008.service.Log.TRI_ANOHOSP, genrha2008.service.Log.TRI_ANOHOSP, null);
@@ -931,7 +931,7 @@ namespace genrha2008.traitement_donnees
 
                 lstParam[0] = this.sFicHPP_tmpNorm + ".tempSortOri.csv";
                 lstParam[1] = this.sFicHPP_tmpNorm;
-                lstParam[2] = var_sLogEpap1Err;
+                lstParam[2] = sLogEtap1ErrTmp;
                 lstParam[3] = traitement.format.OFmtRHS.LG_NUM_ADMIN.ToString();
                 lstParam[4] = "SSP_MonEnvErrAvortement.csv";
                 ecritureCSVTmp(genrha2008.service.Ssp_fichier.ANOHOSP, lstParam);
@@ -939,7 +939,7 @@ namespace genrha2008.traitement_donnees
                 {
                     throw new commun.OException("Tri des fichiers prel RHS et MCO");
                 }
-                checkDoublons(this.sFicHPP_tmpNorm, u64NB_LIGNE_EN_SORTIE, u64NB_LIGNE_EN_ENTREE, u64NB_LIGNE_EN_ERREUR_DB2, var_sLogEpap1Err, 40);
+                checkDoublons(this.sFicHPP_tmpNorm, u64NB_LIGNE_EN_SORTIE, u64NB_LIGNE_EN_ENTREE, u64NB_LIGNE_EN_ERREUR_DB2, sLogEtap1ErrTmp, 40);
 
             }
             catch (System.Exception eX)
@@ -1059,8 +1059,8 @@ namespace genrha2008.traitement_donnees
             ulong u64NB_LIGNE_EN_ERREUR_DB;
             ulong u64NB_LIGNE_EN_ERREUR_DB2;
             string[] lstParam = new string[5];
-            string var_sLogEpap1Err = this._sLogEtap1Err + ".tmp";
-            if (System.IO.File.Exists(var_sLogEpap1Err)) System.IO.File.Delete(var_sLogEpap1Err);
+            string sLogEtap1ErrTmp = this._sLogEtap1Err + ".tmp";
+            if (System.IO.File.Exists(sLogEtap1ErrTmp)) System.IO.File.Delete(sLogEtap1ErrTmp);
             try
             {
                 WriteLogs(genrha2008.service.Log.TRI_ANOPMSI, genrha2008.service.Log.TRI_ANOPMSI, null);
@@ -1079,7 +1079,7 @@ namespace genrha2008.traitement_donnees
                 if (u64NB_LIGNE_EN_ENTREE == 0) WriteLogs(string.Empty, genrha2008.service.Log.RES_RAS, null);
                 lstParam[0] = this.sSsrhaTmpSor + ".tempSortOri.csv";
                 lstParam[1] = this.sSsrhaTmpSor;
-                lstParam[2] = var_sLogEpap1Err;
+                lstParam[2] = sLogEtap1ErrTmp;
                 lstParam[3] = traitement.format.OFmtRHS.LG_NUM_SEJ.ToString();
                 lstParam[4] = "SSP_MonEnvErrAvortementHospPmsi.csv";
                 ecritureCSVTmp(genrha2008.service.Ssp_fichier.ANOPMSI, lstParam);
@@ -1087,7 +1087,7 @@ namespace genrha2008.traitement_donnees
                 {
                     throw new commun.OException("Tri des fichiers alim ssrha");
                 }
-                checkDoublonsRHS(this.sSsrhaTmpSor, var_sLogEpap1Err, u64NB_LIGNE_EN_SORTIE, u64NB_LIGNE_EN_ENTREE, u64NB_LIGNE_EN_ERREUR_DB2);
+                checkDoublonsRHS(this.sSsrhaTmpSor, sLogEtap1ErrTmp, u64NB_LIGNE_EN_SORTIE, u64NB_LIGNE_EN_ENTREE, u64NB_LIGNE_EN_ERREUR_DB2);
             }
             catch (System.Exception eX)
             {
