@@ -172,7 +172,7 @@ namespace genrha2008.traitement_donnees
         public string _sFicHospP_tmp { set { this._sFicHPP_tmp = value; } }
         #endregion
         /// <summary>
-        /// Every read copies HPP.sor into the save directory, as sFicHPP_tmpNorm does for ANOP.sor.
+        /// Every read copies HPP.sor into the save directory, as sFicAnoHNorm does for ANOP.sor.
         /// </summary>
         private string sFicHPP_sor
         {
@@ -189,7 +189,7 @@ namespace genrha2008.traitement_donnees
         /// Every read copies ANOP.sor into the save directory. The property is read many times,
         /// including by Nettoyage just before the file is deleted.
         /// </summary>
-        private string sFicHPP_tmpNorm
+        private string sFicAnoHNorm
         {
             get
             {
@@ -218,7 +218,7 @@ namespace genrha2008.traitement_donnees
                 this.checkRHSPrelToTraitement();
 
                 ETAPE1SSR.Etape1Cs oEtape1Cs = new ETAPE1SSR.Etape1Cs();
-                oEtape1Cs.AnoHospFile = this.sFicHPP_tmpNorm;
+                oEtape1Cs.AnoHospFile = this.sFicAnoHNorm;
                 oEtape1Cs.HospPmsiFile = this.sFicHPP_sor;
                 oEtape1Cs.OutputDir = this._OConfCurr.sDirWks;
                 oEtape1Cs.Process();
@@ -440,7 +440,7 @@ namespace genrha2008.traitement_donnees
         public void Nettoyage()
         {
             if (System.IO.File.Exists(this._sFicSrhaTemp)) System.IO.File.Delete(this._sFicSrhaTemp);
-            if (System.IO.File.Exists(this.sFicHPP_tmpNorm)) System.IO.File.Delete(this.sFicHPP_tmpNorm);
+            if (System.IO.File.Exists(this.sFicAnoHNorm)) System.IO.File.Delete(this.sFicAnoHNorm);
             if (System.IO.File.Exists(this._sFicAnoP_sor)) System.IO.File.Delete(this._sFicAnoP_sor);
             if (System.IO.File.Exists(this.sSsrhaTmpSor)) System.IO.File.Delete(this.sSsrhaTmpSor);
             if (System.IO.File.Exists(this.sFicHPP_sor)) System.IO.File.Delete(this.sFicHPP_sor);
@@ -530,7 +530,7 @@ namespace genrha2008.traitement_donnees
             {
                 // The .tempHospPmsiTmpSor.sor file under the ANOP path is deleted here too,
                 // although this step does not create it.
-                if (File.Exists(this.sFicHPP_tmpNorm + ".tempHospPmsiTmpSor.sor")) File.Delete(this.sFicHPP_tmpNorm + ".tempHospPmsiTmpSor.sor");
+                if (File.Exists(this.sFicAnoHNorm + ".tempHospPmsiTmpSor.sor")) File.Delete(this.sFicAnoHNorm + ".tempHospPmsiTmpSor.sor");
                 if (File.Exists(this._sFicAnoH + ".tmpSorNorm")) File.Delete(this._sFicAnoH + ".tmpSorNorm");
                 if (File.Exists(this._sFicAnoH + ".tmpSorSksaga")) File.Delete(this._sFicAnoH + ".tmpSorSksaga");
 
@@ -916,7 +916,7 @@ namespace genrha2008.traitement_donnees
             {
                 WriteLogs(genrha2008.service.Log.TRI_ANOHOSP, genrha2008.service.Log.TRI_ANOHOSP, null);
                 lstParam[0] = sFicAnoH;
-                lstParam[1] = this.sFicHPP_tmpNorm + ".tempSortOri.csv";
+                lstParam[1] = this.sFicAnoHNorm + ".tempSortOri.csv";
                 lstParam[2] = _sLogEtap1Err;
                 lstParam[3] = traitement.format.OFmtRHS.LG_NUM_ADMIN.ToString();
                 lstParam[4] = "SSP_MonEnvAno.csv";
@@ -929,8 +929,8 @@ namespace genrha2008.traitement_donnees
                 }
                 if (u64NB_LIGNE_EN_ENTREE == 0) WriteLogs(string.Empty, genrha2008.service.Log.RES_RAS, null);
 
-                lstParam[0] = this.sFicHPP_tmpNorm + ".tempSortOri.csv";
-                lstParam[1] = this.sFicHPP_tmpNorm;
+                lstParam[0] = this.sFicAnoHNorm + ".tempSortOri.csv";
+                lstParam[1] = this.sFicAnoHNorm;
                 lstParam[2] = sLogEtap1ErrTmp;
                 lstParam[3] = traitement.format.OFmtRHS.LG_NUM_ADMIN.ToString();
                 lstParam[4] = "SSP_MonEnvErrAvortement.csv";
@@ -939,7 +939,7 @@ namespace genrha2008.traitement_donnees
                 {
                     throw new commun.OException("Tri des fichiers prel RHS et MCO");
                 }
-                checkDoublons(this.sFicHPP_tmpNorm, u64NB_LIGNE_EN_SORTIE, u64NB_LIGNE_EN_ENTREE, u64NB_LIGNE_EN_ERREUR_DB2, sLogEtap1ErrTmp, 40);
+                checkDoublons(this.sFicAnoHNorm, u64NB_LIGNE_EN_SORTIE, u64NB_LIGNE_EN_ENTREE, u64NB_LIGNE_EN_ERREUR_DB2, sLogEtap1ErrTmp, 40);
 
             }
             catch (System.Exception eX)
@@ -951,7 +951,7 @@ namespace genrha2008.traitement_donnees
                 oTriAnoSsr = null;
                 lstParam = null;
                 //On supprime les fichiers tmp
-                if (File.Exists(this.sFicHPP_tmpNorm + ".tempSortOri.csv")) File.Delete(this.sFicHPP_tmpNorm + ".tempSortOri.csv");
+                if (File.Exists(this.sFicAnoHNorm + ".tempSortOri.csv")) File.Delete(this.sFicAnoHNorm + ".tempSortOri.csv");
             }
         }
 
