@@ -687,24 +687,24 @@ namespace genrha2008.traitement_donnees
             }
         }
 
-        private void normAnoH_fixMvs(string sFicAnoHVaLLIDE, string sFicAnoHVaLLIDEANO_sksaok)
+        private void normAnoH_fixMvs(string sFicEntree, string sFicSortie)
         {
-            string _sFicCorruptRHS = string.Empty;
+            string sFicCorruptAnoH = string.Empty;
             ArrayList lstCleCorrompu;
             string MessageCleInc = string.Empty;
             string[] lstParam = new string[5];
 
             try
             {
-                _sFicCorruptRHS = OConfCurr.sDirWks + "\\ANOH_fichier_corrompu.txt";
+                sFicCorruptAnoH = OConfCurr.sDirWks + "\\ANOH_fichier_corrompu.txt";
 
                 // Valid lines go to the second file and lines failing the checksum go to the
                 // corrupt file. Keys from the corrupt file are then listed in the logs.
-                CheckSortingerreurs(sFicAnoHVaLLIDE, sFicAnoHVaLLIDEANO_sksaok, _sFicCorruptRHS);
+                CheckSortingerreurs(sFicEntree, sFicSortie, sFicCorruptAnoH);
 
                 // The key is read at 40 for LG_NUM_ADMIN characters, the same position
                 // normAnoH_KeepValid uses as the identifier.
-                lstCleCorrompu = getLstCleCorrompue(_sFicCorruptRHS, 40, traitement.format.OFmtRHS.LG_NUM_ADMIN);
+                lstCleCorrompu = getLstCleCorrompue(sFicCorruptAnoH, 40, traitement.format.OFmtRHS.LG_NUM_ADMIN);
                 if (lstCleCorrompu.Count > 0)
                 {
                     WriteLogs(genrha2008.service.Log.CRC_ANOHOSP, genrha2008.service.Log.CRC_ANOHOSP, null);
@@ -724,8 +724,8 @@ namespace genrha2008.traitement_donnees
             }
             finally
             {
-                if (File.Exists(_sFicCorruptRHS)) File.Delete(_sFicCorruptRHS);
-                _sFicCorruptRHS = null;
+                if (File.Exists(sFicCorruptAnoH)) File.Delete(sFicCorruptAnoH);
+                sFicCorruptAnoH = null;
             }
         }
 
