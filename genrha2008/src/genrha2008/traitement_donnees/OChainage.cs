@@ -346,7 +346,7 @@ namespace genrha2008.traitement_donnees
                     // Position 27 is read as a single-character indicator. The value "1" skips the
                     // RHS reference-date comparison.
                     string sSSIDXTmp = LigneCurr.Substring(27, 1);
-                    OCohInfo oCohTmp1;
+                    OCohInfo oCohRHS;
                     string sSexeNaissance;
 
                     //N° identifiant le séjour
@@ -355,27 +355,27 @@ namespace genrha2008.traitement_donnees
                     // CorrespNumSejNumSeq, and ToString then throws inside the predicate, which
                     // aborts the whole rewrite.
                     oCohCurr = this.LstInfoANOPMSI.Find(p => (p.sID == this.CorrespNumSejNumSeq[NumSeQCurr].ToString()));
-                    oCohTmp1 = this.LstInfoRHS.Find(p => (p.sID == this.CorrespNumSejNumSeq[NumSeQCurr].ToString()));
+                    oCohRHS = this.LstInfoRHS.Find(p => (p.sID == this.CorrespNumSejNumSeq[NumSeQCurr].ToString()));
 
                     string sAgeCorrige = null;
-                    if ((oCohCurr != null) && (oCohTmp1 != null))
+                    if ((oCohCurr != null) && (oCohRHS != null))
                     {
-                        sSexeNaissance = (oCohCurr.DateNaissance.CompareTo(oCohTmp1.DateNaissance) == 0) ? "0" : "2";
-                        sSexeNaissance += (oCohCurr.Sexe.CompareTo(oCohTmp1.Sexe) == 0) ? "0" : "2";
+                        sSexeNaissance = (oCohCurr.DateNaissance.CompareTo(oCohRHS.DateNaissance) == 0) ? "0" : "2";
+                        sSexeNaissance += (oCohCurr.Sexe.CompareTo(oCohRHS.Sexe) == 0) ? "0" : "2";
                         try
                         {
                             if (!string.IsNullOrEmpty(oCohCurr.DateReference))
                             {
                                 // DateReference is read as ddMMyyyy: day at 0, month at 2, year at
                                 // 4. For example, "15032019" becomes 15 March 2019.
-                                DateTime dRefTmpe1 = new DateTime(Convert.ToInt32(oCohCurr.DateReference.Substring(4, 4)), Convert.ToInt32(oCohCurr.DateReference.Substring(2, 2)), Convert.ToInt32(oCohCurr.DateReference.Substring(0, 2)));
+                                DateTime dRefAno = new DateTime(Convert.ToInt32(oCohCurr.DateReference.Substring(4, 4)), Convert.ToInt32(oCohCurr.DateReference.Substring(2, 2)), Convert.ToInt32(oCohCurr.DateReference.Substring(0, 2)));
                                 if (sSSIDXTmp != "1")
                                 {
-                                    DateTime dRefTmpe2 = new DateTime(Convert.ToInt32(oCohTmp1.DateReference.Substring(4, 4)), Convert.ToInt32(oCohTmp1.DateReference.Substring(2, 2)), Convert.ToInt32(oCohTmp1.DateReference.Substring(0, 2)));
+                                    DateTime dRefRHS = new DateTime(Convert.ToInt32(oCohRHS.DateReference.Substring(4, 4)), Convert.ToInt32(oCohRHS.DateReference.Substring(2, 2)), Convert.ToInt32(oCohRHS.DateReference.Substring(0, 2)));
                                     // An RHS reference date earlier than the link reference date
                                     // is flagged "2". Any parse failure is also caught and becomes
                                     // "2".
-                                    if (dRefTmpe2.CompareTo(dRefTmpe1) < 0) //RHSDateRef < ANODateRef
+                                    if (dRefRHS.CompareTo(dRefAno) < 0) //RHSDateRef < ANODateRef
                                         sAgeCorrige = "2";
                                     else
                                         sAgeCorrige = QUATEVIA.API.PP.COMMUN.MAGIC.MagicSign.MagicSign_8(oCohCurr.DateReference);
