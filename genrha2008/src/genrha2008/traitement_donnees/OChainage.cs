@@ -1260,7 +1260,7 @@ namespace genrha2008.traitement_donnees
             StreamWriter sWrtAnoValide = null;
             StreamWriter sWrtAnoCorrompu = null;
             string LigneCurr = string.Empty;
-            bool IsFormatCourt = true;
+            bool bValide = true;
             try
             {
                 sRdAno = new StreamReader(sInput, System.Text.Encoding.Default);
@@ -1268,16 +1268,16 @@ namespace genrha2008.traitement_donnees
                 sWrtAnoCorrompu = new StreamWriter(sRejetOut, false, System.Text.Encoding.Default);
                 while ((LigneCurr = sRdAno.ReadLine()) != null)
                 {
-                    IsFormatCourt = true;
+                    bValide = true;
                     if ((LigneCurr.Length == 225))
                     {
                         if (genrha2008.QUATEVIA.API.PP.COMMUN.MAGIC.MagicSign.MagicSign_8(LigneCurr.Substring(16)) != LigneCurr.Substring(8, 8))
                         {
-                            IsFormatCourt = false;
+                            bValide = false;
                         }
                     }
 
-                    if (IsFormatCourt)
+                    if (bValide)
                     {
                         sWrtAnoValide.WriteLine(LigneCurr);
                     }
