@@ -567,15 +567,15 @@ namespace genrha2008.traitement_donnees
                         iNbLigneTmpKO++;
                         if ((LigneCurr.Length == 186) || (LigneCurr.Length == 195))
                         {
-                            lstCle.Add(LigneCurr.Substring(40, 20));
+                            lstCle.Add(LigneCurr.Substring(40, traitement.format.OFmtRHS.LG_NUM_ADMIN));
                         }
                         if ((LigneCurr.Length == 45) || (LigneCurr.Length == 102))
                         {
-                            lstCle.Add(LigneCurr.Substring(25, 20));
+                            lstCle.Add(LigneCurr.Substring(25, traitement.format.OFmtRHS.LG_NUM_ADMIN));
                         }
                         if ((LigneCurr.Length == 133) || (LigneCurr.Length == 135) || (LigneCurr.Length == 163))
                         {
-                            lstCle.Add(LigneCurr.Substring(37, 20));
+                            lstCle.Add(LigneCurr.Substring(37, traitement.format.OFmtRHS.LG_NUM_ADMIN));
                         }
                     }
                     else
@@ -590,7 +590,7 @@ namespace genrha2008.traitement_donnees
                                 throw new System.Exception("Le fichier d'anonymisation (ANO.RHS) contient des lignes invalides." + Environment.NewLine + "Veuillez contacter votre support informatique.");
 
                             OCohInfo oCohArr = new OCohInfo();
-                            oCohArr.sID = LigneCurr.Substring(40, 20).Trim();
+                            oCohArr.sID = LigneCurr.Substring(40, traitement.format.OFmtRHS.LG_NUM_ADMIN).Trim();
                             oCohArr.DateNaissance = LigneCurr.Substring(195, 8);
                             oCohArr.Sexe = LigneCurr.Substring(203, 1);
                             oCohArr.DateReference = LigneCurr.Substring(177, 8);
