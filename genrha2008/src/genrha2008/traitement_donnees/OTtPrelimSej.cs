@@ -74,10 +74,10 @@ namespace genrha2008.traitement_donnees
 					// The value must have at least three dot-separated parts, or indexing throws.
 					// The first part is the finess, the second the year and the third the quarter.
 					// Note that the year comes before the quarter.
-					string[] array = _sParametres.Split('.');
-					_sFiness = array[0];
-					_sTrimestre = array[2];
-					_sAnnee = array[1];
+					string[] sParamTemp = _sParametres.Split('.');
+					_sFiness = sParamTemp[0];
+					_sTrimestre = sParamTemp[2];
+					_sAnnee = sParamTemp[1];
 				}
 			}
 		}
