@@ -248,15 +248,15 @@ namespace genrha2008.traitement_donnees
 
 		private void rmFinMissDsepi(string sFicRHS, string sFicSortieFMT)
 		{
-			StreamReader streamReader = new StreamReader(sFicRHS, Encoding.Default);
-			StreamWriter streamWriter = new StreamWriter(sFicSortieFMT, append: false, Encoding.Default);
+			StreamReader srRHS = new StreamReader(sFicRHS, Encoding.Default);
+			StreamWriter swFmt = new StreamWriter(sFicSortieFMT, append: false, Encoding.Default);
 			OFmtRHS oFmtRHS = new OFmtRHS();
-			string text = string.Empty;
+			string sLigne = string.Empty;
 			try
 			{
-				while ((text = streamReader.ReadLine()) != null)
+				while ((sLigne = srRHS.ReadLine()) != null)
 				{
-					oFmtRHS.Typage(text);
+					oFmtRHS.Typage(sLigne);
 					checked
 					{
 						if (oFmtRHS.iOffGrp == 0)
@@ -264,11 +264,11 @@ namespace genrha2008.traitement_donnees
 							// A line whose group offset is zero gets spaces plus its group format
 							// as a prefix. After this, every line
 							// starts with a block LG_INFO_GRP wide, and TriRHS relies on that.
-							streamWriter.WriteLine(string.Empty.PadLeft(OFmtRHS.LG_INFO_GRP - oFmtRHS.sFmtGp.Length, ' ') + oFmtRHS.sFmtGp + text);
+							swFmt.WriteLine(string.Empty.PadLeft(OFmtRHS.LG_INFO_GRP - oFmtRHS.sFmtGp.Length, ' ') + oFmtRHS.sFmtGp + sLigne);
 						}
 						else
 						{
-							streamWriter.WriteLine(text);
+							swFmt.WriteLine(sLigne);
 						}
 					}
 				}
@@ -279,8 +279,8 @@ namespace genrha2008.traitement_donnees
 			}
 			finally
 			{
-				streamReader.Close();
-				streamWriter.Close();
+				srRHS.Close();
+				swFmt.Close();
 				oFmtRHS = null;
 			}
 		}
