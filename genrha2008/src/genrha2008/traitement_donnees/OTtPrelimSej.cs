@@ -288,12 +288,12 @@ namespace genrha2008.traitement_donnees
 		public void TriRHS(string sFicNonSrt)
 		{
 			CTrier cTrier = new CTrier();
-			ulong num = 0uL;
-			ulong num2 = 0uL;
+			ulong u64NbLigTT = 0uL;
+			ulong u64NbLigFilt = 0uL;
 			// The key positions include LG_INFO_GRP because sorting runs on prefixed lines. The
 			// keys are the stay number, POS_NUM_SEM + 2, POS_NUM_SEM, the entry date and then the
 			// exit date, in the order the RHS template expects.
-			string[] value = new string[7]
+			string[] lstParam = new string[7]
 			{
 				sFicNonSrt,
 				sFicNonSrt + "_s",
@@ -305,9 +305,9 @@ namespace genrha2008.traitement_donnees
 			};
 			try
 			{
-				genWpini(Ssp_fichier.RHS, value);
+				genWpini(Ssp_fichier.RHS, lstParam);
 				// A non-zero return means failure, and the two counts are not used.
-				if (cTrier.LanceTri(sFicParam, out num, out num2) != 0)
+				if (cTrier.LanceTri(sFicParam, out u64NbLigTT, out u64NbLigFilt) != 0)
 				{
 					throw new OException("Erreur lors du tri du fichier nomalisé");
 				}
@@ -324,12 +324,12 @@ namespace genrha2008.traitement_donnees
 
 		private void genWpini(string sFormat, string[] VTWpInitOF)
 		{
-			StreamWriter streamWriter = new StreamWriter(sFicParam, append: false, Encoding.Default);
+			StreamWriter swParam = new StreamWriter(sFicParam, append: false, Encoding.Default);
 			try
 			{
 				// The RHS resource is a format template. Its placeholders are filled from the
 				// array by index, so the array order must match it.
-				streamWriter.Write(sFormat, VTWpInitOF);
+				swParam.Write(sFormat, VTWpInitOF);
 			}
 			catch (Exception ex)
 			{
@@ -337,7 +337,7 @@ namespace genrha2008.traitement_donnees
 			}
 			finally
 			{
-				streamWriter.Close();
+				swParam.Close();
 			}
 		}
 
