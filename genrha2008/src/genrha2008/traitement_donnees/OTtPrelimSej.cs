@@ -343,45 +343,45 @@ namespace genrha2008.traitement_donnees
 
 		public void MisEnNormalisation(string sFicEntree, string sFicSortie)
 		{
-			StreamReader streamReader = null;
-			StreamWriter streamWriter = null;
+			StreamReader srEntree = null;
+			StreamWriter swSortie = null;
 			string sLigEnt = string.Empty;
 			StringBuilder sbLigSor;
-			string left = string.Empty;
-			string text = string.Empty;
-			string text2 = string.Empty;
+			string sVerFmtCour = string.Empty;
+			string sVerFmtDecale = string.Empty;
+			string sFmt = string.Empty;
 			try
 			{
 				checked
 				{
 					sbLigSor = new StringBuilder();
-					streamReader = new StreamReader(sFicEntree, Encoding.Default);
-					streamWriter = new StreamWriter(sFicSortie, append: false, Encoding.Default);
-					while ((sLigEnt = streamReader.ReadLine()) != null)
+					srEntree = new StreamReader(sFicEntree, Encoding.Default);
+					swSortie = new StreamWriter(sFicSortie, append: false, Encoding.Default);
+					while ((sLigEnt = srEntree.ReadLine()) != null)
 					{
 						// The format code is read at POS_VER_FMT and again one character further
 						// on. A line shorter than either window throws, and that aborts the whole
 						// normalisation.
-						left = sLigEnt.Substring(OFmtRHS.POS_VER_FMT, OFmtRHS.LG_VER_FMT).ToUpper();
-						text = sLigEnt.Substring(OFmtRHS.POS_VER_FMT + 1, OFmtRHS.LG_VER_FMT).ToUpper();
+						sVerFmtCour = sLigEnt.Substring(OFmtRHS.POS_VER_FMT, OFmtRHS.LG_VER_FMT).ToUpper();
+						sVerFmtDecale = sLigEnt.Substring(OFmtRHS.POS_VER_FMT + 1, OFmtRHS.LG_VER_FMT).ToUpper();
 						// A code of "IG" or "M" at the first position wins, then one at the
 						// shifted position. Otherwise the first reading is used as it stands.
-						if (left == "IG" || left == "M")
+						if (sVerFmtCour == "IG" || sVerFmtCour == "M")
 						{
-							text2 = left;
+							sFmt = sVerFmtCour;
 						}
-						else if (text == "IG" || text == "M")
+						else if (sVerFmtDecale == "IG" || sVerFmtDecale == "M")
 						{
-							text2 = text;
+							sFmt = sVerFmtDecale;
 						}
 						else
 						{
-							text2 = left;
+							sFmt = sVerFmtCour;
 						}
 						// The line is upper-cased before its fields are re-aligned, so the output
 						// never keeps lower case.
-						streamWriter.WriteLine(NormaliseLigne(sLigEnt.ToUpper(), text2, sbLigSor));
-						text2 = string.Empty;
+						swSortie.WriteLine(NormaliseLigne(sLigEnt.ToUpper(), sFmt, sbLigSor));
+						sFmt = string.Empty;
 					}
 				}
 			}
@@ -391,13 +391,13 @@ namespace genrha2008.traitement_donnees
 			}
 			finally
 			{
-				if (streamReader != null)
+				if (srEntree != null)
 				{
-					streamReader.Close();
+					srEntree.Close();
 				}
-				if (streamWriter != null)
+				if (swSortie != null)
 				{
-					streamWriter.Close();
+					swSortie.Close();
 				}
 				sLigEnt = null;
 				sbLigSor = null;
