@@ -548,30 +548,30 @@ namespace genrha2008.traitement_donnees
 
 		private void xrBilanSec()
 		{
-			StreamReader streamReader = new StreamReader(sNFmt, Encoding.Default);
-			StreamReader streamReader2 = null;
-			StreamWriter streamWriter = null;
-			string text = string.Empty;
+			StreamReader srNFmt = new StreamReader(sNFmt, Encoding.Default);
+			StreamReader srErrCopie = null;
+			StreamWriter swLogFmt = null;
+			string sLigne = string.Empty;
 			try
 			{
-				streamReader2 = new StreamReader(sFicErrCopie, Encoding.Default);
-				streamWriter = new StreamWriter(sLogFMT, append: false, Encoding.Default);
-				streamWriter.WriteLine("##############################################################################");
-				streamWriter.WriteLine("#### Sécurisation du Controle de formatage. La RAM est insuffisante #####");
-				streamWriter.WriteLine();
-				streamWriter.WriteLine("Date et heure : {0}", DateTime.Now.ToString());
-				streamWriter.WriteLine("Fichier entrée : {0}", sFicRHSOri);
-				streamWriter.WriteLine("Signification de chaque colonne :");
-				streamWriter.WriteLine();
+				srErrCopie = new StreamReader(sFicErrCopie, Encoding.Default);
+				swLogFmt = new StreamWriter(sLogFMT, append: false, Encoding.Default);
+				swLogFmt.WriteLine("##############################################################################");
+				swLogFmt.WriteLine("#### Sécurisation du Controle de formatage. La RAM est insuffisante #####");
+				swLogFmt.WriteLine();
+				swLogFmt.WriteLine("Date et heure : {0}", DateTime.Now.ToString());
+				swLogFmt.WriteLine("Fichier entrée : {0}", sFicRHSOri);
+				swLogFmt.WriteLine("Signification de chaque colonne :");
+				swLogFmt.WriteLine();
 				// The column meanings come from the copy error file first, then the lines from the
 				// non-formatted file follow.
-				while ((text = streamReader2.ReadLine()) != null)
+				while ((sLigne = srErrCopie.ReadLine()) != null)
 				{
-					streamWriter.WriteLine("    " + text);
+					swLogFmt.WriteLine("    " + sLigne);
 				}
-				while ((text = streamReader.ReadLine()) != null)
+				while ((sLigne = srNFmt.ReadLine()) != null)
 				{
-					streamWriter.WriteLine(text);
+					swLogFmt.WriteLine(sLigne);
 				}
 			}
 			catch
@@ -580,16 +580,16 @@ namespace genrha2008.traitement_donnees
 			}
 			finally
 			{
-				streamReader.Close();
-				if (streamReader2 != null)
+				srNFmt.Close();
+				if (srErrCopie != null)
 				{
-					streamReader2.Close();
+					srErrCopie.Close();
 				}
-				if (streamWriter != null)
+				if (swLogFmt != null)
 				{
-					streamWriter.Close();
+					swLogFmt.Close();
 				}
-				text = null;
+				sLigne = null;
 			}
 		}
 
