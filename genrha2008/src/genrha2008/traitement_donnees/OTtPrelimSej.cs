@@ -420,24 +420,24 @@ namespace genrha2008.traitement_donnees
 				sbLigSor.Remove(0, sbLigSor.Length);
 				checked
 				{
-					foreach (OReference item in OReferences)
+					foreach (OReference oRef in OReferences)
 					{
-						if (item == null)
+						if (oRef == null)
 						{
 							result = sLigEnt;
 							return result;
 						}
 						sbLigSor.Remove(0, sbLigSor.Length);
-						sbLigSor.Append(sLigEnt.Substring(0, item.iPosRef));
-						if (item.eCadRef == OReference.eCadrage.gauche)
+						sbLigSor.Append(sLigEnt.Substring(0, oRef.iPosRef));
+						if (oRef.eCadRef == OReference.eCadrage.gauche)
 						{
-							sbLigSor.Append(sLigEnt.Substring(item.iPosRef, item.iTailleRef).Trim().PadRight(item.iTailleRef, item.cRempRef));
+							sbLigSor.Append(sLigEnt.Substring(oRef.iPosRef, oRef.iTailleRef).Trim().PadRight(oRef.iTailleRef, oRef.cRempRef));
 						}
-						if (item.eCadRef == OReference.eCadrage.droite)
+						if (oRef.eCadRef == OReference.eCadrage.droite)
 						{
-							sbLigSor.Append(sLigEnt.Substring(item.iPosRef, item.iTailleRef).Trim().PadLeft(item.iTailleRef, item.cRempRef));
+							sbLigSor.Append(sLigEnt.Substring(oRef.iPosRef, oRef.iTailleRef).Trim().PadLeft(oRef.iTailleRef, oRef.cRempRef));
 						}
-						sbLigSor.Append(sLigEnt.Substring(item.iPosRef + item.iTailleRef));
+						sbLigSor.Append(sLigEnt.Substring(oRef.iPosRef + oRef.iTailleRef));
 						// Each field is applied to the result of the previous one, so the
 						// references must not overlap.
 						sLigEnt = sbLigSor.ToString();
