@@ -68,7 +68,7 @@ namespace genrha2008.traitement_donnees
 		{
 			set
 			{
-				if (value != null && checked(value != string.Empty))
+				if (value != null && value != string.Empty)
 				{
 					_sParametres = value;
 					// The value must have at least three dot-separated parts, or indexing throws.
@@ -111,7 +111,7 @@ namespace genrha2008.traitement_donnees
 		{
 			get
 			{
-				if (_sParametres != null && checked(_sParametres != string.Empty))
+				if (_sParametres != null && _sParametres != string.Empty)
 				{
 					return _OConfCurr.sDirWks + "\\" + _sParametres + ".RHS";
 				}
