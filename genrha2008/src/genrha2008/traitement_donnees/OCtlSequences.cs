@@ -261,7 +261,7 @@ namespace genrha2008.traitement_donnees
 						{
 							case 1: //erreur de date à mentionné dans le log de supervision
 								l_stmLogJourPres.WriteLine(SEquipe.C_STR_LOG_JOUR_PRES_ERR_DATE ,l_sNumSejOld.PadLeft(OFmtRHS.LG_NUM_SEJ,' '),l_iSeq);
-								l_stmLogSuiteExploit.WriteLine(OL.C_STR_ERR_SUITE_SEJ,l_sNumSejOld.PadLeft(7,' '));
+								l_stmLogSuiteExploit.WriteLine(OL.C_STR_ERR_SUITE_SEJ,l_sNumSejOld.PadLeft(OFmtRHS.LG_NUM_SEJ,' '));
 								break;
 							case 2: //entrée inconnu
 								l_stmLogJourPres.WriteLine(SEquipe.C_STR_LOG_JOUR_PRES_ERR_DATE_ENT ,l_sNumSejOld.PadLeft(OFmtRHS.LG_NUM_SEJ,' '),l_iSeq);
@@ -270,7 +270,7 @@ namespace genrha2008.traitement_donnees
 									l_sJourPres + 
 									l_sDonSej.Substring((OFmtRHS.POS_JOUR_PRES + l_OFmt.iOffGrp + OFmtRHS.LG_JOUR_PRES), (l_sDonSej.Length - 
 									(OFmtRHS.POS_JOUR_PRES + l_OFmt.iOffGrp + OFmtRHS.LG_JOUR_PRES)));
-								l_stmLogSuiteExploit.WriteLine(OL.C_STR_ERR_SUITE_SEJ_DATE_ENT,l_sNumSejOld.PadLeft(7,' '));
+								l_stmLogSuiteExploit.WriteLine(OL.C_STR_ERR_SUITE_SEJ_DATE_ENT,l_sNumSejOld.PadLeft(OFmtRHS.LG_NUM_SEJ,' '));
 								break;
 							case 3:	//sortie inconnu
 								l_stmLogJourPres.WriteLine(SEquipe.C_STR_LOG_JOUR_PRES_ERR_DATE_SOR ,l_sNumSejOld.PadLeft(OFmtRHS.LG_NUM_SEJ,' '),l_iSeq);
@@ -279,15 +279,15 @@ namespace genrha2008.traitement_donnees
 									l_sJourPres + 
 									l_sDonSej.Substring((OFmtRHS.POS_JOUR_PRES + l_OFmt.iOffGrp + OFmtRHS.LG_JOUR_PRES), (l_sDonSej.Length - 
 									(OFmtRHS.POS_JOUR_PRES + l_OFmt.iOffGrp + OFmtRHS.LG_JOUR_PRES)));
-								l_stmLogSuiteExploit.WriteLine(OL.C_STR_ERR_SUITE_SEJ_DATE_SOR,l_sNumSejOld.PadLeft(7,' '));
+								l_stmLogSuiteExploit.WriteLine(OL.C_STR_ERR_SUITE_SEJ_DATE_SOR,l_sNumSejOld.PadLeft(OFmtRHS.LG_NUM_SEJ,' '));
 								break;
 							case 4:	//date sortie ne corespond pas au jour pres
 								l_stmLogJourPres.WriteLine(SEquipe.C_STR_LOG_ERR_DATE_SOR_JOUR_PRES ,l_sNumSejOld.PadLeft(OFmtRHS.LG_NUM_SEJ,' '),l_iSeq);
-								l_stmLogSuiteExploit.WriteLine(OL.C_STR_ERR_SUITE_SEJ_DATE_SOR_JOURPRES,l_sNumSejOld.PadLeft(7,' '));
+								l_stmLogSuiteExploit.WriteLine(OL.C_STR_ERR_SUITE_SEJ_DATE_SOR_JOURPRES,l_sNumSejOld.PadLeft(OFmtRHS.LG_NUM_SEJ,' '));
 								break;
 							case 5:	//date entree ne corespond pas au jour pres
 								l_stmLogJourPres.WriteLine(SEquipe.C_STR_LOG_ERR_JOUR_PRES_EXCL_DEB ,l_sNumSejOld.PadLeft(OFmtRHS.LG_NUM_SEJ,' '),l_iSeq);
-								l_stmLogSuiteExploit.WriteLine(OL.C_STR_ERR_SUITE_SEJ_DATE_SOR_JOURPRES,l_sNumSejOld.PadLeft(7,' '));
+								l_stmLogSuiteExploit.WriteLine(OL.C_STR_ERR_SUITE_SEJ_DATE_SOR_JOURPRES,l_sNumSejOld.PadLeft(OFmtRHS.LG_NUM_SEJ,' '));
 								break;
 						}
 					}
@@ -1495,7 +1495,7 @@ namespace genrha2008.traitement_donnees
 					{
 						// The sequence number in field 3 is mapped back to its stay number through
 						// the paired lists, so it must be present in _arlSEQ.
-						l_stmFicLogCtl.WriteLine(SEquipe.C_STR_CTL_HAB_ERR, (_arlSEJ[_arlSEQ.IndexOf(l_sParamLignSSP[3])].ToString()).PadLeft(7,' '), (l_sParamLignSSP[5 + j]).PadLeft(2,' '));
+						l_stmFicLogCtl.WriteLine(SEquipe.C_STR_CTL_HAB_ERR, (_arlSEJ[_arlSEQ.IndexOf(l_sParamLignSSP[3])].ToString()).PadLeft(OFmtRHS.LG_NUM_SEJ,' '), (l_sParamLignSSP[5 + j]).PadLeft(2,' '));
 					}
 				}			
 				#region catch
