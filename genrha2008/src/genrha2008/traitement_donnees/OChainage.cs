@@ -202,7 +202,7 @@ namespace genrha2008.traitement_donnees
         }
         private string sSsrhaTmpSor { get { return this._OConfCurr.sDirWks + "\\SSRHA.sor"; } }
         private string sSsrhaTmpOut { get { return this._OConfCurr.sDirWks + "\\SSRHAB.out"; } }
-        private string sFicESSAI_csv { get { return this._OConfCurr.sDirWks + "\\SSRHASRTADMIN.out"; } }
+        private string sFicParamTri { get { return this._OConfCurr.sDirWks + "\\SSRHASRTADMIN.out"; } }
         private const string SSP_DBLPRF = @"RECORD";
         private const string SSP_DBLCLE = @"KEYS";
 
@@ -798,7 +798,7 @@ namespace genrha2008.traitement_donnees
                 lstInfo[4] = "SSP_MonEnvHospTmp.csv";
                 ecritureCSVTmp(genrha2008.service.Ssp_fichier.HOSPPMSI, lstInfo);
                 WriteLogs(string.Empty, genrha2008.service.Log.DBL_PARFAITS, null);
-                if (oTriHpp.LanceTri(this.sFicESSAI_csv, out u64NB_LIGNE_EN_SORTIE, out u64NB_LIGNE_EN_ENTREE) != 0)
+                if (oTriHpp.LanceTri(this.sFicParamTri, out u64NB_LIGNE_EN_SORTIE, out u64NB_LIGNE_EN_ENTREE) != 0)
                 {
                     throw new commun.OException("Tri des fichiers enreg hospmsi tronc et inconnu");
                 }
@@ -810,7 +810,7 @@ namespace genrha2008.traitement_donnees
                 lstInfo[4] = "SSP_MonEnvAnosorHospPmsi.csv";
 
                 ecritureCSVTmp(genrha2008.service.Ssp_fichier.HOSPPMSI, lstInfo);
-                if (oTriHpp.LanceTri(this.sFicESSAI_csv, out u64NB_LIGNE_EN_ERREUR_DB, out u64NB_LIGNE_EN_ERREUR_DB2) != 0)
+                if (oTriHpp.LanceTri(this.sFicParamTri, out u64NB_LIGNE_EN_ERREUR_DB, out u64NB_LIGNE_EN_ERREUR_DB2) != 0)
                 {
                     throw new commun.OException("Tri des fichiers enreg hospmsi tronc et inconnu");
                 }
@@ -923,7 +923,7 @@ namespace genrha2008.traitement_donnees
                 ecritureCSVTmp(genrha2008.service.Ssp_fichier.ANOHOSP, lstParam);
                 WriteLogs(string.Empty, genrha2008.service.Log.DBL_PARFAITS, null);
 
-                if (oTriAnoSsr.LanceTri(this.sFicESSAI_csv, out u64NB_LIGNE_EN_SORTIE, out u64NB_LIGNE_EN_ENTREE) != 0)
+                if (oTriAnoSsr.LanceTri(this.sFicParamTri, out u64NB_LIGNE_EN_SORTIE, out u64NB_LIGNE_EN_ENTREE) != 0)
                 {
                     throw new commun.OException("Tri des fichiers prel RHS et MCO");
                 }
@@ -935,7 +935,7 @@ namespace genrha2008.traitement_donnees
                 lstParam[3] = traitement.format.OFmtRHS.LG_NUM_ADMIN.ToString();
                 lstParam[4] = "SSP_MonEnvErrAvortement.csv";
                 ecritureCSVTmp(genrha2008.service.Ssp_fichier.ANOHOSP, lstParam);
-                if (oTriAnoSsr.LanceTri(this.sFicESSAI_csv, out u64NB_LIGNE_EN_ERREUR_DB, out u64NB_LIGNE_EN_ERREUR_DB2) != 0)
+                if (oTriAnoSsr.LanceTri(this.sFicParamTri, out u64NB_LIGNE_EN_ERREUR_DB, out u64NB_LIGNE_EN_ERREUR_DB2) != 0)
                 {
                     throw new commun.OException("Tri des fichiers prel RHS et MCO");
                 }
@@ -1072,7 +1072,7 @@ namespace genrha2008.traitement_donnees
                 ecritureCSVTmp(genrha2008.service.Ssp_fichier.ANOPMSI, lstParam);
 
                 WriteLogs(string.Empty, genrha2008.service.Log.DBL_PARFAITS, null);
-                if (oTrimCompltDonneesSsrha.LanceTri(this.sFicESSAI_csv, out u64NB_LIGNE_EN_SORTIE, out u64NB_LIGNE_EN_ENTREE) != 0)
+                if (oTrimCompltDonneesSsrha.LanceTri(this.sFicParamTri, out u64NB_LIGNE_EN_SORTIE, out u64NB_LIGNE_EN_ENTREE) != 0)
                 {
                     throw new commun.OException("Tri des fichiers alim ssrha");
                 }
@@ -1083,7 +1083,7 @@ namespace genrha2008.traitement_donnees
                 lstParam[3] = traitement.format.OFmtRHS.LG_NUM_SEJ.ToString();
                 lstParam[4] = "SSP_MonEnvErrAvortementHospPmsi.csv";
                 ecritureCSVTmp(genrha2008.service.Ssp_fichier.ANOPMSI, lstParam);
-                if (oTrimCompltDonneesSsrha.LanceTri(this.sFicESSAI_csv, out u64NB_LIGNE_EN_ERREUR_DB, out u64NB_LIGNE_EN_ERREUR_DB2) != 0)
+                if (oTrimCompltDonneesSsrha.LanceTri(this.sFicParamTri, out u64NB_LIGNE_EN_ERREUR_DB, out u64NB_LIGNE_EN_ERREUR_DB2) != 0)
                 {
                     throw new commun.OException("Tri des fichiers alim ssrha");
                 }
@@ -1168,7 +1168,7 @@ namespace genrha2008.traitement_donnees
                 lstParam[4] = "SSP_MonEnvSsrhG.csv";
                 ecritureCSVTmp(genrha2008.service.Ssp_fichier.SSRHAB, lstParam);
                 WriteLogs(string.Empty, genrha2008.service.Log.DBL_PARFAITS, null);
-                if (oTriAnoSsr.LanceTri(this.sFicESSAI_csv, out u64NB_LIGNE_EN_SORTIE, out u64NB_LIGNE_EN_ENTREE) != 0)
+                if (oTriAnoSsr.LanceTri(this.sFicParamTri, out u64NB_LIGNE_EN_SORTIE, out u64NB_LIGNE_EN_ENTREE) != 0)
                 {
                     throw new commun.OException("Tri des fichuiers CS");
                 }
@@ -1234,7 +1234,7 @@ namespace genrha2008.traitement_donnees
         private void ecritureCSVTmp(string format, string[] parametres)
         {
 
-            StreamWriter fmsWrt = new StreamWriter(this.sFicESSAI_csv, false, System.Text.Encoding.Default);
+            StreamWriter fmsWrt = new StreamWriter(this.sFicParamTri, false, System.Text.Encoding.Default);
             try
             {
                 fmsWrt.Write(format, parametres);
