@@ -154,10 +154,10 @@ public class OTtRHS {
 				// The parameter string must hold at least three dot-separated parts, in the order
 				// establishment, year, quarter. Fewer parts throw IndexOutOfRangeException. For
 				// example "123.2008.2" gives _sFiness "123", _sAnnee "2008" and _sTrimestre "2".
-				string[] mabel = this._sParametres.Split('.');
-				this._sFiness = mabel[0];
-				this._sTrimestre = mabel[2];
-				this._sAnnee = mabel[1];
+				string[] sTbParametres = this._sParametres.Split('.');
+				this._sFiness = sTbParametres[0];
+				this._sTrimestre = sTbParametres[2];
+				this._sAnnee = sTbParametres[1];
 			}
 		}
 	}
