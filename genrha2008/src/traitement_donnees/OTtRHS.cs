@@ -1104,23 +1104,23 @@ public class OTtRHS {
 		int nNbTotal = 0, nNbSansRFD = 0, nNbAvecRFD = 0;
 		String sLigne = string.Empty;
 
-		string sFicAvecRFD = string.Empty;
+		string sFicATrtCopie = string.Empty;
 		string sFichierRef = null;
 		
 		try{
 			
-			sFicAvecRFD = sFicATrt + empvh6dZSo5pSUG8BZ.eF0YZf0gO(23302);
+			sFicATrtCopie = sFicATrt + empvh6dZSo5pSUG8BZ.eF0YZf0gO(23302);
 			// File.Copy without overwrite throws if the side copy already exists. The finally
 			// block deletes it so that the next run can create it.
-			File.Copy(sFicATrt, sFicAvecRFD);
+			File.Copy(sFicATrt, sFicATrtCopie);
 
 			//charge les séjours concernés par le RFD dans la liste
 			sFichierRef=  this.OConfCurr.sDirRef + empvh6dZSo5pSUG8BZ.eF0YZf0gO(23322);
-			string[] arrCodesATU = File.ReadAllLines(sFichierRef, Encoding.Default);
-			lstNoSejRFD = (from code in arrCodesATU select QUATEVIA.API.PP.SSR.FICHCOMP.InfosCodesMED.Parse(code)).ToList<string>();
+			string[] arrNoSejRFD = File.ReadAllLines(sFichierRef, Encoding.Default);
+			lstNoSejRFD = (from code in arrNoSejRFD select QUATEVIA.API.PP.SSR.FICHCOMP.InfosCodesMED.Parse(code)).ToList<string>();
 			
 			
-			srFicATrt = new StreamReader(sFicAvecRFD, Encoding.Default);
+			srFicATrt = new StreamReader(sFicATrtCopie, Encoding.Default);
 			swFicSansRFD = new StreamWriter(sFicATrt, false, Encoding.Default);
 			swFicAvecRFD = new StreamWriter(sFicRFD, false, Encoding.Default);
 			
@@ -1130,8 +1130,8 @@ public class OTtRHS {
 				{
 					nNbTotal += 1;
 					if (sLigne.Length >= 36){
-						string sCodeMED = sLigne.Substring(27,9).Trim();
-						if (lstNoSejRFD.Contains(sCodeMED))
+						string sNoSej = sLigne.Substring(27,9).Trim();
+						if (lstNoSejRFD.Contains(sNoSej))
 						{
 							swFicAvecRFD.WriteLine(sLigne);
 							nNbAvecRFD += 1;
@@ -1178,8 +1178,8 @@ public class OTtRHS {
 			if (lstNoSejRFD != null)
 				lstNoSejRFD = null;
 			
-			if (File.Exists(sFicAvecRFD))
-				File.Delete(sFicAvecRFD);
+			if (File.Exists(sFicATrtCopie))
+				File.Delete(sFicATrtCopie);
 		}
 	}
 	
