@@ -1355,11 +1355,11 @@ public class OTtRHS {
 			if (File.Exists(this.sLogCTLUM))
 			{
 				OLogCtrlUMCurr = new traitement.rapport.OLogDetail(empvh6dZSo5pSUG8BZ.eF0YZf0gO(23760), this.sLogCTLUM);
-				traitement.rapport.OLogLien OLogLienErrFMT = new traitement.rapport.OLogLien(empvh6dZSo5pSUG8BZ.eF0YZf0gO(23834), this.sLogCTLUM_EXPLOIT);
+				traitement.rapport.OLogLien OLogLienCtlUMExploit = new traitement.rapport.OLogLien(empvh6dZSo5pSUG8BZ.eF0YZf0gO(23834), this.sLogCTLUM_EXPLOIT);
 				//si il y a une erreur dans le controle UM
 				if (File.Exists(this.sLogCTLUM_EXPLOIT))
 				{
-					OLogCtrlUMCurr.Add(OLogLienErrFMT);
+					OLogCtrlUMCurr.Add(OLogLienCtlUMExploit);
 				}
 				
 				traitement.rapport.OLogLien OLogLienUMExcel = new traitement.rapport.OLogLien(empvh6dZSo5pSUG8BZ.eF0YZf0gO(23862), this.OConfCurr.sFicUMSvg);
@@ -1393,10 +1393,10 @@ public class OTtRHS {
 			if (File.Exists(this.sLogANO))
 			{
 				OLogChainCurr = new traitement.rapport.OLogDetail(empvh6dZSo5pSUG8BZ.eF0YZf0gO(24034), this.sLogANO);
-				traitement.rapport.OLogLien OLogLienAnoCrsDiff = new traitement.rapport.OLogLien(empvh6dZSo5pSUG8BZ.eF0YZf0gO(24086), this.sLogANOErr);
+				traitement.rapport.OLogLien OLogLienChainErr = new traitement.rapport.OLogLien(empvh6dZSo5pSUG8BZ.eF0YZf0gO(24086), this.sLogANOErr);
 				if (File.Exists(this.sLogANOErr))
 				{
-					OLogChainCurr.Add(OLogLienAnoCrsDiff);
+					OLogChainCurr.Add(OLogLienChainErr);
 				}
 			}
 			
@@ -1429,10 +1429,10 @@ public class OTtRHS {
 					this.OLogCurr.Add(OLogCtlMEDExploitCurr);
 				}
 				traitement.rapport.OLogDetail OLogCtlMEDCurr = new traitement.rapport.OLogDetail(empvh6dZSo5pSUG8BZ.eF0YZf0gO(24316), this.sLogCTLMED_MED);
-				traitement.rapport.OLogLien OLogLienErrFMT = new traitement.rapport.OLogLien(empvh6dZSo5pSUG8BZ.eF0YZf0gO(24364), this.sLogCTLMED_MED_EXPLOIT);
+				traitement.rapport.OLogLien OLogLienCtlMEDExploit = new traitement.rapport.OLogLien(empvh6dZSo5pSUG8BZ.eF0YZf0gO(24364), this.sLogCTLMED_MED_EXPLOIT);
 				if (File.Exists(this.sLogCTLMED_MED_EXPLOIT))
 				{
-					OLogCtlMEDCurr.Add(OLogLienErrFMT);
+					OLogCtlMEDCurr.Add(OLogLienCtlMEDExploit);
 				}
 				this.OLogCurr.Add(OLogCtlMEDCurr);
 			}
@@ -1440,10 +1440,10 @@ public class OTtRHS {
 			if (File.Exists(this.sFicMEDATURtt))
 			{
 				traitement.rapport.OLogDetail OLogCtlMEDATUCurr = new traitement.rapport.OLogDetail(empvh6dZSo5pSUG8BZ.eF0YZf0gO(24392), this.sLogCTLMED_MEDATU);
-				traitement.rapport.OLogLien OLogLienErrFMT = new traitement.rapport.OLogLien(empvh6dZSo5pSUG8BZ.eF0YZf0gO(24446), this.sLogCTLMED_MEDATU_EXPLOIT);
+				traitement.rapport.OLogLien OLogLienCtlMEDATUExploit = new traitement.rapport.OLogLien(empvh6dZSo5pSUG8BZ.eF0YZf0gO(24446), this.sLogCTLMED_MEDATU_EXPLOIT);
 				if (File.Exists(this.sLogCTLMED_MEDATU_EXPLOIT))
 				{
-					OLogCtlMEDATUCurr.Add(OLogLienErrFMT);
+					OLogCtlMEDATUCurr.Add(OLogLienCtlMEDATUExploit);
 				}
 				this.OLogCurr.Add(OLogCtlMEDATUCurr);
 			}
