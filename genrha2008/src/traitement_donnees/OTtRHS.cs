@@ -1236,20 +1236,20 @@ public class OTtRHS {
 			// Empty MED, ATU and RFD files are created when a step produced none, so the export
 			// always holds the same set of files.
 			if (!File.Exists(this.sFicMED)){
-				FileStream sFic = File.Create(this.sFicMED);
-				sFic.Close();
+				FileStream fsFic = File.Create(this.sFicMED);
+				fsFic.Close();
 			}
 			this.OExportCurr.AjoutExport(this.sFicMED); // MED
 			
 			if (!File.Exists(this.sFicMEDATU)){
-				FileStream sFic = File.Create(this.sFicMEDATU);
-				sFic.Close();
+				FileStream fsFic = File.Create(this.sFicMEDATU);
+				fsFic.Close();
 			}
 			this.OExportCurr.AjoutExport(this.sFicMEDATU); // MED
 			
 			if (!File.Exists(this.sFicMEDRFD)){
-				FileStream sFic = File.Create(this.sFicMEDRFD);
-				sFic.Close();
+				FileStream fsFic = File.Create(this.sFicMEDRFD);
+				fsFic.Close();
 			}
 			this.OExportCurr.AjoutExport(this.sFicMEDRFD);
 			
@@ -1279,20 +1279,20 @@ public class OTtRHS {
 			// Same placeholders as in Exportation, so the backup does not depend on which MED
 			// steps ran.
 			if (!File.Exists(this.sFicMED)){
-				FileStream sFic = File.Create(this.sFicMED);
-				sFic.Close();
+				FileStream fsFic = File.Create(this.sFicMED);
+				fsFic.Close();
 			}
 			this.OSauvCurr.AjoutSauvegarde(this._OConfCurr.sDirSauvOut, this.sFicMED); // MED
 			
 			if (!File.Exists(this.sFicMEDATU)){
-				FileStream sFic = File.Create(this.sFicMEDATU);
-				sFic.Close();
+				FileStream fsFic = File.Create(this.sFicMEDATU);
+				fsFic.Close();
 			}
 			this.OSauvCurr.AjoutSauvegarde(this._OConfCurr.sDirSauvOut, this.sFicMEDATU); // MED
 			
 			if (!File.Exists(this.sFicMEDRFD)){
-				FileStream sFic = File.Create(this.sFicMEDRFD);
-				sFic.Close();
+				FileStream fsFic = File.Create(this.sFicMEDRFD);
+				fsFic.Close();
 			}
 			this.OSauvCurr.AjoutSauvegarde(this._OConfCurr.sDirSauvOut, this.sFicMEDRFD);
 
@@ -1459,8 +1459,8 @@ public class OTtRHS {
 			if (!this.OConfCurr.sDirLog.Equals(this.OConfCurr.sDirLogCopy))
 			{
 				foreach (string sLOGCurr in Directory.GetFiles(this.OConfCurr.sDirLog)){
-					FileInfo sFicCurr = new FileInfo(sLOGCurr);
-					File.Copy(sLOGCurr, this.OConfCurr.sDirLogCopy + empvh6dZSo5pSUG8BZ.eF0YZf0gO(24524) + sFicCurr.Name, true);
+					FileInfo fInfLOGCurr = new FileInfo(sLOGCurr);
+					File.Copy(sLOGCurr, this.OConfCurr.sDirLogCopy + empvh6dZSo5pSUG8BZ.eF0YZf0gO(24524) + fInfLOGCurr.Name, true);
 				}
 			}
 		}
