@@ -740,7 +740,7 @@ public class OTtRHS {
 				if (lstUMUse.Contains(UMCurr.ToString()))
 					continue;
 				
-				swFic.WriteLine(string.Format(empvh6dZSo5pSUG8BZ.eF0YZf0gO(21648), this._sFiness.PadLeft(9, ' '), this._sAnnee.PadLeft(4, ' '), this._sTrimestre.PadLeft(2, '0'), UMCurr.ToStringExport() ));
+				swFic.WriteLine(string.Format(empvh6dZSo5pSUG8BZ.eF0YZf0gO(21648), this._sFiness.PadLeft(traitement.format.OFmtRHS.LG_NO_FINESS, ' '), this._sAnnee.PadLeft(4, ' '), this._sTrimestre.PadLeft(2, '0'), UMCurr.ToStringExport() ));
 				lstUMUse.Add(UMCurr.ToString());
 			}
 		}catch(Exception ex)
