@@ -935,7 +935,7 @@ public class OTtRHS {
 	private void SeparationMEDATU()
 	{
 		StreamReader srFicMEDOri = null;
-		StreamWriter swFicMEDOri = null;
+		StreamWriter swFicMEDRtt = null;
 		StreamWriter swFicMEDNonATU = null;
 		
 		List<string> lstCodesATU = null;
@@ -957,7 +957,7 @@ public class OTtRHS {
 			// the same path, so the output must not overwrite the file still being read. Both
 			// names are built from their own fixed parts.
 			srFicMEDOri = new StreamReader(this._sFicMEDOri, Encoding.Default);
-			swFicMEDOri = new StreamWriter(this.sFicMEDRtt, false, Encoding.Default);
+			swFicMEDRtt = new StreamWriter(this.sFicMEDRtt, false, Encoding.Default);
 			swFicMEDNonATU = new StreamWriter(this.sFicMEDATURtt, false, Encoding.Default);
 			
 			while ( (sLigne = srFicMEDOri.ReadLine()) != null)
@@ -969,7 +969,7 @@ public class OTtRHS {
 						string sCodeMED = sLigne.Substring(39,15).Trim();
 						if (lstCodesATU.Contains(sCodeMED))
 						{
-							swFicMEDOri.WriteLine(sLigne);
+							swFicMEDRtt.WriteLine(sLigne);
 							nNbMEDOri += 1;
 						}
 						else
@@ -978,7 +978,7 @@ public class OTtRHS {
 							nNbMEDATU += 1;
 						}
 					}else{
-						swFicMEDOri.WriteLine(sLigne);
+						swFicMEDRtt.WriteLine(sLigne);
 						nNbMEDOri += 1;
 					}
 
@@ -990,7 +990,7 @@ public class OTtRHS {
 			// File.Delete fails on a file that is still open.
 			srFicMEDOri.Close();
 			swFicMEDNonATU.Close();
-			swFicMEDOri.Close();
+			swFicMEDRtt.Close();
 			
 			// The log is written only when some lines were moved. An empty ATU file is removed
 			// rather than kept.
@@ -1007,13 +1007,13 @@ public class OTtRHS {
 		{
 			if (srFicMEDOri != null)
 				srFicMEDOri.Close();
-			if (swFicMEDOri != null)
-				swFicMEDOri.Close();
+			if (swFicMEDRtt != null)
+				swFicMEDRtt.Close();
 			if (swFicMEDNonATU != null)
 				swFicMEDNonATU.Close();
 			
 			srFicMEDOri = null;
-			swFicMEDOri = null;
+			swFicMEDRtt = null;
 			swFicMEDNonATU = null;
 			
 			if (lstCodesATU != null)
