@@ -90,8 +90,8 @@ namespace traitement.sejour
             {
                 if (value != null && value != string.Empty)
                 {
-                    FileInfo fInfConfChp = new FileInfo(value);
-                    if (fInfConfChp.Exists)
+                    FileInfo fInfRHSEnt = new FileInfo(value);
+                    if (fInfRHSEnt.Exists)
                     {
                         // The input is copied into the input backup directory under the parameter
                         // name, and all later steps read that copy rather than the caller's path.
@@ -345,7 +345,7 @@ namespace traitement.sejour
         {
             StreamReader srRHA = null;
             StreamReader srRHSEnt = null;
-            StreamWriter swRHSORL = null;
+            StreamWriter swRHATmp = null;
             try
             {
                 srRHA = new StreamReader(sFicRHA, Encoding.Default);
@@ -368,7 +368,7 @@ namespace traitement.sejour
                 int iPos2Annee = 117;
                 int iLng1UM = 4;
 
-                swRHSORL = new StreamWriter(sFicRHA + /*.TMP*/eF0YZf0gO(45394),
+                swRHATmp = new StreamWriter(sFicRHA + /*.TMP*/eF0YZf0gO(45394),
                                                  false, Encoding.Default);
 
                 string sLstRHSEnt = string.Empty;
@@ -386,7 +386,7 @@ namespace traitement.sejour
                     sLstRHA = srRHA.ReadLine();
                     // PadLeft only pads and never truncates, so a value longer than its width
                     // widens the line and shifts every later column.
-                    swRHSORL.WriteLine(/*{0}{1}{2}         {3}{4}{5}*/eF0YZf0gO(45414),
+                    swRHATmp.WriteLine(/*{0}{1}{2}         {3}{4}{5}*/eF0YZf0gO(45414),
                         sLstRHA.Substring(0, iLng1RHA),
                         oUM.Autorisation.PadLeft(3 , ' '),
                         oUM.TypeHosp.PadLeft(1,' '),
@@ -396,7 +396,7 @@ namespace traitement.sejour
                         sLstRHA.Substring(iLng3RHA + iLng4RHA));
 
                 }
-                swRHSORL.Close();
+                swRHATmp.Close();
                 srRHA.Close();
                 srRHSEnt.Close();
             }
@@ -417,10 +417,10 @@ namespace traitement.sejour
                     srRHSEnt.Close();
                     srRHSEnt = null;
                 }
-                if (swRHSORL != null)
+                if (swRHATmp != null)
                 {
-                    swRHSORL.Close();
-                    swRHSORL = null;
+                    swRHATmp.Close();
+                    swRHATmp = null;
                 }
             }
             // The temp file replaces the RHA file only after all readers and writers are closed.
