@@ -244,8 +244,6 @@ namespace traitement.sejour
 
         public void AnoRHS(string sFicSortie)
         {
-            string sFicResultat = string.Empty;
-
             try
             {
                 // Both branches run the same three steps in the same order. The RHA file must
@@ -435,7 +433,6 @@ namespace traitement.sejour
             StreamReader srLogGenrha = new StreamReader(sLogGenrha, Encoding.Default);
             StreamWriter swLogDiff = null;
 
-            string sLogPath = string.Empty;
             try
             {
                 swLogDiff = new StreamWriter(sLogDIFF, false, Encoding.Default);
@@ -475,7 +472,6 @@ namespace traitement.sejour
                 srLogGenrha.Close();
                 if (swLogDiff != null)
                     swLogDiff.Close();
-                sLogPath = null;
             }
         }
         public void Nettoyage()
