@@ -279,12 +279,11 @@ namespace traitement.sejour
                 // The correction file is rewritten from scratch on every run.
                 swRHAS = new StreamWriter(sFicCORR, false, Encoding.Default);
 
-                string[] strArrayRHAsInsert;
-                strArrayRHAsInsert = File.ReadAllLines(sFicTRA, Encoding.Default);
+                string[] sTbLignesTRA = File.ReadAllLines(sFicTRA, Encoding.Default);
 
                 // Lines that Parse turns into null are dropped by OfType, which filters out null
                 // references.
-                var arrRHAinsert = from rha in strArrayRHAsInsert
+                var arrRHAinsert = from rha in sTbLignesTRA
                                    select QUATEVIA.API.PP.SSR.CONTROLECOMP.InfosTRA.Parse(rha);
                 List<QUATEVIA.API.PP.SSR.CONTROLECOMP.InfosTRA> lstRHAinsert = arrRHAinsert.OfType<QUATEVIA.API.PP.SSR.CONTROLECOMP.InfosTRA>().ToList();
 
