@@ -327,18 +327,18 @@ namespace sauvegarde
                 // Copie des fichiers à traiter
                 for(int i = 0; i< _SDatIntIn.Count; i++)
                 {
-                    string[] sFic = _SDatIntIn[i].ToString().Split('\\');
-                    string sFic2 = Path.GetFileName(sFic[sFic.Length - 1]);
+                    string[] sTbChemin = _SDatIntIn[i].ToString().Split('\\');
+                    string sNomFic = Path.GetFileName(sTbChemin[sTbChemin.Length - 1]);
                     // The signature files and the FMT file are left out, so the signature never covers
                     // itself.
-                    if (!sFic2.EndsWith("SIGCNAM.txt")
-                        && !sFic2.EndsWith("SIGDATIM.txt")
-                        && !sFic2.EndsWith("XXXXXXXXX.FMT"))
+                    if (!sNomFic.EndsWith("SIGCNAM.txt")
+                        && !sNomFic.EndsWith("SIGDATIM.txt")
+                        && !sNomFic.EndsWith("XXXXXXXXX.FMT"))
                     {
                         // Copies without overwrite. A leftover file in the temporary directory, or two
                         // sources with the same file name, throw IOException here; the finally below
                         // still empties and removes the temporary directory for the next run.
-                        File.Copy(_SDatIntIn[i].ToString(), _RepertoireTempIntegrite + @"\" + sFic2);
+                        File.Copy(_SDatIntIn[i].ToString(), _RepertoireTempIntegrite + @"\" + sNomFic);
                     }
                 }
 
