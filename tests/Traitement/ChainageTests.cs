@@ -37,7 +37,7 @@ namespace tests.Traitement
             // genrha (plain) n'écrit rien : ses sorties sont posées ici, aux chemins que donnent les chaînes cachées
             // (séjours hebdomadaires, RHA, LEG, TRA, STA : un même fichier).
             var oAno = Champ<traitement.sejour.OAnoSej>(oTt, "OAnoSejCurr");
-            File.WriteAllLines(oAno._FicSSRHATmp, Sej);
+            File.WriteAllLines(oAno.sFicSSRHATmp, Sej);
             File.WriteAllText(oCnf.sDirWks + @"\" + TraitementTests.P + eF0YZf0gO(44386), "");
             oTt.ChainageRHS();
             string[] ano = File.ReadAllLines(oTt.sFicANO);

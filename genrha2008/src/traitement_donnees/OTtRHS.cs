@@ -831,7 +831,7 @@ public class OTtRHS {
 			this.OChainCurr.Chain_Etape1();
 			// Step 2 depends on the temporary file produced by anonymisation and on the output of
 			// step 1, so AnoRHS and Chain_Etape1 must come first.
-			this.OChainCurr.sFicSrhaTemp = this.OAnoSejCurr._FicSSRHATmp;
+			this.OChainCurr.sFicSrhaTemp = this.OAnoSejCurr.sFicSSRHATmp;
 			this.OChainCurr.Chain_Etape2();
 		}catch(Exception ex)
 		{

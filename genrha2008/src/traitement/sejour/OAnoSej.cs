@@ -205,7 +205,7 @@ namespace traitement.sejour
                 return _OConfCurr.sDirLog + /*\Corrige_RHAs_*/eF0YZf0gO(44820) + _sParametres + /*.txt*/eF0YZf0gO(44826);
             }
         }
-        public string _FicSSRHATmp
+        public string sFicSSRHATmp
         {
             get
             {
@@ -482,9 +482,9 @@ namespace traitement.sejour
                 File.Delete(sLogGenrha);
             }
 
-            if (File.Exists(_FicSSRHATmp))
+            if (File.Exists(sFicSSRHATmp))
             {
-                File.Delete(_FicSSRHATmp);
+                File.Delete(sFicSSRHATmp);
             }
         }
 
