@@ -308,26 +308,26 @@ namespace sauvegarde
         /// <param name="nbNumerosAnonymes">Nombre de numéros anonymes présents dans un fichier</param>
         public void CreaFicSignDatim(string[] sZipSauvIn, string[] sZipSauvOut, int nbNumerosAnonymes)
         {
-            System.Collections.ArrayList _SDatIntIn = new System.Collections.ArrayList();
-            string _RepertoireTempIntegrite = _OConfCurr.sDirWks + @"\integrite";
+            System.Collections.ArrayList alFicIntegrite = new System.Collections.ArrayList();
+            string sRepertoireTempIntegrite = _OConfCurr.sDirWks + @"\integrite";
             
             // Ajout dans le tableau des fichiers d'entrée puis de sortie
-            _SDatIntIn.AddRange(sZipSauvIn);
+            alFicIntegrite.AddRange(sZipSauvIn);
             // Input files are listed before output files, but the sort below sets the final order.
-            _SDatIntIn.AddRange(sZipSauvOut);
+            alFicIntegrite.AddRange(sZipSauvOut);
 
             // On crée le répertoire temporaire
-            if (!Directory.Exists(_RepertoireTempIntegrite))
+            if (!Directory.Exists(sRepertoireTempIntegrite))
             {
-                Directory.CreateDirectory(_RepertoireTempIntegrite);
+                Directory.CreateDirectory(sRepertoireTempIntegrite);
             }
 
             try
             {
                 // Copie des fichiers à traiter
-                for(int i = 0; i< _SDatIntIn.Count; i++)
+                for(int i = 0; i< alFicIntegrite.Count; i++)
                 {
-                    string[] sTbChemin = _SDatIntIn[i].ToString().Split('\\');
+                    string[] sTbChemin = alFicIntegrite[i].ToString().Split('\\');
                     string sNomFic = Path.GetFileName(sTbChemin[sTbChemin.Length - 1]);
                     // The signature files and the FMT file are left out, so the signature never covers
                     // itself.
@@ -338,11 +338,11 @@ namespace sauvegarde
                         // Copies without overwrite. A leftover file in the temporary directory, or two
                         // sources with the same file name, throw IOException here; the finally below
                         // still empties and removes the temporary directory for the next run.
-                        File.Copy(_SDatIntIn[i].ToString(), _RepertoireTempIntegrite + @"\" + sNomFic);
+                        File.Copy(alFicIntegrite[i].ToString(), sRepertoireTempIntegrite + @"\" + sNomFic);
                     }
                 }
 
-                string[] stfic = Directory.GetFiles(_RepertoireTempIntegrite);
+                string[] stfic = Directory.GetFiles(sRepertoireTempIntegrite);
                 // Sorted so the computed version does not depend on the order the names were passed
                 // in.
                 Array.Sort(stfic);
@@ -366,7 +366,7 @@ namespace sauvegarde
             finally
             {
                 // Suppressions des fichiers temporaires
-                DirectoryInfo dirCurr = new DirectoryInfo(_RepertoireTempIntegrite);
+                DirectoryInfo dirCurr = new DirectoryInfo(sRepertoireTempIntegrite);
                 // Every copied file is removed (the inputs include the .RHS copy), so that the
                 // non-recursive Directory.Delete below finds the folder empty.
                 FileInfo[]    aFiles  = dirCurr.GetFiles();
@@ -376,7 +376,7 @@ namespace sauvegarde
                 }
 
                 // Suppression du répertoire temporaire
-                Directory.Delete(_RepertoireTempIntegrite);                
+                Directory.Delete(sRepertoireTempIntegrite);                
             }                           
         }
 #endregion //"Generation fichier SIGDATIM"
