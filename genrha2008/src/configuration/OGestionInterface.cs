@@ -143,28 +143,28 @@ namespace configuration
         public string RenvoiPer(ComboBox OPeriode)
         {
             string sValPer = OPeriode.Text;
-            int caca;
+            int iNbMois;
             // S'il n'y a pas de valeur ou q'elle n'est pas belle
             if (sValPer.Trim() != string.Empty && OPeriode.Items.Contains(sValPer))
             {
                 // The item's 1-based position times the periodicity gives the cumulative month
                 // count, so with quarters the second item returns 6.
-                caca = OPeriode.Items.IndexOf(sValPer) + 1;
+                iNbMois = OPeriode.Items.IndexOf(sValPer) + 1;
                 // This reads the setting raw, without the fallback to 1 applied in CreaPeriode, so
                 // a missing or non-numeric value throws here.
-                caca = caca * System.Convert.ToInt32(RecupPeriodicite());
+                iNbMois = iNbMois * System.Convert.ToInt32(RecupPeriodicite());
             }
             else
             {
-                caca = OPeriode.SelectedIndex + 1;
-                caca = caca * System.Convert.ToInt32(RecupPeriodicite());
+                iNbMois = OPeriode.SelectedIndex + 1;
+                iNbMois = iNbMois * System.Convert.ToInt32(RecupPeriodicite());
             }
             // With nothing selected, SelectedIndex is -1 and the product is 0, so this only fires
             // for a negative periodicity.
-            if (caca < 0) { caca = 1; }
+            if (iNbMois < 0) { iNbMois = 1; }
             // The last item is the whole-year entry and is reported as 0.
-            if (OPeriode.SelectedIndex == (OPeriode.Items.Count - 1)) { caca = 0;}
-            return caca.ToString();
+            if (OPeriode.SelectedIndex == (OPeriode.Items.Count - 1)) { iNbMois = 0;}
+            return iNbMois.ToString();
         }
         public string RenvoiPerLib(ComboBox OPeriode)
         {
