@@ -175,21 +175,21 @@ namespace configuration
         /// Typed text that matches an item wins; otherwise the selection is used, and with no
         /// selection the first item is used, which throws on an empty list.
         /// </summary>
-        private string RenvVal(ComboBox e)
+        private string RenvVal(ComboBox OCombo)
         {
-            string sValAnnp = e.Text;
-            int iCache = e.SelectedIndex;
-            if (sValAnnp.Trim() != string.Empty && e.Items.Contains(sValAnnp))
+            string sValAnnp = OCombo.Text;
+            int iCache = OCombo.SelectedIndex;
+            if (sValAnnp.Trim() != string.Empty && OCombo.Items.Contains(sValAnnp))
             {
-                sValAnnp = e.Items[e.Items.IndexOf(sValAnnp)].ToString();
+                sValAnnp = OCombo.Items[OCombo.Items.IndexOf(sValAnnp)].ToString();
             }
             else if (iCache < 0)
             {
-                sValAnnp = e.Items[0].ToString();
+                sValAnnp = OCombo.Items[0].ToString();
             }
             else
             {
-                sValAnnp = e.Items[e.SelectedIndex].ToString();
+                sValAnnp = OCombo.Items[OCombo.SelectedIndex].ToString();
             }
             return sValAnnp;
         }
