@@ -51,7 +51,7 @@ namespace configuration
                 int iborne = System.Convert.ToInt32(sBorne);
                 DateTime dtDebut = new DateTime();
                 DateTime dtIssue = new DateTime();
-                DateTime dt1erJMois = new DateTime();
+                DateTime dt4DuMois = new DateTime();
                 // The year comes from the year combo, so CreaAnnee must have filled it first, as
                 // InitCbTrim does.
                 DateTime dtAnnee = new DateTime(System.Convert.ToInt32(RenvoiAnnee(OAnnee)), 01, 04);
@@ -61,8 +61,8 @@ namespace configuration
                 // Every period starts at dtDebut and ends on the Sunday before 4 January plus
                 // iborne months; with iborne 3 the end dates follow 4 April, 4 July, 4 October and
                 // so on.
-                dt1erJMois = dtAnnee.AddMonths(iborne);
-                dtIssue = RenvDimPrecSemDu4(dt1erJMois);
+                dt4DuMois = dtAnnee.AddMonths(iborne);
+                dtIssue = RenvDimPrecSemDu4(dt4DuMois);
                 
                 // One item per period through the months in OFmtInterface.Mois; with iborne 3 and
                 // twelve months this gives items for periods 3, 6, 9 and 12 before the closing
@@ -70,8 +70,8 @@ namespace configuration
                 for (int i = 0; i < OFmtInterface.Mois.Length; i = i + iborne)
                 {
                     OPeriode.Items.Add(OFmtInterface.sFmtdecalPeriode + dtDebut.Day + "/" + OFmtInterface.Mois[dtDebut.Month - 1] + OFmtInterface.sFmtfdecalPeriode + dtIssue.Day + "/" + OFmtInterface.Mois[dtIssue.Month - 1] + OFmtInterface.sFmtsuffPeriode + sNomP + System.Convert.ToString(i + iborne) + OFmtInterface.sFmtfsuffPeriode);
-                    dt1erJMois = dt1erJMois.AddMonths(iborne);
-                    dtIssue = RenvDimPrecSemDu4(dt1erJMois);
+                    dt4DuMois = dt4DuMois.AddMonths(iborne);
+                    dtIssue = RenvDimPrecSemDu4(dt4DuMois);
                 }
                 // Le mois 12 sera affiché "Année"
                 OPeriode.Items.Add(OFmtInterface.sFmtdecalPeriode + sNomP + OFmtInterface.sFmtfdeclAnneePiod);
