@@ -216,7 +216,7 @@ namespace configuration
             try
             {
                 //DeepSkyBlue=191.241.255 Rouge=135,206,250;N+80,24
-                Retour = System.Drawing.Color.FromArgb(Convert.ToInt32(OwnerColorBackground.R + 80) <= 255 ? Convert.ToInt32(OwnerColorBackground.R + 80) : 255, Convert.ToInt32(OwnerColorBackground.G + 24) <= 255 ? Convert.ToInt32(OwnerColorBackground.G + 24) : 255, Convert.ToInt32(OwnerColorBackground.B));
+                Retour = System.Drawing.Color.FromArgb(OwnerColorBackground.R + 80 <= 255 ? OwnerColorBackground.R + 80 : 255, OwnerColorBackground.G + 24 <= 255 ? OwnerColorBackground.G + 24 : 255, OwnerColorBackground.B);
             }
             catch
             {//// Si rien on met la valeur par défaut
@@ -230,7 +230,7 @@ namespace configuration
             try
             {
                 //DeepSkyBlue=191.241.255 Rouge=135,206,250;0,0,N+20
-                Retour = System.Drawing.Color.FromArgb(Convert.ToInt32(OwnerColorBackground.R), Convert.ToInt32(OwnerColorBackground.G), Convert.ToInt32(OwnerColorBackground.B + 20) <= 255 ? Convert.ToInt32(OwnerColorBackground.B + 20) : 255);
+                Retour = System.Drawing.Color.FromArgb(OwnerColorBackground.R, OwnerColorBackground.G, OwnerColorBackground.B + 20 <= 255 ? OwnerColorBackground.B + 20 : 255);
             }
             catch
             {//// Si rien on met la valeur par défaut
