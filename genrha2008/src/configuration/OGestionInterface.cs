@@ -34,9 +34,9 @@ namespace configuration
         {
             try
             {
-                string sBorne = string.Empty;
+                string sBorne = RecupPeriodicite();
                 //Création et gestion des libellés par période
-                switch (sBorne = RecupPeriodicite())
+                switch (sBorne)
                 {
                     case "2":
                     case "3":
