@@ -557,7 +557,7 @@ public class OParamOpt : System.Windows.Forms.Form
         //Bouton Valider
         this.Cursor = Cursors.AppStarting;
         // Set when at least one folder differs from its value at load.
-        bool bCheckDB = false;
+        bool bDossiersModifies = false;
 
         try
         {
@@ -600,7 +600,7 @@ public class OParamOpt : System.Windows.Forms.Form
                 || this._DirSauv != this.tbDossSauv.Text
                 || this._DirLogCopy != this.tbDossLog.Text)
             {
-                bCheckDB = true;
+                bDossiersModifies = true;
             }
         
             //Récupération des valeurs saisie
@@ -611,7 +611,7 @@ public class OParamOpt : System.Windows.Forms.Form
 
             // After a folder change the whole application exits instead of just closing the
             // dialog.
-            if (bCheckDB)
+            if (bDossiersModifies)
             { 
                 MessageBox.Show("Pour Prendre en compte les changements veuillez", "Paramétrage option", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 Application.Exit();;
