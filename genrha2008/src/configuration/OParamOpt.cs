@@ -682,8 +682,8 @@ public class OParamOpt : System.Windows.Forms.Form
     /// </summary>
     /// <param name="strNomRepertoire">Nom du répertoire à contrôler</param>
     /// <param name="tbWarning">Textbox dont le texte est remplacé</param>
-    /// <param name="strMessage">Sous-dossier ajouté au répertoire de remplacement</param>
-    private void ChgWarningRep(string strNomRepertoire, System.Windows.Forms.TextBox tbWarning, string strMessage)
+    /// <param name="strSousDossier">Sous-dossier ajouté au répertoire de remplacement</param>
+    private void ChgWarningRep(string strNomRepertoire, System.Windows.Forms.TextBox tbWarning, string strSousDossier)
     {
         try
         {
@@ -693,12 +693,12 @@ public class OParamOpt : System.Windows.Forms.Form
             if (strNomRepertoire.StartsWith(this._OCnf.sPathApp))
             {
                     // The replacement is the user's application data folder, then the company and
-                    // application names in upper case, then strMessage. For example, with
-                    // strMessage "\\Reception\\Sauvegarde" the result ends in
+                    // application names in upper case, then strSousDossier. For example, with
+                    // strSousDossier "\\Reception\\Sauvegarde" the result ends in
                     // "\\<COMPANY>\\<APPLI>\\Reception\\Sauvegarde". The chosen folder is
                     // discarded, not moved under it.
                     tbWarning.Text = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) +
-                        "\\" + this._OCnf.sNomCompany.ToUpper() + "\\" + this._OCnf.sAppli.ToUpper() + strMessage;
+                        "\\" + this._OCnf.sNomCompany.ToUpper() + "\\" + this._OCnf.sAppli.ToUpper() + strSousDossier;
                     System.Windows.Forms.MessageBox.Show("Le nom de répertoire ne doit pas commencer par (C:\\Windows ou C:\\Program files)\n" +
                                                                                     "Il doit être sous le dossier AppData"
                                                                                      , "Paramétrage option", System.Windows.Forms.MessageBoxButtons.OK,
