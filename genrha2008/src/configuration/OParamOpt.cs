@@ -614,7 +614,7 @@ public class OParamOpt : System.Windows.Forms.Form
             if (bDossiersModifies)
             { 
                 MessageBox.Show("Pour Prendre en compte les changements veuillez", "Paramétrage option", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                Application.Exit();;
+                Application.Exit();
             }
             this.Close();
         }
