@@ -303,11 +303,11 @@ namespace configuration
                 DirTmpFmt = sDirApp + @"\Config\Systeme\Format";
                 if (!Directory.Exists(DirTmpFmt)) Directory.CreateDirectory(DirTmpFmt);
                 // Copie de tous les fichiers .A8, .B5, C3 dans le repertoire temporaire
-                List<string> maList = new List<string>();
-                maList.AddRange(Directory.GetFiles(DirFmt, "*.A8"));
-                maList.AddRange(Directory.GetFiles(DirFmt, "*.B5"));
-                maList.AddRange(Directory.GetFiles(DirFmt, "*.C3"));
-                foreach (string f in maList.ToArray())
+                List<string> lstFic = new List<string>();
+                lstFic.AddRange(Directory.GetFiles(DirFmt, "*.A8"));
+                lstFic.AddRange(Directory.GetFiles(DirFmt, "*.B5"));
+                lstFic.AddRange(Directory.GetFiles(DirFmt, "*.C3"));
+                foreach (string f in lstFic.ToArray())
                 {
                     FileInfo diF = new FileInfo(f);
                     // Overwrites existing copies, so the copies always match the shipped files.
@@ -344,11 +344,11 @@ namespace configuration
                 if (!Directory.Exists(DirTmpRef)) Directory.CreateDirectory(DirTmpRef);
 
                 // Copie de tous les fichiers référentiels dans le repertoire temporaire
-                List<string> maList = new List<string>();
+                List<string> lstFic = new List<string>();
                 // Only files with "referentiel" as one part of the name are copied, each
                 // overwriting its earlier copy.
-                maList.AddRange(Directory.GetFiles(DirRef, "*.referentiel.*"));
-                foreach (string f in maList.ToArray())
+                lstFic.AddRange(Directory.GetFiles(DirRef, "*.referentiel.*"));
+                foreach (string f in lstFic.ToArray())
                 {
                     FileInfo diF = new FileInfo(f);
                     File.Copy(diF.FullName, DirTmpRef + @"\" + diF.Name, true);
