@@ -309,10 +309,10 @@ namespace configuration
                 lstFic.AddRange(Directory.GetFiles(DirFmt, "*.C3"));
                 foreach (string f in lstFic.ToArray())
                 {
-                    FileInfo diF = new FileInfo(f);
+                    FileInfo fiFic = new FileInfo(f);
                     // Overwrites existing copies, so the copies always match the shipped files.
                     // Files with other extensions are left out.
-                    File.Copy(diF.FullName, DirTmpFmt + @"\" + diF.Name, true);
+                    File.Copy(fiFic.FullName, DirTmpFmt + @"\" + fiFic.Name, true);
                 }
                 return DirTmpFmt; 
             }
@@ -328,8 +328,8 @@ namespace configuration
                 // Matches names with at least two dots whose last part is up to two characters
                 // long, for example X.TAB.01.
                 foreach (string f in Directory.GetFiles(DirTab, "*.*.??")) {
-                    FileInfo diF = new FileInfo(f);
-                    File.Copy(diF.FullName,DirTmpTab + @"\" + diF.Name,true);
+                    FileInfo fiFic = new FileInfo(f);
+                    File.Copy(fiFic.FullName,DirTmpTab + @"\" + fiFic.Name,true);
                 }
                 return DirTmpTab;
             }
@@ -350,8 +350,8 @@ namespace configuration
                 lstFic.AddRange(Directory.GetFiles(DirRef, "*.referentiel.*"));
                 foreach (string f in lstFic.ToArray())
                 {
-                    FileInfo diF = new FileInfo(f);
-                    File.Copy(diF.FullName, DirTmpRef + @"\" + diF.Name, true);
+                    FileInfo fiFic = new FileInfo(f);
+                    File.Copy(fiFic.FullName, DirTmpRef + @"\" + fiFic.Name, true);
                 }
 
                 // Returns the source folder beside the executable; the copy is only refreshed as a
@@ -472,10 +472,10 @@ namespace configuration
             DirectoryInfo di = new DirectoryInfo(sDir);
             // The listing is outside the try block, so a missing folder throws to the caller
             // instead of showing the warning.
-            FileInfo[] diFiles = di.GetFiles(sFicEffacer);
+            FileInfo[] fiFichiers = di.GetFiles(sFicEffacer);
             try
             {
-                foreach (FileInfo f in diFiles)
+                foreach (FileInfo f in fiFichiers)
                 {                    
                     f.Delete();
                 }
@@ -492,10 +492,10 @@ namespace configuration
         private void EffaceSaufSuffixe(string sDir, string sFicEffacer,string sDelKeep)
         {
             DirectoryInfo di = new DirectoryInfo(sDir);
-            FileInfo[] diFiles = di.GetFiles(sFicEffacer);
+            FileInfo[] fiFichiers = di.GetFiles(sFicEffacer);
             try
             {
-                foreach (FileInfo f in diFiles)
+                foreach (FileInfo f in fiFichiers)
                 {
                     if (!f.Name.EndsWith(sDelKeep))
                     {
