@@ -72,7 +72,7 @@ namespace commun
 		{
 			// Written at Debug level, so it reaches the file only when the configured level lets
 			// Debug through.
-			traceLogger.Debug((object)message);
+			traceLogger.Debug(message);
 		}
         
 
