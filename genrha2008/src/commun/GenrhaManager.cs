@@ -48,8 +48,6 @@ namespace commun
                 // throws InvalidCastException, which the catch below swallows, ending the loop.
                 foreach (log4net.Appender.RollingFileAppender appender in appenders)
                 {
-                    string value = String.Empty;
-
                     switch (appender.Name)
                     {
                         case "trace":
@@ -62,7 +60,6 @@ namespace commun
             catch (System.Exception)
             {
                 // rien à faire
-                Exception ex = new Exception();
             }
         }
 
@@ -109,8 +106,6 @@ namespace commun
 
 				foreach (log4net.Appender.RollingFileAppender appender in appenders)
 				{
-					string value = String.Empty;
-
 					switch (appender.Name)
 					{
 						case "trace":
@@ -123,7 +118,6 @@ namespace commun
 			catch (System.Exception)
 			{
 				// rien à faire
-				Exception ex = new Exception();
 			}
 
 		}
