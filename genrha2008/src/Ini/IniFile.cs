@@ -38,7 +38,7 @@ namespace Ini
 
             // A missing key or file gives the empty default, so it cannot be told apart from an
             // empty value.
-            int i = GetPrivateProfileString(Section, Key, "", temp, 13000, this.path);
+            GetPrivateProfileString(Section, Key, "", temp, 13000, this.path);
             return temp.ToString();
         }
     }
