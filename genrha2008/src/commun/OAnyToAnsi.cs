@@ -25,11 +25,10 @@ namespace commun
                 long iTotLigCons = 0;
                 long iTotLigOk = 0;
                 long iTotLigKo = 0;
-                int iRetCode = 0;
 
                 // Lines are counted by the library, which reports consulted, accepted and rejected
                 // totals back through the ref arguments.
-                iRetCode=OAny2ansi.any2ansi(sFicEntree, sFicSortie, sFicLog, true, iNbCarMin, iNbCarMax, ref iTotLigCons, ref iTotLigOk, ref iTotLigKo);
+                int iRetCode=OAny2ansi.any2ansi(sFicEntree, sFicSortie, sFicLog, true, iNbCarMin, iNbCarMax, ref iTotLigCons, ref iTotLigOk, ref iTotLigKo);
                 OAny2ansi = null;
 
                 // Return codes other than 1, 2 and 3 fall through to the line-count checks.
